@@ -1,0 +1,12 @@
+namespace ComponentResources
+{
+    /// <summary>
+    /// Has no state, and its constructor does nothing.
+    /// </summary>
+    public class ComponentResourcesManager
+    {
+        public ComponentResourcesManager()
+        {
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using TordeRio.Dix.InstallerApplication.Deinstaller.States;
+using TordeRio.Dix.Interfaces.Tools;
+
+namespace TordeRio.Dix.InstallerApplication.Deinstaller.Forms
+{
+  [ComVisible(false)]
+  public partial class FormDeinstallationDone : FormDeinstallerApplicationBase
+  {
+    #region Initializing code
+    public FormDeinstallationDone()
+    {
+      InitializeComponent();
+      // Called after InitializeComponent, once the controls exist.
+      Globals.SetAutoScaleParameters(this);
+    }
+    #endregion
+  }
+}

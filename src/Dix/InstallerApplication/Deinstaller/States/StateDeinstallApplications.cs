@@ -1,0 +1,73 @@
+using TordeRio.Dix.Data;
+using TordeRio.Dix.Interfaces.State;
+using TordeRio.Dix.InstallerApplication.Deinstaller.Forms;
+using TordeRio.Dix.State;
+using System.ComponentModel;
+
+namespace TordeRio.Dix.InstallerApplication.Deinstaller.States
+{
+  /// <summary>
+  /// Removes the selected applications on a background worker while the form shows progress. All
+  /// soft keys stay disabled until the worker completes.
+  /// </summary>
+  class StateDeinstallApplications : DixState
+  {
+    private DeinstallerData data;
+    private DixDeinstaller deinstaller;
+
+    public StateDeinstallApplications(DeinstallerData data)
+    {
+      this.data = data;
+      ActiveForm = typeof(FormDeinstallApplications);
+      deinstaller = new DixDeinstaller();
+    }
+
+    public override DixState Enter()
+    {
+      // Only Deinstall mode does work here; data mode passes straight through.
+      if (data.Mode != DeinstallerMode.Deinstall)
+      {
+        return StateNext;
+      }
+      Forms.Clear();
+      Forms.Data = data;
+      Forms.SoftKeys.Bar = SoftKeyBars.PrevNext;
+      Forms.SoftKeys.Next.Enabled = false;
+      Forms.SoftKeys.Prev.Enabled = false;
+      Forms.SoftKeys.Esc.Enabled = false;
+      Forms.Caption.Text = DIX.Text.States.DeinstallDixApplicationsCaption;
+      var installerThread = new BackgroundWorker();
+      installerThread.DoWork += new DoWorkEventHandler(installerThread_DoWork);
+      installerThread.RunWorkerCompleted += new RunWorkerCompletedEventHandler(installerThread_RunWorkerCompleted);
+      installerThread.RunWorkerAsync();
+      return base.Enter();
+    }
+
+    /// <summary>
+    /// Raised once DoWork has returned. The "Next" command then advances the wizard without a key
+    /// press.
+    /// </summary>
+    void installerThread_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+    {
+      Globals.SpecialInstaller.DeinstallApplicationsCompleted(data);
+      Command.Execute("Next");
+    }
+
+    void installerThread_DoWork(object sender, DoWorkEventArgs e)
+    {
+      // The handle string is copied onto the deinstaller on the worker thread, before Deinstall
+      // runs.
+      deinstaller.DixDeinstallerWindowHandleString = data.DixDeinstallerWindowHandleString;
+      deinstaller.Deinstall(data);
+    }
+
+    public override DixState UpdateState(UpdateStateArgs args)
+    {
+      // Rebuilt on every update so the label follows whichever application the worker is handling
+      // now.
+      var prog = DIX.Text.States.DeinstallationOfApplicationInProgress + " " + deinstaller.CurrentApplicationDisplayName;
+      Forms.Messages[0].Text = prog;
+      return CheckSoftKeys();
+    }
+  }
+}

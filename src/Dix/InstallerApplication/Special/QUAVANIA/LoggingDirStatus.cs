@@ -1,0 +1,30 @@
+using TordeRio.Dix.Data;
+using TordeRio.Dix.Interfaces;
+using TordeRio.Dix.Utilities.Common;
+using TordeRio.Dix.InstallerApplication.Data;
+using Microsoft.Win32;
+using Ini;
+using TordeRio.Dix.DataAccess.SQLServer;
+using TordeRio.Dix.Assistant.Component.MyMeasure;
+using TordeRio.Dix.Assistant.Data.MyMeasure;
+using TordeRio.Dix.DataAccess;
+using TordeRio.Dix.InstallerApplication.Component;
+using TordeRio.Dix.Configuration.ConfigurationFile;
+using TordeRio.Dix.InstallerApplication.Component.Errors;
+
+namespace TordeRio.Dix.InstallerApplication.Special.QUAVANIA
+{
+    /// <summary>
+    /// Result of checking the customer logging directory; Unknown until checked.
+    /// </summary>
+    enum LoggingDirStatus
+    {
+        Unknown,
+        QUAVANIALoggingDirExists,
+        QUAVANIALoggingDirDoesNotExists,
+        /// <summary>
+        /// Distinguishes a failed check from a missing directory.
+        /// </summary>
+        QUAVANIALoggingDirException
+    }
+}

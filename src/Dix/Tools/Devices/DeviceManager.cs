@@ -1,0 +1,12 @@
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using TordeRio.Dix.Tools.ThreadSafe;
+
+namespace TordeRio.Dix.Tools.Devices
+{
+  /// <summary>
+  /// Event handler delegate for USB device changes.
+  /// </summary>
+  [ComVisible(false)]
+  public delegate void UsbDeviceChangedEventHandler(object sender, UsbDeviceChangedEventArgs e);
+}
