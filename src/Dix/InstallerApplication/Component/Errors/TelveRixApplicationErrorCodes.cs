@@ -6,6 +6,8 @@ namespace TordeRio.Dix.InstallerApplication.Component.Errors
     /// </summary>
     enum TelveRixApplicationErrorCodes : uint
     {
+        Ok = 0,
+
         /// <summary>
         /// Base value for the setup error range.
         /// </summary>
