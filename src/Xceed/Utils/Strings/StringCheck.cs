@@ -11,7 +11,7 @@ namespace Xceed.Utils.Strings
     public static string ReplaceNull( string value )
     {
       if( value == null )
-        return String.Empty;
+        return string.Empty;
 
       return value;
     }
