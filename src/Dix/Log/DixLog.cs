@@ -4,18 +4,18 @@ using System.Reflection;
 using System.Linq;
 using System.Text;
 using System.Diagnostics.CodeAnalysis;
-using TordeRio.Quatenex.Tools;
+using TordeRio.Dix.Tools;
 using System.Runtime.InteropServices;
-using TordeRio.Quatenex.Interfaces.Log;
+using TordeRio.Dix.Interfaces.Log;
 
-namespace TordeRio.Quatenex.Log
+namespace TordeRio.Dix.Log
 {
 	[ComVisible(false)]
-	public class QuatenexLog : IQuatenexLog
+	public class DixLog : IDixLog
 	{
 		private HexDump dump;
 		string context; // usually the name of the assembly
-		public QuatenexLog()
+		public DixLog()
 		{
 			// The calling assembly is captured at construction, so the context names whoever
 			// created the log.
@@ -50,7 +50,7 @@ namespace TordeRio.Quatenex.Log
 			}
 		}
 
-		public string WriteLine( QuatenexLogEventType eventType, string format, params object[] args )
+		public string WriteLine( DixLogEventType eventType, string format, params object[] args )
 		{
 			try
 			{
@@ -91,7 +91,7 @@ namespace TordeRio.Quatenex.Log
 
 			// The message is passed with no arguments, so braces in the stack trace are not
 			// treated as format items.
-			return WriteLine( QuatenexLogEventType.Exception, message );
+			return WriteLine( DixLogEventType.Exception, message );
 		}
 
 		public string Dump( string format, byte[] bytes, params object[] args )
@@ -122,7 +122,7 @@ namespace TordeRio.Quatenex.Log
 			return output;
 		}
 
-		public string Dump( QuatenexLogEventType eventType, string format, byte[] bytes, params object[] args )
+		public string Dump( DixLogEventType eventType, string format, byte[] bytes, params object[] args )
 		{
 			StringBuilder sb = new StringBuilder( eventType.ToString() );
 			sb.Append( "-" );

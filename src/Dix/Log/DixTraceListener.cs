@@ -5,19 +5,19 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using Microsoft.Win32;
-using TordeRio.Quatenex.Tools;
+using TordeRio.Dix.Tools;
 using System.Windows.Forms;
 using System.Threading;
 using System.Runtime.InteropServices;
 
-namespace TordeRio.Quatenex.Log
+namespace TordeRio.Dix.Log
 {
 	/// <summary>
 	/// Extended TraceListener which adds all trace messages to a log file.
 	/// Redirect writes are not supported by this trace listener.
 	/// </summary>
 	[ComVisible(false)]
-	public class QuatenexTraceListener : TraceListener
+	public class DixTraceListener : TraceListener
 	{
 		#region Public
 
@@ -28,7 +28,7 @@ namespace TordeRio.Quatenex.Log
 				// assembly, and the directory separator is ensured at the end. With the default
 				// ".\Log\", this gives "<assemblyDir>.\Log\", which GetFullPath normalizes.
 				if( logDirectory.StartsWith( "." ) )
-					return QuatenexTools.AppendDirectorySeparator(Path.GetFullPath(Path.GetDirectoryName( System.Reflection.Assembly.GetExecutingAssembly().Location ) + logDirectory ));
+					return DixTools.AppendDirectorySeparator(Path.GetFullPath(Path.GetDirectoryName( System.Reflection.Assembly.GetExecutingAssembly().Location ) + logDirectory ));
 				else
 					return logDirectory;
 			}
@@ -53,7 +53,7 @@ namespace TordeRio.Quatenex.Log
 		/// <summary>This static property is used to generate the name of the logfile. The filename consists of the LogFilePrefix
 		/// followed by a time string and  the file extension <C>*.log</C>.
 		/// </summary>
-		public static string LogFilePrefix = "Quatenex";
+		public static string LogFilePrefix = "Dix";
 
 		/// <summary>
 		/// Shared by all instances. CheckDailyWriter sets it to false and CheckMinuteWriter to
@@ -65,10 +65,10 @@ namespace TordeRio.Quatenex.Log
 		/// </summary>
 		public static string CurrentLogFile = "";
 
-		static QuatenexTraceListener Listener = null;
+		static DixTraceListener Listener = null;
 
-		/// <summary>This method initializes the QuatenexTraceListener by creating the static instance and adding them
-		/// to the TraceListener-collection. When starting the QuatenexTraceListener old log files will be removed if <see cref="MaxFileCount"/>
+		/// <summary>This method initializes the DixTraceListener by creating the static instance and adding them
+		/// to the TraceListener-collection. When starting the DixTraceListener old log files will be removed if <see cref="MaxFileCount"/>
 		/// is set to positive value and <code>Trace.AutoFlush</code> will be set to true.
 		/// </summary>
 		public static void Start()
@@ -77,21 +77,21 @@ namespace TordeRio.Quatenex.Log
 			if( Listener != null )
 				return;
 
-			Listener = new QuatenexTraceListener();
-			Trace.Listeners.Add( Listener );
+			Listener = new DixTraceListener();
+			System.Diagnostics.Trace.Listeners.Add( Listener );
 
 			// Every trace write is flushed at once, so the log survives a crash, at the cost of
 			// speed.
-			Trace.AutoFlush = true;
+			System.Diagnostics.Trace.AutoFlush = true;
 		}
-		/// <summary>This method returns <code>true</code> if QuatenexTraceListener is initialized otherwise <code>false</code>.
+		/// <summary>This method returns <code>true</code> if DixTraceListener is initialized otherwise <code>false</code>.
 		/// </summary>
 		public static bool IsStarted()
 		{
 			return Listener != null;
 		}
 		/// <summary>This method clears the IOExceptions. After calling this method, WriteMessage calls could generate 
-		/// IOExceptions again. If they are not set to generate a MessageBox this exceptions are cached an the QuatenexTraceListener is deactivated.
+		/// IOExceptions again. If they are not set to generate a MessageBox this exceptions are cached an the DixTraceListener is deactivated.
 		/// </summary>
 		public static void ClearIOExceptions()
 		{
@@ -103,7 +103,7 @@ namespace TordeRio.Quatenex.Log
 			Listener.IOExceptionOccured = false;
 		}
 
-		/// <summary>This method shuts down the QuatenexTraceListener. If the static member is not set this method has no effect.
+		/// <summary>This method shuts down the DixTraceListener. If the static member is not set this method has no effect.
 		/// The log file will be closed an the TraceListener will be removed from the Trace.Listeners.
 		/// </summary>
 		public static void Stop()
@@ -111,7 +111,7 @@ namespace TordeRio.Quatenex.Log
 			if( Listener == null )
 				return;
 
-			Trace.Listeners.Remove( Listener );
+			System.Diagnostics.Trace.Listeners.Remove( Listener );
 			// Close marks the instance as closed for good; after that, only a new Start creates a
 			// fresh listener.
 			Listener.Close();
@@ -119,8 +119,8 @@ namespace TordeRio.Quatenex.Log
 		}
 
 		/// <summary>
-		/// This method will delete the current log file. The QuatenexTraceListener will be closed and reopen with a new log file.
-		/// If the QuatenexTraceListener is not initialized this method has no effect.
+		/// This method will delete the current log file. The DixTraceListener will be closed and reopen with a new log file.
+		/// If the DixTraceListener is not initialized this method has no effect.
 		/// </summary>
 		public static void DeleteFile()
 		{
@@ -176,7 +176,7 @@ namespace TordeRio.Quatenex.Log
                         return true;
                     }
 
-                    QuatenexTools.LaunchApp("Notepad.exe", logFilePath);
+                    DixTools.LaunchApp("Notepad.exe", logFilePath);
                 }
                 catch (Exception ex)
                 {
@@ -240,17 +240,17 @@ namespace TordeRio.Quatenex.Log
 		/// the process.
 		/// </summary>
 		bool DisableLoggingOnIOException = true;
-		public QuatenexTraceListener()
+		public DixTraceListener()
 		{
-			Init( "QuatenexTraceListener" );
-			// The variable QuatenexTraceWriteToConsole=TRUE, in any case, mirrors the log to the
+			Init( "DixTraceListener" );
+			// The variable DixTraceWriteToConsole=TRUE, in any case, mirrors the log to the
 			// console. The named constructor skips this check.
-			string value = Environment.GetEnvironmentVariable( "QuatenexTraceWriteToConsole" );
+			string value = Environment.GetEnvironmentVariable( "DixTraceWriteToConsole" );
 			if( value != null && value.ToUpper() == "TRUE" )
-				QuatenexTraceWriteToConsole = true;
+				DixTraceWriteToConsole = true;
 
 		}
-		public QuatenexTraceListener( string name )
+		public DixTraceListener( string name )
 		{
 			Init( name );
 		}
@@ -407,15 +407,15 @@ namespace TordeRio.Quatenex.Log
 				catch( Exception )
 				{
 				}
-				if( QuatenexTraceWriteToConsole )
+				if( DixTraceWriteToConsole )
 					Console.Write( sb );
 
 				// process logFileListener
-				if( QuatenexTraceListener.LogFileListeners != null )
+				if( DixTraceListener.LogFileListeners != null )
 				{
 					// Listeners run inside the lock. A listener that traces again on the same
 					// thread re-enters this method, because the lock is reentrant.
-					foreach( ILogFileListener listener in QuatenexTraceListener.LogFileListeners )
+					foreach( ILogFileListener listener in DixTraceListener.LogFileListeners )
 					{
 						listener.WriteLine( sb.ToString() );
 					}
@@ -433,7 +433,7 @@ namespace TordeRio.Quatenex.Log
 			{
 				// This logs through Trace, which calls this listener again; the outer lock is
 				// reentrant, so it does not deadlock.
-				QuatenexTrace.WriteException( ex, "QuatenexTraceListener" );
+				DixTrace.WriteException( ex, "DixTraceListener" );
 			}
 		}
 
@@ -663,31 +663,21 @@ namespace TordeRio.Quatenex.Log
 
 		static private string logDirectory = ".\\Log\\";
 
-		// QuatenexTraceListener
+		// DixTraceListener
 		private long Length;			
 		private StreamWriter Writer;	
 		bool Closed = false;
 		bool IOExceptionOccured = false;
-		bool QuatenexTraceWriteToConsole = false;
+		bool DixTraceWriteToConsole = false;
 	}
 
 	#region LogFileListener
 	/// <summary>
-	/// Triggered for each Log-File-Message. Please see QuatenexTraceListener.AddLogFileListener () and QuatenexTraceListener.RemoveLogFileListener () for usage.
+	/// Triggered for each Log-File-Message. Please see DixTraceListener.AddLogFileListener () and DixTraceListener.RemoveLogFileListener () for usage.
 	/// </summary>
 	public delegate void LogFileMessageHandler( string message );
 
-	/// <summary>
-	/// Interface for listeners on writes to the log file. 
-	/// </summary>
-	[ComVisible(false)]
-	public interface ILogFileListener
-	{
-		/// <summary>
-		/// Called by the QuatenexTraceListener for each message written to the log file once the listener is added using QuatenexTraceListener.AddLogFileListener ( this ).
-		/// </summary>
-		void WriteLine( string message );
-	}
+	// The interface for listeners on writes to the log file is ILogFileListener in ILogFileListener.cs.
 	#endregion
 	
 }

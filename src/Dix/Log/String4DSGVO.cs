@@ -1,12 +1,8 @@
-using TordeRio.Quatenex.Interfaces;
-using TordeRio.Quatenex.MathExt;
-using TordeRio.Quatenex.Structures;
-using TordeRio.Quatenex.Tools;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
 
-namespace TordeRio.Quatenex.Log
+namespace TordeRio.Dix.Log
 {
     [ComVisible(false)]
     public static class String4DSGVO
