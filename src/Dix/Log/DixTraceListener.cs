@@ -586,8 +586,8 @@ namespace TordeRio.Dix.Log
 				// This path shows a dialog from whatever thread was logging and then ends the
 				// process with exit code -9876.
 				MessageBox.Show( string.Format( "{0}\n{1}", ex.Message, LogDirectory ), "ERROR" );
-				Application.Exit();
-				Application.ExitThread();
+				System.Windows.Forms.Application.Exit();
+				System.Windows.Forms.Application.ExitThread();
 				Environment.Exit( -9876 );
 			}
 		}

@@ -58,5 +58,13 @@ namespace TordeRio.Dix.Tools
         {
             return Environment.Is64BitOperatingSystem;
         }
+
+        /// <summary>
+        /// Starts a program with the given arguments (e.g. an editor for a file).
+        /// </summary>
+        public static void LaunchApp(string fileName, string arguments)
+        {
+            Process.Start(fileName, arguments);
+        }
     }
 }
