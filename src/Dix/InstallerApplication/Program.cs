@@ -2,6 +2,9 @@ using System;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Diagnostics;
+using System.IO;
+using TordeRio.Dix.Log;
+using TordeRio.Dix.Tools;
 
 [assembly: AssemblyVersion("2.0" + InstallerBuildConstants.Build)]
 [assembly: AssemblyTitle("TelveRix")]
@@ -25,6 +28,7 @@ namespace TordeRio.Dix.InstallerApplication
         {
             TelveRixCommandLine commandLine = new TelveRixCommandLine();
             commandLine.Parse(args);
+            StartLogging(commandLine);
             Trace.WriteLine("TelveRix " + Assembly.GetExecutingAssembly().GetName().Version + " started: " + string.Join(" ", args), "TelveRix");
 
             if (commandLine.testTelveRixReturnCode.OptionAvailable)
@@ -32,6 +36,27 @@ namespace TordeRio.Dix.InstallerApplication
                 return int.Parse(commandLine.testTelveRixReturnCode.Parameter);
             }
             return 0;
+        }
+
+        /// <summary>
+        /// Starts the trace log file &lt;folder&gt;/TelveRix&lt;yyyy.MM.dd&gt;.log in the -loggingfolder folder,
+        /// else in the installer's logging folder; then tells the special classes that logging runs.
+        /// </summary>
+        private static void StartLogging(TelveRixCommandLine commandLine)
+        {
+            string loggingFolder = commandLine.loggingFolderOption.Parameter;
+            if (loggingFolder.Length == 0)
+            {
+                // Until Globals (SpecialDirectoriesBase) builds: the folder its base class gives.
+                // Then: loggingFolder = Globals.Directories.GetInstallLoggingDirectory("TelveRix");
+                loggingFolder = Path.Combine(Path.GetTempPath(), "TelveRix");
+            }
+            DixTraceListener.LogDirectory = DixTools.AppendDirectorySeparator(loggingFolder);
+            DixTraceListener.LogFilePrefix = "TelveRix";
+            DixTraceListener.Start();
+            // Until Globals builds, the hooks are not called. Then:
+            // Globals.Directories.InstallerStartedAndLoggingInitialized();
+            // Globals.SpecialInstaller.InstallerStartedAndLoggingInitialized();
         }
     }
 }
