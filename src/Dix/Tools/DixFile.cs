@@ -32,6 +32,14 @@ namespace TordeRio.Dix.Tools
             File.WriteAllBytes(file, data);
         }
 
+        public static void SaveToFile(Stream data, string file)
+        {
+            using (FileStream fs = File.Create(file))
+            {
+                data.CopyTo(fs);
+            }
+        }
+
         public static void Copy(string sourceFile, string destinationFile)
         {
             DixDirectory.Create(Path.GetDirectoryName(Path.GetFullPath(destinationFile)));

@@ -5,11 +5,11 @@ using System.Windows.Forms;
 using System.IO;
 using System.Reflection;
 
-namespace TordeRio.Quatenex.Tools
+namespace TordeRio.Dix.Tools
 {
 	// Get embedded resources of the calling assembly
 	[ComVisible(false)]
-		public class QuatenexResources
+		public class DixResources
 	{
 
 		/// <summary>
@@ -52,7 +52,7 @@ namespace TordeRio.Quatenex.Tools
 		{
 
 			Assembly me = Assembly.GetCallingAssembly();
-			return QuatenexResources.GetResourceAsString(me.GetManifestResourceStream(resname));
+			return DixResources.GetResourceAsString(me.GetManifestResourceStream(resname));
 
 		}
 		/// <summary>
@@ -63,7 +63,7 @@ namespace TordeRio.Quatenex.Tools
 		{
 
 			Assembly me = Assembly.GetAssembly(typeof(T));
-			return QuatenexResources.GetResourceAsString(me.GetManifestResourceStream(typeof(T).Namespace + @"." + resname));
+			return DixResources.GetResourceAsString(me.GetManifestResourceStream(typeof(T).Namespace + @"." + resname));
 
 		}
 		static public String GetResourceAsString(Stream ResourceStream)
@@ -123,13 +123,13 @@ namespace TordeRio.Quatenex.Tools
 			String filename = names[names.Length-2] + "."+ names[names.Length-1];
 
 
-			String resourcefile = QuatenexTools.AppendDirectorySeparator(directory) + filename;
+			String resourcefile = DixTools.AppendDirectorySeparator(directory) + filename;
 			// The directory is created before the save, so the destination folder need not exist
 			// yet.
-			QuatenexDirectory.Create(directory);
+			DixDirectory.Create(directory);
 			
 
-			QuatenexFile.SaveToFile(str , resourcefile);
+			DixFile.SaveToFile(str , resourcefile);
 
 			return resourcefile;
 

@@ -1,0 +1,21 @@
+using TordeRio.Dix.InstallerApplication.Component.Text;
+
+namespace TordeRio.Dix.InstallerApplication
+{
+    /// <summary>
+    /// Shortcuts of the TelveRix application component.
+    /// </summary>
+    class DIX
+    {
+        /// <summary>
+        /// shortcut to the texts of the TelveRix application
+        /// </summary>
+        internal static DixTextTelveRixApplicationRoot Text
+        {
+            get
+            {
+                return DixTextTelveRixApplicationRoot.StaticInstance;
+            }
+        }
+    } // class
+} // NameSpace
