@@ -2,6 +2,7 @@ using System;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Diagnostics;
+using TordeRio.Dix.InstallerApplication.Component.Text;
 
 [assembly: AssemblyVersion("2.0" + InstallerBuildConstants.Build)]
 [assembly: AssemblyTitle("TelveRix")]
@@ -25,6 +26,7 @@ namespace TordeRio.Dix.InstallerApplication
         {
             TelveRixCommandLine commandLine = new TelveRixCommandLine();
             commandLine.Parse(args);
+            EmbeddedResourceTextStore.SelectLanguage(commandLine.languageOption.Parameter);
             Trace.WriteLine("TelveRix " + Assembly.GetExecutingAssembly().GetName().Version + " started: " + string.Join(" ", args), "TelveRix");
 
             if (commandLine.testTelveRixReturnCode.OptionAvailable)

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Globalization;
 using System.Threading;
 using System.Xml.Linq;
+using TordeRio.Dix.InstallerApplication.Languages;
 using TordeRio.Dix.Interfaces.Language;
 using TordeRio.Dix.Tools;
 
@@ -38,6 +39,28 @@ namespace TordeRio.Dix.InstallerApplication.Component.Text
             {
                 CurrentLanguageMnemonic = "en";
             }
+        }
+        //*******************************************************************
+        /// <summary>
+        /// -language: a language of DixLanguageTable becomes the thread's culture, so a later
+        /// SelectLanguageFromCurrentCulture (as SMDixDeinstaller calls) keeps it; an empty or
+        /// unknown mnemonic leaves the culture as it is.
+        /// </summary>
+        static public void SelectLanguage(string mnemonic)
+        {
+            DixLanguageInfo language = new DixLanguageTable().GetLanguageInfo(mnemonic);
+            if (language != null)
+            {
+                try
+                {
+                    Thread.CurrentThread.CurrentCulture = new CultureInfo(language.Mnemonic);
+                }
+                catch (CultureNotFoundException)
+                {
+                    Trace.WriteLine("No culture for language " + language.Name, "TelveRix");
+                }
+            }
+            SelectLanguageFromCurrentCulture();
         }
         //*******************************************************************
         string GetTextFileResourceName(string mnemonic)
