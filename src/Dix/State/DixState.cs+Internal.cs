@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using TordeRio.Dix.Helper;
 using TordeRio.Dix.Interfaces.State;
 using TordeRio.Dix.Log;
 using TordeRio.Dix.Tools;

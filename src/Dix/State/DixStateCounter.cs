@@ -103,7 +103,7 @@ namespace TordeRio.Dix.State
 		/// </summary>
 		private void Tick()
 		{
-			if (Direction== CountDirection.CountUp) 
+			if (Direction== CountDirection.Up) 
 			{
 				Value += Increment;
 

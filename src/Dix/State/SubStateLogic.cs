@@ -2,8 +2,6 @@ namespace TordeRio.Dix.State
 {
     using System.Linq;
     using System.Runtime.InteropServices;
-    using TordeRio.Dix.Interfaces.Tools.CS_Wrapper;
-    using TordeRio.Dix.Tools.Wrapper;
 
     /// <summary>
     /// This class handles the logic for Substates.

@@ -2,12 +2,10 @@ using System;
 using System.Diagnostics;
 using System.Windows.Forms;
 using System.IO;
-using TordeRio.Dix.Class;
 using TordeRio.Dix.Application;
 using TordeRio.Dix.Tools.Installer.Registry;
 using TordeRio.TelveRix;
 using TordeRio.TelveRix.Info;
-using TordeRio.TelveRix.Navigation;
 using TordeRio.Dix.Interfaces;
 using TordeRio.Dix.InstallerApplication.Component.Text;
 using TordeRio.Dix.InstallerApplication.Component.Errors;
@@ -81,7 +79,7 @@ namespace TordeRio.Dix.InstallerApplication.Deinstaller
 
 		public bool IsCoreApplication()
 		{
-			return (ApplicationName == DixApplicationNames.CoreApplication);
+			return string.Equals(ApplicationName, DixApplicationNames.CoreApplication, StringComparison.OrdinalIgnoreCase);
 		}
 
 		public ApplicationDeinstallInfo()
@@ -105,7 +103,7 @@ namespace TordeRio.Dix.InstallerApplication.Deinstaller
 			ci.ReadOnly = false;
 
 			cis.Add(ci = new DataGridColumnInfo());
-			if (mode == DeinstallerMode.DeinstallApplications)
+			if (mode == DeinstallerMode.Deinstall)
 			{
 				ci.Key = DisplayNameKey;
 				ci.Caption = DIX.Text.Data.ApplicationGridCaption;
@@ -119,7 +117,7 @@ namespace TordeRio.Dix.InstallerApplication.Deinstaller
 			ci.Width = 205;
 
 			cis.Add(ci = new DataGridColumnInfo());
-			if (mode == DeinstallerMode.DeinstallApplications)
+			if (mode == DeinstallerMode.Deinstall)
 			{
 				ci.Key = InstalledVersionKey;
 			}

@@ -12,19 +12,12 @@ using TordeRio.Dix.Interfaces.License;
 using TordeRio.Dix.Tools;
 using TordeRio.Dix.Tools.Installer.Registry;
 using TordeRio.Dix.Tools.DataGrid;
-using TordeRio.Dix.Tools.Dialog;
-using TordeRio.Dix.Tools.Installer.Dialog;
-using TordeRio.Dix.Tools.Installer.Forms;
 using TordeRio.Dix.Application;
 using TordeRio.TelveRix.Info;
 using TordeRio.Dix.Data;
-using TordeRio.Dix.Data.CIS;
-using TordeRio.Dix.License;
-using TordeRio.Dix.Diag.User;
 using TordeRio.Dix.InstallerApplication;
 using TordeRio.Dix.InstallerApplication.Installer;
 using TordeRio.Dix.InstallerApplication.Tools;
-using TordeRio.Dix.InstallerApplication.Class;
 using TordeRio.Dix.InstallerApplication.Registry;
 using TordeRio.Dix.InstallerApplication.Data;
 using TordeRio.Dix.InstallerApplication.Component.Errors;
@@ -207,7 +200,7 @@ namespace TordeRio.Dix.InstallerApplication.Deinstaller
 			
 			// Removing the core application also removes the shared autostart, the folder and the
 			// registry state that the other applications rely on.
-			if (app.ApplicationName == DixApplicationNames.CoreApplication)
+			if (app.IsCoreApplication())
 			{
 				CheckAutostartDeinstall();
 				DeinstallCleanupProgramFilesDirectory();
@@ -226,11 +219,11 @@ namespace TordeRio.Dix.InstallerApplication.Deinstaller
 			{
 				return 0;
 			}
-			if (a1.ApplicationName == DixApplicationNames.CoreApplication)
+			if (a1.IsCoreApplication())
 			{
 				return 1;
 			}
-			if (a2.ApplicationName == DixApplicationNames.CoreApplication)
+			if (a2.IsCoreApplication())
 			{
 				return -1;
 			}

@@ -5,7 +5,6 @@ using TordeRio.Dix.Interfaces.TestProcedure;
 
 namespace TordeRio.Dix.Interfaces.State
 {
-    using TordeRio.Dix.Interfaces.Result;
 
     /// <summary>
     /// Arguments used for update a DixState.

@@ -4,10 +4,7 @@ using TordeRio.Dix.Interfaces.State;
 namespace TordeRio.Dix.State.Component
 {
     using TordeRio.Dix.Interfaces.Application;
-    using TordeRio.Dix.Interfaces.Tools;
-    using TordeRio.Dix.Interfaces.Tools.CS_Wrapper;
     using TordeRio.Dix.Microkernel;
-    using TordeRio.Dix.Settings.Infra;
 
     /// <summary>
     /// Accesspoint for every object of DixState.

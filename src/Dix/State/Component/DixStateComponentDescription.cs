@@ -1,7 +1,6 @@
 using System;
 using TordeRio.Dix.Component;
 using TordeRio.Dix.Interfaces.Component;
-using TordeRio.Dix.Interfaces.Tools;
 
 namespace TordeRio.Dix.State.Component
 {

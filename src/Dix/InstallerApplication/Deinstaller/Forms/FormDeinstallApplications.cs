@@ -1,7 +1,6 @@
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using TordeRio.Dix.InstallerApplication.Deinstaller.States;
-using TordeRio.Dix.Interfaces.Tools;
 
 namespace TordeRio.Dix.InstallerApplication.Deinstaller.Forms
 {

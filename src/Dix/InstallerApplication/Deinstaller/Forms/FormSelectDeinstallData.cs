@@ -6,7 +6,6 @@ using System.Net.NetworkInformation;
 using TordeRio.Dix.Data;
 using TordeRio.Dix.InstallerApplication.Deinstaller.States;
 using TordeRio.Dix.Interfaces.State;
-using TordeRio.Dix.Interfaces.Tools;
 using TordeRio.Dix.Tools.DataGrid;
 
 namespace TordeRio.Dix.InstallerApplication.Deinstaller.Forms

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Windows.Forms;
-using TordeRio.Class;
 using TordeRio.Dix.Interfaces;
 using TordeRio.Dix.Interfaces.Application;
 using TordeRio.Dix.Interfaces.Installer;
@@ -16,7 +15,6 @@ using TordeRio.Dix.InstallerApplication.Installer;
 using TordeRio.Dix.InstallerApplication.Tools;
 using TordeRio.Dix.InstallerApplication.Data;
 using TordeRio.Dix.InstallerApplication.Component.Errors;
-using Forms = TordeRio.Dix.Tools.Installer.Forms;
 using TordeRio.Dix.InstallerApplication.Deinstaller;
 
 
@@ -72,11 +70,11 @@ namespace TordeRio.Dix.InstallerApplication.Deinstaller.States
 			{
 				return 0;
 			}
-			if (a1.ApplicationName == DixApplicationNames.CoreApplication)
+			if (a1.IsCoreApplication())
 			{
 				return -1;
 			}
-			if (a2.ApplicationName == DixApplicationNames.CoreApplication)
+			if (a2.IsCoreApplication())
 			{
 				return 1;
 			}
@@ -124,7 +122,7 @@ namespace TordeRio.Dix.InstallerApplication.Deinstaller.States
 					}
 				}
 				// This package is never listed, whatever its registry state.
-				if (appName == "XDS")
+				if (string.Equals(appName, "XDS", StringComparison.OrdinalIgnoreCase))
 				{
 					isVisibleAndInstalled = false;
 				}

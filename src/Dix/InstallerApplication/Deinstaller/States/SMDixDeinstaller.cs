@@ -1,4 +1,3 @@
-using TordeRio.Class;
 using TordeRio.Dix.Interfaces;
 using TordeRio.Dix.Interfaces.Application;
 using TordeRio.Dix.Interfaces.Installer;
@@ -12,7 +11,6 @@ using TordeRio.Dix.InstallerApplication.Data;
 using TordeRio.Dix.InstallerApplication.Component.Text;
 using TordeRio.Dix.InstallerApplication.Component.Errors;
 using TordeRio.Dix.InstallerApplication.Installer;
-using TordeRio.Dix.InstallerApplication.Data.Strings;
 using TordeRio.Dix.InstallerApplication.Deinstaller.States;
 
 

@@ -21,7 +21,7 @@ namespace TordeRio.Dix.InstallerApplication.Deinstaller.States
     public  StateCloseAllDixApplications(DeinstallerData data)
     {
       this.data = data;
-      ActiveForm = typeof(TordeRio.Dix.InstallerApplication.Forms.FormMessage);
+      ActiveForm = typeof(TordeRio.Dix.InstallerApplication.Deinstaller.Forms.FormMessage);
     }
 
     /// <summary>

@@ -1,6 +1,5 @@
 using TordeRio.Dix.Data;
 using TordeRio.Dix.Interfaces.State;
-using TordeRio.Dix.Interfaces.Tools;
 using TordeRio.Dix.InstallerApplication.Deinstaller.Forms;
 using TordeRio.Dix.State;
 

@@ -2,12 +2,8 @@ namespace TordeRio.Dix.State.Component.Configuration
 {
     using System;
     using TordeRio.Dix.Interfaces.Application;
-    using TordeRio.Dix.Interfaces.Tools;
     using TordeRio.Dix.Microkernel;
-    using TordeRio.Dix.Settings.Infra;
     using TordeRio.Dix.Tools;
-    using TordeRio.Dix.Tools.CS_Wrapper;
-    using TordeRio.Dix.Tools.Wrapper;
     using Microsoft.Win32;
 
     /// <summary>
