@@ -3,7 +3,6 @@ using System.Text;
 using System.Data;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
-using TordeRio.Dix.Log.Trace;
 using TordeRio.Dix.Interfaces.License;
 using System.Collections.Generic;
 

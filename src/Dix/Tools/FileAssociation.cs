@@ -20,8 +20,8 @@ namespace TordeRio.Dix.Tools
             // association can always be rebuilt.
             try {
                 RegistryKey key = Registry.ClassesRoot;
-                key.DeleteSubKeyTree(extension);
-                key.DeleteSubKeyTree(fileType);
+                key.DeleteSubKeyTree(extension, false);
+                key.DeleteSubKeyTree(fileType, false);
                 key.Flush();
             } catch { }
         }

@@ -53,6 +53,7 @@ namespace TordeRio.Dix.Tools
 
             // Start timing
             this.Start();
+            m_TimeAtNew = m_TimeAtStart;
         }
 
         public bool TraceToList {
@@ -86,8 +87,6 @@ namespace TordeRio.Dix.Tools
             get {
                 long currentTime;
                 QueryPerformanceCounter(out currentTime);
-                // m_TimeAtNew is never assigned in the shown code, so this measures from counter
-                // value 0.
                 return ((double)(currentTime - TimeAtNew)) / Frequency;
             }
         }

@@ -11,7 +11,6 @@ using System.Runtime.InteropServices;
 
 using TordeRio.Dix;
 using TordeRio.Dix.Cryptography;
-using TordeRio.Dix.SystemUtils;
 
 namespace TordeRio.Dix.Tools
 {

@@ -7,7 +7,6 @@ namespace TordeRio.Dix.Tools
 
 	using Interop.IWshRuntimeLibrary;
 	using TordeRio.Dix.Tools;
-	using DixUtilities;
 
 	/// <summary>
 	/// A class for creating shortcuts/shell links.

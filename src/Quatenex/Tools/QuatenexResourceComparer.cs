@@ -4,6 +4,7 @@ using System;
 using System.Collections.Specialized;
 using System.Diagnostics;
 using System.Windows.Forms;
+using TordeRio.Dix.Tools;
 
 
 namespace TordeRio.Quatenex.Tools
@@ -25,7 +26,7 @@ namespace TordeRio.Quatenex.Tools
 
         private String ResourcePath = "";
 
-        public void CompareResourceFile(QuatenexResourceFile ResourceFile , String respath, Version v)
+        public void CompareResourceFile(DixResourceFile ResourceFile , String respath, Version v)
 		{
 			CompareErrors.Clear();
 			try
@@ -54,7 +55,7 @@ namespace TordeRio.Quatenex.Tools
 
 				if(v != ResourceFile.Version)
 				{
-					ReportCompareError("The Version of the Resources in the resource file: " + ResourceFile.Version.ToString() + "differs to expected version: " + v.ToString());
+					ReportCompareError("The Version of the Resources in the resource file: " + ResourceFile.Version.ToString() + " differs to expected version: " + v.ToString());
 				}
 
 				foreach (String s in ResNames)   
@@ -75,7 +76,7 @@ namespace TordeRio.Quatenex.Tools
 						ReportCompareError("Resource: " + s + @"	Does not have a corresponding File (file does not exist): " + DiskFile );
 						continue;
 					}
-					byte[] DiskFileBytes = QuatenexFile.GetAsBytes(DiskFile);
+					byte[] DiskFileBytes = DixFile.GetAsBytes(DiskFile);
 					if(DiskFileBytes.Length != Bytes.Length)
 					{
 						ReportCompareError("Resource: " + s + @" (len=" +Bytes.Length.ToString() + @")	differs to corresponding File in length: " + DiskFile + @"(len=" + DiskFileBytes.Length.ToString() + ")");
@@ -113,8 +114,8 @@ namespace TordeRio.Quatenex.Tools
 				if(CompareErrors.Count==0)
 					ReportCompareError("All resources are equal to the corresponding files!");
 				String TempFile = @"c:\temp\CompareErrors.txt";
-				QuatenexFile.SaveToFile(this.CompareErrors , TempFile);
-				QuatenexTools.LaunchApp("notepad" , TempFile);
+				DixFile.SaveToFile(this.CompareErrors , TempFile);
+				Launch.App("notepad" , TempFile);
 			}
 			catch (Exception e)
 			{

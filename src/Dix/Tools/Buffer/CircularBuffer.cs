@@ -121,11 +121,6 @@ namespace TordeRio.Dix.Tools.Buffer
                 if (tsTo > maxTsHistoryForwards)
                     tsTo = maxTsHistoryForwards;
 
-                // Clamping both ends into the held window makes a range that lies entirely in the
-                // past collapse to a single edge value instead of coming back empty.
-                if (tsTo < maxTsHistoryBackwards)
-                    tsTo = maxTsHistoryBackwards;
-
                 if (tsFrom > maxTsHistoryForwards)
                     tsFrom = maxTsHistoryForwards;
 

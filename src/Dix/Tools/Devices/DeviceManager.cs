@@ -1,6 +1,5 @@
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using TordeRio.Dix.Tools.ThreadSafe;
 
 namespace TordeRio.Dix.Tools.Devices
 {

@@ -2,9 +2,9 @@ using System;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using TordeRio.Quatenex.Interfaces.ApplicationWindow;
+using TordeRio.Dix.Interfaces.ApplicationWindow;
 
-namespace TordeRio.Quatenex.Tools.Devices
+namespace TordeRio.Dix.Tools.Devices
 {
     /// <summary>
     /// VendorId and ProductId are 0 when the device name has no readable VID_ or PID_ part.
@@ -42,7 +42,6 @@ namespace TordeRio.Quatenex.Tools.Devices
             if (hooks != null)
             {
                 hooks.AddApplicationWindowMessageChecker(detector);
-                detector.RegisterDeviceNotification(handle);
             }
         }
 

@@ -2,9 +2,9 @@ using System;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using TordeRio.Quatenex.Interfaces.ApplicationWindow;
+using TordeRio.Dix.Interfaces.ApplicationWindow;
 
-namespace TordeRio.Quatenex.Tools.Devices
+namespace TordeRio.Dix.Tools.Devices
 {
     class DeviceChangeDetectorIntern : IMessageFilter, IApplicationWindowMessageChecker
     {
@@ -92,7 +92,7 @@ namespace TordeRio.Quatenex.Tools.Devices
                 catch (System.Exception ex)
                 {
                     Trace.WriteLine("Error converting vid: " + s, "DeviceChangeDetector"); 
-                    QuatenexTrace.WriteException(ex, "DeviceChangeDetector");
+                    DixTrace.WriteException(ex, "DeviceChangeDetector");
 
                 }
 
@@ -109,7 +109,7 @@ namespace TordeRio.Quatenex.Tools.Devices
                 catch (System.Exception ex)
                 {
                     Trace.WriteLine("Error converting pid: " + s, "DeviceChangeDetector");
-                    QuatenexTrace.WriteException(ex, "DeviceChangeDetector");
+                    DixTrace.WriteException(ex, "DeviceChangeDetector");
                 }
             }
 
