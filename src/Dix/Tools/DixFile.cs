@@ -32,6 +32,11 @@ namespace TordeRio.Dix.Tools
             File.WriteAllBytes(file, data);
         }
 
+        public static void SaveToFile(System.Collections.Specialized.StringCollection lines, string file)
+        {
+            File.WriteAllLines(file, System.Linq.Enumerable.Cast<string>(lines));
+        }
+
         public static void Copy(string sourceFile, string destinationFile)
         {
             DixDirectory.Create(Path.GetDirectoryName(Path.GetFullPath(destinationFile)));

@@ -8,8 +8,8 @@ using System.Xml.Linq;
 namespace TordeRio.Dix.Cryptography.DsaSignature
 {
     /// <summary>
-    /// Verify side of DixDsaSignature: checks the Signature element (Hash, SignatureValue) that
-    /// SignDSAXml appends, against the public key file written by CreateDsaKeys.
+    /// Verify side of DixDsaSignature: checks the SignatureValue that SignDSAXml appends against the
+    /// SHA1 hash of the document without its Signature element, with the public key file written by CreateDsaKeys.
     /// </summary>
     [System.Runtime.InteropServices.ComVisible(false)]
     public class DixDsaSignatureVerifier
@@ -44,10 +44,6 @@ namespace TordeRio.Dix.Cryptography.DsaSignature
             XElement unsigned = new XElement(xe);
             unsigned.Element("Signature").Remove();
             byte[] hash = new SHA1CryptoServiceProvider().ComputeHash(Encoding.UTF8.GetBytes(SaveXmlToString(unsigned)));
-            if (Convert.ToBase64String(hash) != sigelm.Element("Hash").Value)
-            {
-                return false;
-            }
 
             AsnKeyParser keyParser = new AsnKeyParser(publicKeyFile);
             DSACryptoServiceProvider key = new DSACryptoServiceProvider();
