@@ -1,6 +1,7 @@
 // Stand-in for the Windows Script Host interop types (Interop.IWshRuntimeLibrary) that ShellLink calls.
 // No interop assembly is available, so the members are passed late-bound to the "WScript.Shell" COM
-// object; where that object does not exist (not Windows) creating WshShellClass throws PlatformNotSupportedException.
+// object. Creating WshShellClass fails where there is no such object (Windows without WSH:
+// PlatformNotSupportedException; Mono: Type.GetTypeFromProgID throws NotImplementedException).
 using System;
 using System.Reflection;
 
