@@ -190,7 +190,7 @@ namespace TelveRix.Tests
         [Fact]
         public void RegToolWritesAndReadsByValuePath()
         {
-            string key = @"Software\TelveRixTests\RegTool" + Guid.NewGuid().ToString("N");
+            string key = @"Software\TelveRixRegToolTest" + Guid.NewGuid().ToString("N");
             string path = @"HKEY_CURRENT_USER\" + key;
             try
             {
