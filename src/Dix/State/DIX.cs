@@ -2,7 +2,7 @@ using TordeRio.Dix.Interfaces.Application;
 using TordeRio.Dix.Interfaces.Language;
 using TordeRio.Dix.Log;
 using TordeRio.Dix.Microkernel;
-using TordeRio.Dix.State.Component;
+using TordeRio.Dix.Interfaces.Component;
 using TordeRio.Dix.State.Component.Configuration;
 
 namespace TordeRio.Dix.State
@@ -22,9 +22,12 @@ namespace TordeRio.Dix.State
             get { return DixStateConfiguration.Singleton; }
         }
 
-        public static DixStateComponent Component
+        /// <summary>
+        /// Null until the component framework (DixComponent, DixStateComponent) builds.
+        /// </summary>
+        public static IDixComponent Component
         {
-            get { return DixStateComponent.Singleton; }
+            get { return null; }
         }
 
         public static IDixText TextStore
