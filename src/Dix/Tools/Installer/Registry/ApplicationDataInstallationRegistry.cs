@@ -1,13 +1,13 @@
 using System;
 using System.Diagnostics;
 using Microsoft.Win32;
-using TordeRio.Quatenex.Tools.Installer.Registry;
+using TordeRio.Dix.Tools.Installer.Registry;
 
-namespace TordeRio.Quatenex.Tools.Installer.Registry
+namespace TordeRio.Dix.Tools.Installer.Registry
 {
     /// <summary>
     /// Data package record of one application, stored in applicationName\DataInstallation below the
-    /// Quatenex key in HKLM. Handles are opened lazily and cached until Close, and they reopen on
+    /// Dix key in HKLM. Handles are opened lazily and cached until Close, and they reopen on
     /// next use.
     /// </summary>
     [System.Runtime.InteropServices.ComVisible(false)]
@@ -48,7 +48,7 @@ namespace TordeRio.Quatenex.Tools.Installer.Registry
         {
             get
             {
-                return QuatenexTools.AppendDirectorySeparator(@"SOFTWARE\TordeRio\Quatenex")
+                return DixTools.AppendDirectorySeparator(@"SOFTWARE\TordeRio\Dix")
                     + applicationName + @"\DataInstallation";
             }
         }

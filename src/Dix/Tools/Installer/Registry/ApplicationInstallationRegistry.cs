@@ -5,11 +5,11 @@ using Microsoft.Win32;
 
 #pragma warning disable 1591
 
-namespace TordeRio.Quatenex.Tools.Installer.Registry
+namespace TordeRio.Dix.Tools.Installer.Registry
 {
 	/// <summary>
 	/// Installation record of one application, stored in applicationName\Installation below the
-	/// Quatenex key in HKLM. Reads never create the key; writes do. Handles are cached until Close.
+	/// Dix key in HKLM. Reads never create the key; writes do. Handles are cached until Close.
 	/// </summary>
 	[System.Runtime.InteropServices.ComVisible(false)]
 	public class ApplicationInstallationRegistry
@@ -68,7 +68,7 @@ namespace TordeRio.Quatenex.Tools.Installer.Registry
 		{
 			get
 			{
-                return  QuatenexTools.AppendDirectorySeparator(@"SOFTWARE\TordeRio\Quatenex") 
+                return  DixTools.AppendDirectorySeparator(@"SOFTWARE\TordeRio\Dix") 
 						+ applicationName + @"\Installation";
 			}
 		}
