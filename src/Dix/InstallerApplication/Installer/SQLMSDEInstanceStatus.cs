@@ -59,7 +59,7 @@ namespace TordeRio.Dix.InstallerApplication.Installer
 		private SQLInstanceInfo GetInstanceInfoFromRegistry()
 		{
 			string instanceKey = string.Format(@"SOFTWARE\Microsoft\Microsoft SQL Server\{0}", InstanceName.ToUpper());
-			RegistryKey key = Registry.LocalMachine.OpenSubKey(instanceKey, false);
+			RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(instanceKey, false);
             
 			if (key == null)
 			{

@@ -1,5 +1,3 @@
-using TordeRio.Dix.InstallerApplication.Resources;
-
 namespace TordeRio.Dix.InstallerApplication.States
 {
     /// <summary>

@@ -5,7 +5,7 @@ namespace TordeRio.Dix.InstallerApplication.Special.ApplicationData
     using TordeRio.TelveRix;
     using TordeRio.Dix.InstallerApplication.Data;
     using TordeRio.Dix.InstallerApplication.States;
-    using DIX = TordeRio.Dix.DIX;
+    using DIX = TordeRio.Dix.InstallerApplication.DIX;
     using TordeRio.Dix.Tools;
     using TordeRio.Dix.Tools.Installer.Registry;
 
@@ -53,7 +53,7 @@ namespace TordeRio.Dix.InstallerApplication.Special.ApplicationData
             if (! customParameters.ContainsKey(keyApplicationName))
             {
                 Trace.WriteLine("ApplicationDataInstaller missing ApplicationName= in CustomParameters", this.Name);
-                return 268529741;
+                return 0x10017052;
             }
 
             string applicationName = customParameters[keyApplicationName];
@@ -63,7 +63,7 @@ namespace TordeRio.Dix.InstallerApplication.Special.ApplicationData
             if (!customParameters.ContainsKey(keyDataVersion))
             {
                 Trace.WriteLine("ApplicationDataInstaller missing DataVersion= in CustomParameters", this.Name);
-                return 268529744;
+                return 0x10017055;
             }
 
             string dataVersion = customParameters[keyDataVersion];
@@ -79,7 +79,7 @@ namespace TordeRio.Dix.InstallerApplication.Special.ApplicationData
             if (string.IsNullOrEmpty(applicationName))
             {
                 Trace.WriteLine("ApplicationDataInstaller ApplicationName is empty", this.Name);
-                return 268529742;
+                return 0x10017053;
             }
 
             string subDirectory = TordeRio.Dix.Tools.DixDirectories.GetApplicationDataSubDirectory(applicationName);
@@ -109,7 +109,7 @@ namespace TordeRio.Dix.InstallerApplication.Special.ApplicationData
             if (!Directory.Exists(dataSourceDirectory))
             {
                 Trace.WriteLine("ApplicationDataInstaller DataSourceDirectory does not exist: " + dataSourceDirectory, this.Name);
-                return 268529743;
+                return 0x10017054;
             }
 
             Trace.WriteLine("ApplicationDataInstaller DataSourceDirectory exists: " + dataSourceDirectory, this.Name);

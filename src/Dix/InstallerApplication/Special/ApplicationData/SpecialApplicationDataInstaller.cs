@@ -1,6 +1,7 @@
 using TordeRio.Dix.InstallerApplication.Data;
 using TordeRio.Dix.InstallerApplication.States;
 using TordeRio.Dix.Tools;
+using TordeRio.TelveRix;
 using TordeRio.Dix.Tools.Installer.Registry;
 using System.Diagnostics;
 using System.IO;

@@ -28,7 +28,7 @@ namespace TordeRio.Dix.InstallerApplication.Special.CustomInstaller
         {
             // Writing under HKLM needs administrative rights; otherwise the open or the writes
             // throw.
-            using (RegistryKey unistallKey = Registry.LocalMachine.OpenSubKey(UninstallRegKeyPath, true))
+            using (RegistryKey unistallKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(UninstallRegKeyPath, true))
             {
                 if (unistallKey == null)
                 {
@@ -92,7 +92,7 @@ namespace TordeRio.Dix.InstallerApplication.Special.CustomInstaller
 
         public void RemoveFromAppsAndFeatures()
         {
-            using (RegistryKey unistallKey = Registry.LocalMachine.OpenSubKey(UninstallRegKeyPath, true))
+            using (RegistryKey unistallKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(UninstallRegKeyPath, true))
             {
                 if (unistallKey == null)
                 {

@@ -12,6 +12,7 @@ using TordeRio.Dix.Special.JALDANIA;
 
 namespace TordeRio.Dix.InstallerApplication.Special.JALDANIA
 {
+    using Tools = TordeRio.Dix.Tools;
     /// <summary>
     /// Special class implementing the Special Installer interface to control
     /// the generic installer application based on the local user interaction.

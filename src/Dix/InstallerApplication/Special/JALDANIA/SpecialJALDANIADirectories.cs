@@ -8,6 +8,7 @@ using System.IO;
 
 namespace TordeRio.Dix.InstallerApplication.Special.JALDANIA
 {
+    using Tools = TordeRio.Dix.Tools;
     /// <summary>
     /// Special class implementing the Special Directories interface
     /// containing special knowledge about what the JALDANIA company wants
@@ -19,7 +20,7 @@ namespace TordeRio.Dix.InstallerApplication.Special.JALDANIA
         /// Stays Unknown until GetLoggingDirectory first runs; any other value makes later calls
         /// return the stored result, which includes a stored null after failure.
         /// </summary>
-        public LoggingDirStatus LoggingDirStatus = LoggingDirStatus.UnknownLoggingDirStatus;
+        public LoggingDirStatus LoggingDirStatus = LoggingDirStatus.Unknown;
 
 
         /// <summary>
@@ -82,7 +83,7 @@ namespace TordeRio.Dix.InstallerApplication.Special.JALDANIA
             {
                 // The directory is created at most once per instance; a failed attempt is not
                 // retried.
-                if(LoggingDirStatus != LoggingDirStatus.UnknownLoggingDirStatus)
+                if(LoggingDirStatus != LoggingDirStatus.Unknown)
                 {
                     // return buffered value
                     return loggingDir;
@@ -146,7 +147,7 @@ namespace TordeRio.Dix.InstallerApplication.Special.JALDANIA
         {
             // Opened writable under HKLM, which needs administrative rights; a missing key is
             // traced and nothing is written.
-            RegistryKey DixKey = Registry.LocalMachine.OpenSubKey("SOFTWARE\\TordeRio\\Dix", true);
+            RegistryKey DixKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\TordeRio\\Dix", true);
 
             if (DixKey == null)
             {

@@ -1,7 +1,7 @@
 using TordeRio.Dix.InstallerApplication.Data;
 using TordeRio.Dix.InstallerApplication.States;
 using TordeRio.Dix.Tools;
-using TordeRio.Dix.Tools.Configuration.Item.Package;
+using TordeRio.TelveRix;
 using TordeRio.Dix.Tools.Installer.Registry;
 using System.Diagnostics;
 using System.IO;

@@ -1,13 +1,7 @@
 using TordeRio.Dix.Data;
 using TordeRio.Dix.Interfaces;
-using TordeRio.Dix.Utilities.Common;
 using TordeRio.Dix.InstallerApplication.Data;
 using Microsoft.Win32;
-using Ini;
-using TordeRio.Dix.DataAccess.SQLServer;
-using TordeRio.Dix.Assistant.Component.MyMeasure;
-using TordeRio.Dix.Assistant.Data.MyMeasure;
-using TordeRio.Dix.DataAccess;
 using TordeRio.Dix.InstallerApplication.Component;
 using TordeRio.Dix.Configuration.ConfigurationFile;
 using TordeRio.Dix.InstallerApplication.Component.Errors;

@@ -21,7 +21,7 @@ namespace TordeRio.Dix.InstallerApplication.Special.QUAVANIA
         /// Stays Unknown until GetLoggingDirectory first runs; after that the stored result is
         /// returned, including a stored null.
         /// </summary>
-        public LoggingDirStatus LoggingDirStatus = LoggingDirStatus.UnknownLoggingDirStatus;
+        public LoggingDirStatus LoggingDirStatus = LoggingDirStatus.Unknown;
 
 
         /// <summary>
@@ -82,7 +82,7 @@ namespace TordeRio.Dix.InstallerApplication.Special.QUAVANIA
             try
             {
                 // Creation is tried only once; a failed result is kept and not retried.
-                if (LoggingDirStatus != LoggingDirStatus.UnknownLoggingDirStatus)
+                if (LoggingDirStatus != LoggingDirStatus.Unknown)
                 {
                     // return buffered value
                     return loggingDir;
@@ -145,7 +145,7 @@ namespace TordeRio.Dix.InstallerApplication.Special.QUAVANIA
         static public void UpdateInstallDirectoryRegKey(String defaultDir)
         {
             // weil der Key in HKEY_LOCAL_MACHINE vorliegen darf
-            var Dix = Registry.LocalMachine.OpenSubKey("SOFTWARE\\TordeRio\\Dix", true);
+            var Dix = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\TordeRio\\Dix", true);
             // Without the HKLM Dix key nothing is written.
             if (Dix == null)
             {

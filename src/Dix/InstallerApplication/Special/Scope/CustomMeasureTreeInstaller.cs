@@ -1,6 +1,7 @@
 using TordeRio.Dix.InstallerApplication.Data;
 using TordeRio.Dix.InstallerApplication.States;
 using TordeRio.Dix.Tools;
+using TordeRio.TelveRix;
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -9,6 +10,7 @@ using System.Xml.Linq;
 
 namespace TordeRio.Dix.InstallerApplication.Special.Scope
 {
+    using Tools = TordeRio.Dix.Tools;
     /// <summary>
     /// Replaces the MeasureTree folder under the install directory with the bundled Data folder. It
     /// records that folder and the data version in the registry.

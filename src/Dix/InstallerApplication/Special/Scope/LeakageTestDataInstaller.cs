@@ -1,6 +1,7 @@
 using TordeRio.Dix.InstallerApplication.Data;
 using TordeRio.Dix.InstallerApplication.States;
 using TordeRio.Dix.Tools;
+using TordeRio.TelveRix;
 using Microsoft.Win32;
 using System;
 using System.Diagnostics;
@@ -11,6 +12,7 @@ using System.Xml.Linq;
 
 namespace TordeRio.Dix.InstallerApplication.Special.Scope
 {
+    using Tools = TordeRio.Dix.Tools;
     /// <summary>
     /// Special class implementing the Special Installer interface to control
     /// the generic installer application based on the local user interaction.

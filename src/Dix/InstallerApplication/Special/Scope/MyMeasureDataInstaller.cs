@@ -1,6 +1,7 @@
 using TordeRio.Dix.InstallerApplication.Data;
 using TordeRio.Dix.InstallerApplication.States;
 using TordeRio.Dix.Tools;
+using TordeRio.TelveRix;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
