@@ -3,6 +3,7 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Diagnostics;
 using System.IO;
+using TordeRio.Dix.InstallerApplication.Component.Text;
 using TordeRio.Dix.Log;
 using TordeRio.Dix.Tools;
 
@@ -29,6 +30,7 @@ namespace TordeRio.Dix.InstallerApplication
             TelveRixCommandLine commandLine = new TelveRixCommandLine();
             commandLine.Parse(args);
             StartLogging(commandLine);
+            EmbeddedResourceTextStore.SelectLanguage(commandLine.languageOption.Parameter);
             Trace.WriteLine("TelveRix " + Assembly.GetExecutingAssembly().GetName().Version + " started: " + string.Join(" ", args), "TelveRix");
 
             if (commandLine.testTelveRixReturnCode.OptionAvailable)
