@@ -31,9 +31,12 @@ namespace TordeRio.Dix.InstallerApplication.Special
             return DixTools.AppendDirectorySeparator(Path.Combine(root, "TordeRio", "Dix"));
         }
 
+        /// <summary>
+        /// The TelveRix folder in the temp folder.
+        /// </summary>
         public virtual string GetInstallLoggingDirectory(string componentName)
         {
-            return Globals.GetTelveRixTempPath();
+            return DixTools.AppendDirectorySeparator(Path.Combine(Path.GetTempPath(), "TelveRix"));
         }
 
         public virtual int InstallerStartedAndLoggingInitialized()
