@@ -49,16 +49,13 @@ namespace TordeRio.Dix.InstallerApplication
             string loggingFolder = commandLine.loggingFolderOption.Parameter;
             if (loggingFolder.Length == 0)
             {
-                // Until Globals (SpecialDirectoriesBase) builds: the folder its base class gives.
-                // Then: loggingFolder = Globals.Directories.GetInstallLoggingDirectory("TelveRix");
-                loggingFolder = Path.Combine(Path.GetTempPath(), "TelveRix");
+                loggingFolder = Globals.Directories.GetInstallLoggingDirectory("TelveRix");
             }
             DixTraceListener.LogDirectory = DixTools.AppendDirectorySeparator(loggingFolder);
             DixTraceListener.LogFilePrefix = "TelveRix";
             DixTraceListener.Start();
-            // Until Globals builds, the hooks are not called. Then:
-            // Globals.Directories.InstallerStartedAndLoggingInitialized();
-            // Globals.SpecialInstaller.InstallerStartedAndLoggingInitialized();
+            Globals.Directories.InstallerStartedAndLoggingInitialized();
+            Globals.SpecialInstaller.InstallerStartedAndLoggingInitialized();
         }
     }
 }

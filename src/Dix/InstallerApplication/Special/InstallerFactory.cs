@@ -30,7 +30,6 @@ namespace TordeRio.Dix.InstallerApplication.Special
             () => new SpecialInstallerQUAVANIA(),
             () => new CustomMeasureTreeInstaller(),
             () => new LeakageTestDataInstaller(),
-            () => new MyMeasureDataInstaller(),
         };
 
         private static readonly object sync = new object();
