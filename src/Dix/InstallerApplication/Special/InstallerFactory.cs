@@ -19,10 +19,13 @@ namespace TordeRio.Dix.InstallerApplication.Special
     /// </summary>
     internal static class InstallerFactory
     {
+        /// <summary>
+        /// SpecialApplicationDataInstaller stands for its older copy ApplicationDataInstaller (same Name).
+        /// MyMeasureDataInstaller joins when it builds (it needs DIX.Component).
+        /// </summary>
         private static readonly Func<SpecialInstallerBase>[] SpecialInstallers =
         {
             () => new SpecialApplicationDataInstaller(),
-            () => new ApplicationDataInstaller(),
             () => new SpecialInstallerDALLADEX(),
             () => new SpecialInstallerJALDANIA(),
             () => new SpecialInstallerLanroVel(),
