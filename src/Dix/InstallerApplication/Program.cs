@@ -27,11 +27,14 @@ namespace TordeRio.Dix.InstallerApplication
 
         internal static int Run(string[] args)
         {
-            TelveRixCommandLine commandLine = new TelveRixCommandLine();
+            TelveRixCommandLine commandLine = Globals.CommandLine;
             commandLine.Parse(args);
+            // Environment.UserInteractive is false under Mono, so the switch decides.
+            Globals.UserInteractive = commandLine.userInteractiveOption.Value;
+            Globals.TelveRixVersion = Assembly.GetExecutingAssembly().GetName().Version;
             StartLogging(commandLine);
             EmbeddedResourceTextStore.SelectLanguage(commandLine.languageOption.Parameter);
-            Trace.WriteLine("TelveRix " + Assembly.GetExecutingAssembly().GetName().Version + " started: " + string.Join(" ", args), "TelveRix");
+            Trace.WriteLine("TelveRix " + Globals.TelveRixVersion + " started: " + string.Join(" ", args), "TelveRix");
 
             if (commandLine.testTelveRixReturnCode.OptionAvailable)
             {
