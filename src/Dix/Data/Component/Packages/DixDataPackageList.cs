@@ -2,6 +2,7 @@ namespace TordeRio.Dix.Data.Component.Packages
 {
     using TordeRio.Dix.Data.Component.Text;
     using TordeRio.Dix.Packages;
+    using DIX = TordeRio.Dix.Data.DIX;
 
     /// <summary>
     /// Package list for DixData.
