@@ -2,6 +2,7 @@ using System;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Diagnostics;
+using System.IO;
 
 [assembly: AssemblyVersion("2.0" + InstallerBuildConstants.Build)]
 [assembly: AssemblyTitle("TelveRix")]
@@ -30,6 +31,17 @@ namespace TordeRio.Dix.InstallerApplication
             if (commandLine.testTelveRixReturnCode.OptionAvailable)
             {
                 return int.Parse(commandLine.testTelveRixReturnCode.Parameter);
+            }
+            if (commandLine.traceErrorTableOption.Value)
+            {
+                DIX.Component.ErrorTable.TraceErrorTable();
+                return 0;
+            }
+            if (commandLine.writeErrorInfoOption.Value)
+            {
+                // The TelveRix temp folder (Globals.GetTelveRixTempPath).
+                DIX.Component.ErrorTable.WriteErrorInfo(Path.Combine(Path.Combine(Path.GetTempPath(), "TelveRix"), "TelveRixErrorInfo.xml"));
+                return 0;
             }
             return 0;
         }

@@ -40,7 +40,7 @@ namespace TordeRio.Dix.Packages
                 }
             }
             ConfigurationFilenames.Clear();
-            Tools.CustomParameters customParameters = new CustomParameters(context.CustomParameters);
+            TordeRio.TelveRix.CustomParameters customParameters = new TordeRio.TelveRix.CustomParameters(context.CustomParameters);
             if (customParameters.ContainsKey("Configurations"))
             {
                 SupportedConfigurations = customParameters["Configurations"];

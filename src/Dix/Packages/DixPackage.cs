@@ -86,7 +86,7 @@ namespace TordeRio.Dix.Packages
 
         static string GetFolderName(string directory)
         {
-            return Path.GetFileName(directory.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar));
+            return Path.GetFileName(directory.TrimEnd('\\', '/'));
         }
 
         static string[] GetFiles(string directory, string fileMask)
@@ -101,9 +101,7 @@ namespace TordeRio.Dix.Packages
         {
             foreach (string file in GetFiles(source, fileMask))
             {
-                string target = destination + file.Substring(source.Length);
-                DixDirectory.Create(Path.GetDirectoryName(target));
-                DixFile.Copy(file, target);
+                DixFile.Copy(file, destination + file.Substring(source.Length));
             }
         }
 

@@ -2,8 +2,6 @@ using System;
 using System.Runtime.InteropServices;
 using System.Xml.Serialization;
 using TordeRio.Dix.Interfaces.Settings;
-using TordeRio.Dix.Interfaces.Tools;
-using TordeRio.Dix.Interfaces.Tools.CS_Wrapper;
 
 namespace TordeRio.Dix.Interfaces.Packages
 {
