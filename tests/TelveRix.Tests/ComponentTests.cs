@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Xml.Linq;
 using TordeRio.Dix.InstallerApplication;
 using TordeRio.Dix.InstallerApplication.Component.Errors;
@@ -43,6 +44,27 @@ namespace TelveRix.Tests
 
             public override IDixPackageFile Backup() { return CreateBackupPackage(directory); }
             public override void Restore() { RestoreBackupPackage(directory); }
+        }
+
+        /// <summary>
+        /// The package zip password is an encrypted literal whose key is not in the sources; the
+        /// package tests put a literal of their own, encrypted with the key in the code, in its place.
+        /// </summary>
+        private sealed class TestPackagePassword : IDisposable
+        {
+            private static readonly FieldInfo field = typeof(CryptPackage).Assembly.GetType("TordeRio.Dix.Packages.DIX")
+                .GetField("zipFilePassword", BindingFlags.Static | BindingFlags.NonPublic);
+            private readonly object original = field.GetValue(null);
+
+            public TestPackagePassword()
+            {
+                field.SetValue(null, new CryptPackage().Encrypt("ComponentTests"));
+            }
+
+            public void Dispose()
+            {
+                field.SetValue(null, original);
+            }
         }
 
         private static string TempFolder()
@@ -90,6 +112,7 @@ namespace TelveRix.Tests
             IDixComponent component = DIX.Component;
             string texts = component.Directories.TextFiles;
             DixDirectory.Delete(component.Directories.Component);
+            using (new TestPackagePassword())
             try
             {
                 IDixComponentBuilder builder = component.GetSupportedInterface<IDixComponentBuilder>();
@@ -126,9 +149,11 @@ namespace TelveRix.Tests
             IDixComponent component = DIX.Component;
             string settings = TempFolder();
             string copies = TempFolder();
+            using (new TestPackagePassword())
             try
             {
                 File.WriteAllText(Path.Combine(settings, "a.txt"), "first");
+                Directory.CreateDirectory(component.Directories.Backup);
                 DixBackupPackageList backups = new DixBackupPackageList();
                 backups.Add(new SettingsBackup(component, settings));
 
