@@ -140,6 +140,7 @@ namespace TelveRix.Tests
             finally
             {
                 DixDirectory.Delete(component.Directories.Component);
+                DixDirectory.Delete(TordeRio.Dix.Packages.DIX.Component.Directories.Component);
             }
         }
 
@@ -171,6 +172,7 @@ namespace TelveRix.Tests
                 DixDirectory.Delete(settings);
                 DixDirectory.Delete(copies);
                 DixDirectory.Delete(component.Directories.Component);
+                DixDirectory.Delete(TordeRio.Dix.Packages.DIX.Component.Directories.Component);
             }
         }
     }
