@@ -40,6 +40,17 @@ namespace TordeRio.Dix.InstallerApplication
             {
                 return int.Parse(commandLine.testTelveRixReturnCode.Parameter);
             }
+            if (commandLine.traceErrorTableOption.Value)
+            {
+                DIX.Component.ErrorTable.TraceErrorTable();
+                return 0;
+            }
+            if (commandLine.writeErrorInfoOption.Value)
+            {
+                // The TelveRix temp folder (Globals.GetTelveRixTempPath).
+                DIX.Component.ErrorTable.WriteErrorInfo(Path.Combine(Path.Combine(Path.GetTempPath(), "TelveRix"), "TelveRixErrorInfo.xml"));
+                return 0;
+            }
             return 0;
         }
 

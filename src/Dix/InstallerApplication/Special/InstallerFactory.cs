@@ -33,6 +33,7 @@ namespace TordeRio.Dix.InstallerApplication.Special
             () => new SpecialInstallerQUAVANIA(),
             () => new CustomMeasureTreeInstaller(),
             () => new LeakageTestDataInstaller(),
+            () => new MyMeasureDataInstaller(),
         };
 
         private static readonly object sync = new object();
