@@ -47,8 +47,7 @@ namespace TordeRio.Dix.InstallerApplication
             }
             if (commandLine.writeErrorInfoOption.Value)
             {
-                // The TelveRix temp folder (Globals.GetTelveRixTempPath).
-                DIX.Component.ErrorTable.WriteErrorInfo(Path.Combine(Path.Combine(Path.GetTempPath(), "TelveRix"), "TelveRixErrorInfo.xml"));
+                DIX.Component.ErrorTable.WriteErrorInfo(Globals.GetTelveRixTempPath() + "TelveRixErrorInfo.xml");
                 return 0;
             }
             return 0;
