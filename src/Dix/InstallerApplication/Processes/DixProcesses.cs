@@ -114,7 +114,7 @@ namespace TordeRio.Dix.InstallerApplication.Processes
                 }
                 catch (Exception exception)
                 {
-                    exception.WriteException("StateKillRunningDixApplications");
+                    DixTrace.WriteException(exception, "StateKillRunningDixApplications");
                     Thread.Sleep(300);              
                 }
             }
