@@ -54,6 +54,7 @@ namespace TordeRio.Dix.InstallerApplication
         {
             String filename = GetExecutingDir() + xmlFileName;
             DixToolApplicationXml toolApplicationXml = new DixToolApplicationXml();
+            toolApplicationXml.Version = ApplicationVersion.ToString();
             DixToolApplicationXml.Serializer.ToXmlFile(toolApplicationXml, filename);
         }
 

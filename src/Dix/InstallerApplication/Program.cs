@@ -1,9 +1,14 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Diagnostics;
 using System.IO;
+using TordeRio.Dix.InstallerApplication.Component.Errors;
 using TordeRio.Dix.InstallerApplication.Component.Text;
+using TordeRio.Dix.InstallerApplication.Installer;
+using TordeRio.Dix.InstallerApplication.Special.CustomInstaller;
 using TordeRio.Dix.Log;
 using TordeRio.Dix.Tools;
 
@@ -29,6 +34,15 @@ namespace TordeRio.Dix.InstallerApplication
         {
             TelveRixCommandLine commandLine = Globals.CommandLine;
             commandLine.Parse(args);
+            // The switches of a -configurationfile parameter XML count as given before the command line's own.
+            TelveRixApplicationErrorCodes parameterXmlStatus = TelveRixApplicationErrorCodes.Ok;
+            if (commandLine.configurationFileOption.OptionAvailable)
+            {
+                List<string> parameterXmlArguments;
+                parameterXmlStatus = CustomInstallerContext.ReadParameterXml(commandLine.configurationFileOption.Parameter, out parameterXmlArguments);
+                commandLine.Parse(parameterXmlArguments.Concat(args).ToArray());
+            }
+            CustomInstallerContext.Current = new CustomInstallerContext(commandLine);
             // Environment.UserInteractive is false under Mono, so the switch decides.
             Globals.UserInteractive = commandLine.userInteractiveOption.Value;
             Globals.TelveRixVersion = Assembly.GetExecutingAssembly().GetName().Version;
@@ -36,6 +50,11 @@ namespace TordeRio.Dix.InstallerApplication
             EmbeddedResourceTextStore.SelectLanguage(commandLine.languageOption.Parameter);
             Trace.WriteLine("TelveRix " + Globals.TelveRixVersion + " started: " + string.Join(" ", args), "TelveRix");
 
+            if (parameterXmlStatus != TelveRixApplicationErrorCodes.Ok)
+            {
+                Trace.WriteLine("ERROR: " + parameterXmlStatus + ": " + commandLine.configurationFileOption.Parameter, "TelveRix");
+                return (int)parameterXmlStatus;
+            }
             if (commandLine.testTelveRixReturnCode.OptionAvailable)
             {
                 return int.Parse(commandLine.testTelveRixReturnCode.Parameter);
@@ -50,6 +69,37 @@ namespace TordeRio.Dix.InstallerApplication
                 DIX.Component.ErrorTable.WriteErrorInfo(Globals.GetTelveRixTempPath() + "TelveRixErrorInfo.xml");
                 return 0;
             }
+            if (!DixToolApplication.CheckDixToolVersion())
+            {
+                return (int)TelveRixApplicationErrorCodes.ERR_TELVERIX_VERSION;
+            }
+            if (commandLine.installDixToolsOption.Value)
+            {
+                DixToolApplication.CopyApplicationToDeveloperServer();
+                return 0;
+            }
+            if (commandLine.registerApplicationExtensionOption.OptionAvailable)
+            {
+                return (int)ApplicationExtensionInstaller.Register(commandLine.registerApplicationExtensionOption.Parameter, true);
+            }
+            if (commandLine.unregisterApplicationExtensionOption.OptionAvailable)
+            {
+                return (int)ApplicationExtensionInstaller.Register(commandLine.unregisterApplicationExtensionOption.Parameter, false);
+            }
+            if (commandLine.bootstrapInstall.OptionAvailable)
+            {
+                return BootstrapInstaller.Install(commandLine.bootstrapInstall.Parameter);
+            }
+            if (CustomInstallerContext.Current.CommandLineStatus != TelveRixApplicationErrorCodes.Ok)
+            {
+                Trace.WriteLine("ERROR: " + CustomInstallerContext.Current.CommandLineStatus + ": -installationfolder/-loggingfolder without a folder", "TelveRix");
+                return (int)CustomInstallerContext.Current.CommandLineStatus;
+            }
+            TelveRixApplicationErrorCodes customStatus = CustomInstallerContext.Current.PrepareInstallation();
+            if (customStatus != TelveRixApplicationErrorCodes.Ok)
+            {
+                return (int)customStatus;
+            }
             return 0;
         }
 
@@ -60,7 +110,7 @@ namespace TordeRio.Dix.InstallerApplication
         private static void StartLogging(TelveRixCommandLine commandLine)
         {
             string loggingFolder = commandLine.loggingFolderOption.Parameter;
-            if (loggingFolder.Length == 0)
+            if (CustomInstallerContext.Current.LoggingDirStatus != CustomLoggingDirStatus.CustomLoggingDirExists)
             {
                 loggingFolder = Globals.Directories.GetInstallLoggingDirectory("TelveRix");
             }

@@ -11,10 +11,15 @@ namespace TordeRio.Dix.InstallerApplication.Special
     internal class SpecialDirectoriesBase
     {
         /// <summary>
-        /// The InstallDirectory registry value, else the default folder; ends with a separator.
+        /// The -installationfolder folder, else the InstallDirectory registry value, else the default
+        /// folder; ends with a separator.
         /// </summary>
         public virtual string GetInstallDirectory()
         {
+            if (CustomInstaller.CustomInstallerContext.Current.InstallationFolder.Length > 0)
+            {
+                return DixTools.AppendDirectorySeparator(CustomInstaller.CustomInstallerContext.Current.InstallationFolder);
+            }
             return InstallerRegistry.GetInstallDirectory();
         }
 
