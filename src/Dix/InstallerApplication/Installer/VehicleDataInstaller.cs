@@ -10,7 +10,7 @@ namespace TordeRio.Dix.InstallerApplication.Installer
     using TordeRio.Dix.Interfaces.Zip;
     using TordeRio.Dix.Microkernel;
     using TordeRio.Dix.Interfaces;
-    using TordeRio.Dix.Interfaces.Database;
+    using TordeRio.Dix.Interfaces.Databases;
 	
 	/// <summary>
 	/// Copies the vehicle data zip packages named in the source list file into each component's

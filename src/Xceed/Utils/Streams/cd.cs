@@ -265,9 +265,9 @@ namespace Xceed.Utils.Streams
   // object should only need this if the footer varies in size depending on something that
   // is getting output at the same time, such as a checksum.
 
-  internal class TransientStream : Stream
+  internal class ReservedFooterStream : Stream
   {
-    public TransientStream( Stream innerStream )
+    public ReservedFooterStream( Stream innerStream )
     {
       if( innerStream == null )
         throw new ArgumentNullException( "innerStream" );
@@ -275,7 +275,7 @@ namespace Xceed.Utils.Streams
       m_innerStream = innerStream;
     }
 
-    ~TransientStream()
+    ~ReservedFooterStream()
     {
       this.Dispose( false );
     }
