@@ -26,7 +26,6 @@ namespace TordeRio.Dix.InstallerApplication.Installer
                 process.StartInfo.FileName = tempDir + Globals.DixBootstrapInstallerExeName;
                 process.StartInfo.Arguments = "\"" + value + "\"";
                 process.StartInfo.UseShellExecute = false;
-                process.StartInfo.WorkingDirectory = tempDir;
                 Trace.WriteLine(process.StartInfo.FileName + " " + process.StartInfo.Arguments, "BootstrapInstaller");
                 process.Start();
                 process.WaitForExit();
