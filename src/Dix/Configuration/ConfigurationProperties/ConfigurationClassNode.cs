@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
+using TordeRio.Dix.Interfaces.Configuration;
 using TordeRio.Dix.Configuration.ConfigurationFile;
 
 namespace TordeRio.Dix.Configuration.ConfigurationProperties
@@ -109,8 +110,8 @@ namespace TordeRio.Dix.Configuration.ConfigurationProperties
                 wr.WriteAttributeString("Component", this.Name);
                 wr.WriteAttributeString("Configuration",writeContext.Configuration.DisplayName);
                 wr.WriteAttributeString("ConfigurationId",writeContext.Configuration.ConfigurationId.ToString());
-                // The attribute is left out for Single so such files carry no system marker.
-                if(writeContext.Configuration.ConfigurationSystem!=ConfigurationSystem.Single)
+                // The attribute is left out for the Default system so such files carry no system marker.
+                if(writeContext.Configuration.ConfigurationSystem!=DixConfigurationSystem.Default)
                     wr.WriteAttributeString("ConfigurationSystem",writeContext.Configuration.ConfigurationSystem.ToString());
                 if(writeContext.WriteMode==ConfigurationPropertyWriteMode.Settings)
                     wr.WriteAttributeString("Settings","true");

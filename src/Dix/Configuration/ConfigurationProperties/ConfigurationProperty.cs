@@ -7,6 +7,7 @@ using System.IO;
 using System.Diagnostics;
 using TordeRio.Dix.Tools;
 using System.Xml;
+using TordeRio.Dix.Interfaces.Configuration;
 using TordeRio.Dix.Configuration.Images;
 
 namespace TordeRio.Dix.Configuration.ConfigurationProperties
@@ -424,9 +425,9 @@ namespace TordeRio.Dix.Configuration.ConfigurationProperties
                 {
                     return false;
                 }
-                // Non-Single systems compare against the MDS value so values inherited from the
+                // Systems other than Default compare against the MDS value so values inherited from the
                 // MDS file are not saved again.
-                if (writeContext.Configuration.ConfigurationSystem != ConfigurationSystem.Single)
+                if (writeContext.Configuration.ConfigurationSystem != DixConfigurationSystem.Default)
                     return this.IsDifferentToMdsValue();
                 else
                     return this.IsDifferentToDefaultValue();
@@ -447,7 +448,7 @@ namespace TordeRio.Dix.Configuration.ConfigurationProperties
             {
                 return false;
             }
-            if (writeContext.Configuration.ConfigurationSystem != ConfigurationSystem.Single)
+            if (writeContext.Configuration.ConfigurationSystem != DixConfigurationSystem.Default)
                 return this.IsDifferentToMdsValue();
             else
                 return this.IsDifferentToDefaultValue();

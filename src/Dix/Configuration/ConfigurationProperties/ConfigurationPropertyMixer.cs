@@ -109,9 +109,9 @@ namespace TordeRio.Dix.Configuration.ConfigurationProperties
                     property.Value = newValue;
             }
 
-            // MdsValue is filled only for non-Single systems; for Single it stays as it was, which
+            // MdsValue is filled only for systems other than Default; for Default it stays as it was, which
             // keeps comparisons against defaults.
-            if(configuration.ConfigurationSystem!=ConfigurationSystem.Single)
+            if(configuration.ConfigurationSystem!=DixConfigurationSystem.Default)
                 foreach (string propertyKey in PropertyDictionary.Keys)
                 {
                     // set MdsValue from MDS-File

@@ -19,7 +19,11 @@ namespace TordeRio.Dix.Interfaces.Configuration
         /// <summary>
         /// CDS configuration system.
         /// </summary>
-        CDS
+        CDS,
+        /// <summary>
+        /// One configuration file, without an MDS file beneath it.
+        /// </summary>
+        Default
     }
 
     /// <summary>

@@ -3,7 +3,6 @@ namespace TordeRio.Dix.Interfaces.Language
     using System;
     using System.Runtime.InteropServices;
     using TordeRio.Dix.Interfaces.Component;
-    using TordeRio.Dix.Tools.CS_Wrapper;
 
     //---------------------------------------
     /// <summary>
