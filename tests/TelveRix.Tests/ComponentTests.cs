@@ -50,7 +50,7 @@ namespace TelveRix.Tests
         /// The package zip password is an encrypted literal whose key is not in the sources; the
         /// package tests put a literal of their own, encrypted with the key in the code, in its place.
         /// </summary>
-        private sealed class TestPackagePassword : IDisposable
+        internal sealed class TestPackagePassword : IDisposable
         {
             private static readonly FieldInfo field = typeof(CryptPackage).Assembly.GetType("TordeRio.Dix.Packages.DIX")
                 .GetField("zipFilePassword", BindingFlags.Static | BindingFlags.NonPublic);
