@@ -24,10 +24,16 @@ namespace TordeRio.Dix.InstallerApplication
             StartPosition = FormStartPosition.CenterScreen;
             ClientSize = new Size(495, 381);
 
+            // The container sizes each page to its parent, so it is put in a panel of the client size.
             DixStateLogicContext stateContext = new DixStateLogicContext(new StateFormContainerFactory(), true);
             container = stateContext.FormManager.FormContainer;
             container.DefaultFormSize = ClientSize;
-            Controls.Add((Control)container.Control);
+            Control containerControl = (Control)container.Control;
+            containerControl.Size = ClientSize;
+            Panel panel = new Panel();
+            panel.Dock = DockStyle.Fill;
+            panel.Controls.Add(containerControl);
+            Controls.Add(panel);
         }
 
         /// <summary>

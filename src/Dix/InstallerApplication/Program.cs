@@ -4,6 +4,8 @@ using System.Runtime.CompilerServices;
 using System.Diagnostics;
 using System.IO;
 using TordeRio.Dix.InstallerApplication.Component.Text;
+using TordeRio.Dix.InstallerApplication.Deinstaller;
+using TordeRio.Dix.InstallerApplication.Deinstaller.States;
 using TordeRio.Dix.Log;
 using TordeRio.Dix.Tools;
 
@@ -27,8 +29,9 @@ namespace TordeRio.Dix.InstallerApplication
 
         internal static int Run(string[] args)
         {
-            TelveRixCommandLine commandLine = new TelveRixCommandLine();
+            TelveRixCommandLine commandLine = Globals.CommandLine;
             commandLine.Parse(args);
+            Globals.UserInteractive = commandLine.userInteractiveOption.Value;
             StartLogging(commandLine);
             EmbeddedResourceTextStore.SelectLanguage(commandLine.languageOption.Parameter);
             Trace.WriteLine("TelveRix " + Assembly.GetExecutingAssembly().GetName().Version + " started: " + string.Join(" ", args), "TelveRix");
@@ -37,7 +40,26 @@ namespace TordeRio.Dix.InstallerApplication
             {
                 return int.Parse(commandLine.testTelveRixReturnCode.Parameter);
             }
+            if (commandLine.deinstallOption.Value || commandLine.deinstallDataOption.Value)
+            {
+                return RunDeinstaller(commandLine.deinstallDataOption.Value ? DeinstallerMode.DeinstallData : DeinstallerMode.Deinstall, commandLine);
+            }
             return 0;
+        }
+
+        /// <summary>
+        /// -deinstall, -deinstalldata: the deinstall wizard in the main window (hidden with
+        /// -installervisible=false); the exit code is the wizard's InstallationStatus.
+        /// </summary>
+        private static int RunDeinstaller(DeinstallerMode mode, TelveRixCommandLine commandLine)
+        {
+            DeinstallerData data = new DeinstallerData(mode);
+            data.DeinstallerVisible = commandLine.installerVisibleOption.Value;
+            return FormMain.RunStateMachine(mainForm =>
+            {
+                data.MainForm = mainForm;
+                return new SMDixDeinstaller(data);
+            }, data.DeinstallerVisible, () => data.InstallationStatus);
         }
 
         /// <summary>
@@ -49,16 +71,13 @@ namespace TordeRio.Dix.InstallerApplication
             string loggingFolder = commandLine.loggingFolderOption.Parameter;
             if (loggingFolder.Length == 0)
             {
-                // Until Globals (SpecialDirectoriesBase) builds: the folder its base class gives.
-                // Then: loggingFolder = Globals.Directories.GetInstallLoggingDirectory("TelveRix");
-                loggingFolder = Path.Combine(Path.GetTempPath(), "TelveRix");
+                loggingFolder = Globals.Directories.GetInstallLoggingDirectory("TelveRix");
             }
             DixTraceListener.LogDirectory = DixTools.AppendDirectorySeparator(loggingFolder);
             DixTraceListener.LogFilePrefix = "TelveRix";
             DixTraceListener.Start();
-            // Until Globals builds, the hooks are not called. Then:
-            // Globals.Directories.InstallerStartedAndLoggingInitialized();
-            // Globals.SpecialInstaller.InstallerStartedAndLoggingInitialized();
+            Globals.Directories.InstallerStartedAndLoggingInitialized();
+            Globals.SpecialInstaller.InstallerStartedAndLoggingInitialized();
         }
     }
 }
