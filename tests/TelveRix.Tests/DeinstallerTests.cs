@@ -201,6 +201,82 @@ namespace TelveRix.Tests
         }
 
         [Fact]
+        public void UserDeinstallsApplicationData()
+        {
+            string folder = Install(app, "1.2.3.0");
+            ApplicationDataInstallationRegistry dataRecord = new ApplicationDataInstallationRegistry(app);
+            dataRecord.InstalledDataVersion = new Version(4, 0, 0, 0);
+            dataRecord.Close();
+            string dataFolder = installDir + app + "Data/";
+            Directory.CreateDirectory(dataFolder);
+            List<string> pages = new List<string>();
+
+            int exitCode = RunAsUser(new[] { "-deinstalldata" }, pages, page =>
+            {
+                switch (page.GetType().Name)
+                {
+                    case "FormSelectInstallationChanges":
+                        ((RadioButton)Find(page, "rbDeinstallData")).Checked = true;
+                        Click(page, "btnNext");
+                        break;
+                    case "FormSelectDeinstallData":
+                        foreach (DataGridViewRow row in ((DataGridView)Find(page, "dataGrid")).Rows)
+                        {
+                            if (row.Cells["DataDisplayName"].Value.ToString().StartsWith(app + " ") && !Equals(row.Cells["Selected"].Value, true))
+                            {
+                                row.Cells["Selected"].Value = true;
+                            }
+                        }
+                        Click(page, "btnNext");
+                        break;
+                    case "FormDeinstallationDone":
+                        Click(page, "btnNext");
+                        break;
+                }
+            });
+
+            Assert.Equal(0, exitCode);
+            Assert.False(Directory.Exists(dataFolder));
+            Assert.Null(Registry.LocalMachine.OpenSubKey(Root + app + @"\DataInstallation"));
+            Assert.True(Directory.Exists(folder));
+            Assert.True(HasInstallationKey(app));
+        }
+
+        [Fact]
+        public void AutostartChoiceWritesAndRemovesTheRunValue()
+        {
+            const string Run = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Run";
+            Registry.LocalMachine.CreateSubKey(Run).Close();
+            Install("CoreApplication", "3.0.0.0");
+            foreach (bool autostart in new[] { true, false })
+            {
+                RunAsUser(new[] { "-deinstall" }, new List<string>(), page =>
+                {
+                    switch (page.GetType().Name)
+                    {
+                        case "FormSelectInstallationChanges":
+                            ((RadioButton)Find(page, "rbChangeAutostart")).Checked = true;
+                            Click(page, "btnNext");
+                            break;
+                        case "FormSelectAdditionalParameters":
+                            ((CheckBox)Find(page, "chkAutostart")).Checked = autostart;
+                            Click(page, "btnNext");
+                            break;
+                    }
+                });
+                string value = (string)Registry.LocalMachine.OpenSubKey(Run).GetValue("SELRIRENDiXManager");
+                if (autostart)
+                {
+                    Assert.Equal(installDir + "CoreApplication.3.0.0.0/" + Globals.GetApplicationExeName("CoreApplication"), value);
+                }
+                else
+                {
+                    Assert.Null(value);
+                }
+            }
+        }
+
+        [Fact]
         public void WithoutInstalledApplicationsTheNoApplicationsPageEndsTheRun()
         {
             List<string> pages = new List<string>();

@@ -288,7 +288,7 @@ namespace TordeRio.Dix.InstallerApplication.Deinstaller.States
 				return;
 			}
 			
-			SelectedInstallationChange = Dix.InstallerApplication.Deinstaller.States.SelectedInstallationChange.DeinstallApplications;
+			SelectedInstallationChange = mode == DeinstallerMode.DeinstallData ? Dix.InstallerApplication.Deinstaller.States.SelectedInstallationChange.DeinstallData : Dix.InstallerApplication.Deinstaller.States.SelectedInstallationChange.DeinstallApplications;
 			if (!Globals.CommandLine.applicationOption.ParameterAvailable)
 			{
 				Trace.WriteLine("-application option is missing a value! Use: application=applicationname", "DixDeinstaller");
