@@ -1,3 +1,4 @@
+using TordeRio.Dix.InstallerApplication.Component;
 using TordeRio.Dix.InstallerApplication.Component.Text;
 
 namespace TordeRio.Dix.InstallerApplication
@@ -15,6 +16,17 @@ namespace TordeRio.Dix.InstallerApplication
             get
             {
                 return DixTextTelveRixApplicationRoot.StaticInstance;
+            }
+        }
+
+        /// <summary>
+        /// shortcut to the TelveRix application component
+        /// </summary>
+        internal static TelveRixApplicationComponent Component
+        {
+            get
+            {
+                return TelveRixApplicationComponent.Singleton;
             }
         }
     } // class

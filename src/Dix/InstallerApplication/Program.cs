@@ -46,6 +46,16 @@ namespace TordeRio.Dix.InstallerApplication
             {
                 return RunDeinstaller(commandLine.deinstallDataOption.Value ? DeinstallerMode.DeinstallData : DeinstallerMode.Deinstall, commandLine);
             }
+            if (commandLine.traceErrorTableOption.Value)
+            {
+                DIX.Component.ErrorTable.TraceErrorTable();
+                return 0;
+            }
+            if (commandLine.writeErrorInfoOption.Value)
+            {
+                DIX.Component.ErrorTable.WriteErrorInfo(Globals.GetTelveRixTempPath() + "TelveRixErrorInfo.xml");
+                return 0;
+            }
             return 0;
         }
 
