@@ -4,6 +4,8 @@ using System.Runtime.CompilerServices;
 using System.Diagnostics;
 using System.IO;
 using TordeRio.Dix.InstallerApplication.Component.Text;
+using TordeRio.Dix.InstallerApplication.Deinstaller;
+using TordeRio.Dix.InstallerApplication.Deinstaller.States;
 using TordeRio.Dix.Log;
 using TordeRio.Dix.Tools;
 
@@ -40,6 +42,10 @@ namespace TordeRio.Dix.InstallerApplication
             {
                 return int.Parse(commandLine.testTelveRixReturnCode.Parameter);
             }
+            if (commandLine.deinstallOption.Value || commandLine.deinstallDataOption.Value)
+            {
+                return RunDeinstaller(commandLine.deinstallDataOption.Value ? DeinstallerMode.DeinstallData : DeinstallerMode.Deinstall, commandLine);
+            }
             if (commandLine.traceErrorTableOption.Value)
             {
                 DIX.Component.ErrorTable.TraceErrorTable();
@@ -51,6 +57,21 @@ namespace TordeRio.Dix.InstallerApplication
                 return 0;
             }
             return 0;
+        }
+
+        /// <summary>
+        /// -deinstall, -deinstalldata: the deinstall wizard in the main window (hidden with
+        /// -installervisible=false); the exit code is the wizard's InstallationStatus.
+        /// </summary>
+        private static int RunDeinstaller(DeinstallerMode mode, TelveRixCommandLine commandLine)
+        {
+            DeinstallerData data = new DeinstallerData(mode);
+            data.DeinstallerVisible = commandLine.installerVisibleOption.Value;
+            return FormMain.RunStateMachine(mainForm =>
+            {
+                data.MainForm = mainForm;
+                return new SMDixDeinstaller(data);
+            }, data.DeinstallerVisible, () => data.InstallationStatus);
         }
 
         /// <summary>
