@@ -253,7 +253,7 @@ namespace TordeRio.Dix.InstallerApplication.Deinstaller.States
 			int count = 0;
 			foreach (ApplicationDeinstallInfo appinfo in this)
 			{
-				if (appinfo.ApplicationName == application)
+				if (string.Equals(appinfo.ApplicationName, application, StringComparison.OrdinalIgnoreCase)) // registry key names ignore case (Mono lists them in lower case)
 				{
 					appinfo.Selected = true;
 					count ++;
