@@ -20,6 +20,7 @@ namespace TordeRio.Dix.InstallerApplication.Data
         public SpecialParameters SpecialParameters = new SpecialParameters();
         public AdditionalParameters AdditionalParameters = new AdditionalParameters();
         public string InstallationDoneMessage = "";
+        public string ErrorMessage = "";
         public string TelveRixWindowHandleString = "";
         public bool InstallerVisible = true;
 
