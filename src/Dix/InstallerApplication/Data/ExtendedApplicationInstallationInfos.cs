@@ -9,13 +9,12 @@ using TordeRio.Dix.Tools.Installer.Registry;
 namespace TordeRio.Dix.InstallerApplication.Data
 {
     /// <summary>
-    /// The installable applications of the installation source. DisplayedInstallations holds the
-    /// grid rows (core application first, then by display name). With dependency checking on, the
-    /// core application follows the applications that need a newer core than the installed one.
+    /// The installable applications of the installation source, which are also the grid rows. With
+    /// dependency checking on, the core application follows the applications that need a newer core
+    /// than the installed one.
     /// </summary>
     class ExtendedApplicationInstallationInfos : List<ExtendedApplicationInstallationInfo>, IDataCollectionEditEvents<ExtendedApplicationInstallationInfo>
     {
-        public List<ExtendedApplicationInstallationInfo> DisplayedInstallations = new List<ExtendedApplicationInstallationInfo>();
         public IDataCollectionAdapter CollectionAdapter;
         public bool ReinstallAllowed = false;
         public bool DowngradeAllowed = false;
@@ -25,7 +24,7 @@ namespace TordeRio.Dix.InstallerApplication.Data
         public ExtendedApplicationInstallationInfos(bool checkApplicationDependencies)
         {
             this.checkApplicationDependencies = checkApplicationDependencies;
-            CollectionAdapter = new DataListAdapter<ExtendedApplicationInstallationInfo>(DisplayedInstallations);
+            CollectionAdapter = new DataListAdapter<ExtendedApplicationInstallationInfo>(this);
             CollectionAdapter.ColumnInfos = ExtendedApplicationInstallationInfo.GetColumnInfo();
         }
 
@@ -38,11 +37,17 @@ namespace TordeRio.Dix.InstallerApplication.Data
             return a1.ApplicationDisplayName.CompareTo(a2.ApplicationDisplayName);
         }
 
+        /// <summary>
+        /// The grid shows the list itself, in display order.
+        /// </summary>
+        public List<ExtendedApplicationInstallationInfo> DisplayedInstallations
+        {
+            get { return this; }
+        }
+
         public void UpdateDisplayedInstallations()
         {
-            DisplayedInstallations.Clear();
-            DisplayedInstallations.AddRange(this);
-            DisplayedInstallations.Sort(SortInstallations);
+            Sort(SortInstallations);
         }
 
         public ExtendedApplicationInstallationInfo GetCoreApplication()
@@ -90,13 +95,18 @@ namespace TordeRio.Dix.InstallerApplication.Data
             return v;
         }
 
-        void SelectCoreIfNeeded(ExtendedApplicationInstallationInfo app)
+        /// <summary>
+        /// Selects the core application when the given one needs a newer core; true if it did.
+        /// </summary>
+        bool SelectCoreIfNeeded(ExtendedApplicationInstallationInfo app)
         {
             ExtendedApplicationInstallationInfo core = GetCoreApplication();
             if (checkApplicationDependencies && core != null && !core.Selected && NeedsNewerCore(app, core, false))
             {
                 core.Selected = true;
+                return true;
             }
+            return false;
         }
 
         bool IsCoreNeededBySelectedApplication()
@@ -144,31 +154,29 @@ namespace TordeRio.Dix.InstallerApplication.Data
         /// <summary>
         /// Checking an application that cannot be installed unchecks it again with a hint; checking
         /// one that needs a newer core checks the core; the core cannot be unchecked while a checked
-        /// application needs it.
+        /// application needs it. True when the grid has to be redrawn.
         /// </summary>
         bool IDataCollectionEditEvents<ExtendedApplicationInstallationInfo>.ValueChanged(ExtendedApplicationInstallationInfo app, DataGridColumnInfo col)
         {
             if (app.Selected)
             {
                 TelveRixApplicationErrorCodes check = app.CheckInstallation(ReinstallAllowed, DowngradeAllowed);
-                if (check != TelveRixApplicationErrorCodes.Ok)
+                if (check == TelveRixApplicationErrorCodes.Ok)
                 {
-                    app.Selected = false;
-                    TelveRixMessageBox.Show(check == TelveRixApplicationErrorCodes.APPLICATION_VERSION_IS_ALREADY_INSTALLED
-                        ? DIX.Text.Data.TheSelectedApplicationIsAlreadyInstalled
-                        : DIX.Text.Data.IllegalApplicationVersion, DIX.Text.Data.HintCaption);
+                    return SelectCoreIfNeeded(app);
                 }
-                else
-                {
-                    SelectCoreIfNeeded(app);
-                }
+                app.Selected = false;
+                TelveRixMessageBox.Show(check == TelveRixApplicationErrorCodes.APPLICATION_VERSION_IS_ALREADY_INSTALLED
+                    ? DIX.Text.Data.TheSelectedApplicationIsAlreadyInstalled
+                    : DIX.Text.Data.IllegalApplicationVersion, DIX.Text.Data.HintCaption);
+                return true;
             }
-            else if (app.IsCoreApplication() && checkApplicationDependencies && IsCoreNeededBySelectedApplication())
+            if (app.IsCoreApplication() && checkApplicationDependencies && IsCoreNeededBySelectedApplication())
             {
                 app.Selected = true;
                 TelveRixMessageBox.Show(DIX.Text.Data.YouCannotDelectThisApplicationOtherApplicationsNeedIt, DIX.Text.Data.HintCaption);
+                return true;
             }
-            CollectionAdapter.UpdateDisplay();
             return false;
         }
     }
