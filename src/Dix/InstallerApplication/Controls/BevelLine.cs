@@ -1,4 +1,4 @@
-using System;
+using System.ComponentModel;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
@@ -6,18 +6,18 @@ using System.Windows.Forms;
 namespace TordeRio.Dix.InstallerApplication.Controls
 {
     /// <summary>
-    /// An etched separator line: a dark and a light line side by side across the control, horizontal
-    /// for Angle 90 (the page header and button bar), vertical for Angle 0.
+    /// A sunken separator line: a dark and a light line side by side, across the control for
+    /// Angle 90 (horizontal), down the control otherwise.
     /// </summary>
     [ComVisible(false)]
+    [ToolboxItem(true)]
     public class BevelLine : Control
     {
-        private int angle = 90;
+        private int angle;
 
         public BevelLine()
         {
-            SetStyle(ControlStyles.SupportsTransparentBackColor | ControlStyles.ResizeRedraw, true);
-            TabStop = false;
+            SetStyle(ControlStyles.ResizeRedraw, true);
         }
 
         public int Angle
@@ -33,15 +33,15 @@ namespace TordeRio.Dix.InstallerApplication.Controls
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            if (angle % 180 == 0)
+            if (angle == 90)
             {
-                e.Graphics.DrawLine(SystemPens.ControlDark, 0, 0, 0, Height - 1);
-                e.Graphics.DrawLine(SystemPens.ControlLightLight, 1, 0, 1, Height - 1);
+                e.Graphics.DrawLine(SystemPens.ControlDark, 0, 0, Width, 0);
+                e.Graphics.DrawLine(SystemPens.ControlLightLight, 0, 1, Width, 1);
             }
             else
             {
-                e.Graphics.DrawLine(SystemPens.ControlDark, 0, 0, Width - 1, 0);
-                e.Graphics.DrawLine(SystemPens.ControlLightLight, 0, 1, Width - 1, 1);
+                e.Graphics.DrawLine(SystemPens.ControlDark, 0, 0, 0, Height);
+                e.Graphics.DrawLine(SystemPens.ControlLightLight, 1, 0, 1, Height);
             }
         }
     }

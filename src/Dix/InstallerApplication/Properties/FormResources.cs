@@ -3,15 +3,19 @@ using System.Drawing;
 namespace TordeRio.Dix.InstallerApplication.Properties
 {
     /// <summary>
-    /// The page header image. The image is not in the project: a blank placeholder image stands in for it.
+    /// Images of the installer pages. The images are not in the project: a blank placeholder
+    /// image stands in for them.
     /// </summary>
     internal partial class Resources
     {
-        private static readonly Bitmap BlankHeader = new Bitmap(1, 1);
+        private static readonly Bitmap BlankPageImage = new Bitmap(1, 1);
 
+        /// <summary>
+        /// Background of the page title bar.
+        /// </summary>
         internal static Bitmap Unbenannt
         {
-            get { return BlankHeader; }
+            get { return BlankPageImage; }
         }
     }
 }
