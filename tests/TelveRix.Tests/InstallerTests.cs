@@ -8,6 +8,7 @@ using TordeRio.Dix.Application;
 using TordeRio.Dix.InstallerApplication;
 using TordeRio.Dix.InstallerApplication.Component.Errors;
 using TordeRio.Dix.InstallerApplication.Data;
+using TordeRio.Dix.InstallerApplication.Forms;
 using TordeRio.Dix.InstallerApplicationCommon;
 using TordeRio.Dix.Tools;
 using TordeRio.Dix.Tools.DataGrid;
@@ -174,6 +175,58 @@ namespace TelveRix.Tests
             Assert.Equal(new Version(3, 1, 4, 1), dataReg.InstalledDataVersion);
             Assert.Equal("Maps", dataReg.InstalledDataContent);
             dataReg.Close();
+        }
+
+        static T FindControl<T>(Control parent) where T : Control
+        {
+            foreach (Control child in parent.Controls)
+            {
+                T found = child as T ?? FindControl<T>(child);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
+
+        [Fact]
+        public void ApplicationPageKeepsNextDisabledUntilSomethingIsSelected()
+        {
+            TelveRixInfo info = CoreAndApp(false);
+            info.Applications[0].Selected = false;
+            info.UserInteractions.SelectApplications = true;
+            string source = WriteSource(info);
+
+            bool? nextWithNothing = null, nextWithApp = null;
+            int ticks = 0;
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += delegate
+            {
+                FormSelectApplications page = Application.OpenForms.Count > 0 ? FindControl<FormSelectApplications>(Application.OpenForms[0]) : null;
+                if (++ticks > 300)
+                {
+                    timer.Stop();
+                    Application.OpenForms[0].Close();
+                }
+                else if (page != null && nextWithNothing == null && ticks > 5)
+                {
+                    nextWithNothing = page.btnNext.Enabled;
+                    page.Data.Applications.Find(a => a.ApplicationName == app).Selected = true;
+                }
+                else if (page != null && nextWithNothing != null && ticks > 10)
+                {
+                    timer.Stop();
+                    nextWithApp = page.btnNext.Enabled;
+                    page.btnCancel.PerformClick();
+                }
+            };
+            timer.Start();
+
+            Assert.Equal((int)(uint)TelveRixApplicationErrorCodes.ERR_USER_ABORTED, RunInstaller(source, true));
+            Assert.False(nextWithNothing);
+            Assert.True(nextWithApp);
+            Assert.False(Directory.Exists(InstallDir));
         }
 
         // ------------------------------------------------------------------ rules

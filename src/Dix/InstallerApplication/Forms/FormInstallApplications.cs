@@ -1,10 +1,8 @@
 using System.ComponentModel;
 using System.Windows.Forms;
-using TordeRio.Dix.Common;
 using TordeRio.Dix.Data;
 using TordeRio.Dix.InstallerApplication.Deinstaller;
 using TordeRio.Dix.Interfaces.Installer;
-using TordeRio.Dix.Interfaces.Installer.Application;
 using TordeRio.Dix.Interfaces.State;
 
 namespace TordeRio.Dix.InstallerApplication.Forms

@@ -1,9 +1,7 @@
 using System.ComponentModel;
 using System.Windows.Forms;
-using TordeRio.Dix.Common;
 using TordeRio.Dix.Data;
 using TordeRio.Dix.Interfaces.Installer;
-using TordeRio.Dix.Interfaces.Installer.Application;
 using TordeRio.Dix.Interfaces.State;
 
 namespace TordeRio.Dix.InstallerApplication.Forms

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using TordeRio.Dix.Common;
 using TordeRio.Dix.Data;
 using TordeRio.Dix.InstallerApplication.Controls;
 using TordeRio.Dix.Interfaces.Installer;
