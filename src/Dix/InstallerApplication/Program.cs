@@ -27,15 +27,28 @@ namespace TordeRio.Dix.InstallerApplication
 
         internal static int Run(string[] args)
         {
-            TelveRixCommandLine commandLine = new TelveRixCommandLine();
+            TelveRixCommandLine commandLine = Globals.CommandLine;
             commandLine.Parse(args);
+            // Environment.UserInteractive is false under Mono, so the switch decides.
+            Globals.UserInteractive = commandLine.userInteractiveOption.Value;
+            Globals.TelveRixVersion = Assembly.GetExecutingAssembly().GetName().Version;
             StartLogging(commandLine);
             EmbeddedResourceTextStore.SelectLanguage(commandLine.languageOption.Parameter);
-            Trace.WriteLine("TelveRix " + Assembly.GetExecutingAssembly().GetName().Version + " started: " + string.Join(" ", args), "TelveRix");
+            Trace.WriteLine("TelveRix " + Globals.TelveRixVersion + " started: " + string.Join(" ", args), "TelveRix");
 
             if (commandLine.testTelveRixReturnCode.OptionAvailable)
             {
                 return int.Parse(commandLine.testTelveRixReturnCode.Parameter);
+            }
+            if (commandLine.traceErrorTableOption.Value)
+            {
+                DIX.Component.ErrorTable.TraceErrorTable();
+                return 0;
+            }
+            if (commandLine.writeErrorInfoOption.Value)
+            {
+                DIX.Component.ErrorTable.WriteErrorInfo(Globals.GetTelveRixTempPath() + "TelveRixErrorInfo.xml");
+                return 0;
             }
             return 0;
         }
@@ -49,16 +62,13 @@ namespace TordeRio.Dix.InstallerApplication
             string loggingFolder = commandLine.loggingFolderOption.Parameter;
             if (loggingFolder.Length == 0)
             {
-                // Until Globals (SpecialDirectoriesBase) builds: the folder its base class gives.
-                // Then: loggingFolder = Globals.Directories.GetInstallLoggingDirectory("TelveRix");
-                loggingFolder = Path.Combine(Path.GetTempPath(), "TelveRix");
+                loggingFolder = Globals.Directories.GetInstallLoggingDirectory("TelveRix");
             }
             DixTraceListener.LogDirectory = DixTools.AppendDirectorySeparator(loggingFolder);
             DixTraceListener.LogFilePrefix = "TelveRix";
             DixTraceListener.Start();
-            // Until Globals builds, the hooks are not called. Then:
-            // Globals.Directories.InstallerStartedAndLoggingInitialized();
-            // Globals.SpecialInstaller.InstallerStartedAndLoggingInitialized();
+            Globals.Directories.InstallerStartedAndLoggingInitialized();
+            Globals.SpecialInstaller.InstallerStartedAndLoggingInitialized();
         }
     }
 }
