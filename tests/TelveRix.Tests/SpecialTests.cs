@@ -74,7 +74,7 @@ namespace TelveRix.Tests
                 File.WriteAllText(Path.Combine(dir, "Pkg", "Data", "Maps", "a.txt"), "map");
                 Globals.TelveRixInfoFile = WriteInfo(Path.Combine(dir, "Pkg", "Installer"), "ApplicationDataInstaller",
                     "ApplicationName=" + app + ";DataVersion=1.2.3.4;Content=Maps");
-                InstallerData data = new InstallerData();
+                InstallerData data = new InstallerData(Globals.TelveRixInfoFile);
                 data.InstallerInfo = TelveRixInfo.LoadFromXmlFile(Globals.TelveRixInfoFile);
                 data.InstallationSource = Globals.TelveRixInfoFile;
 
@@ -108,7 +108,7 @@ namespace TelveRix.Tests
             try
             {
                 Globals.TelveRixInfoFile = WriteInfo(Path.Combine(dir, "Installer"), "ApplicationDataInstaller", "DataVersion=1.0.0.0");
-                InstallerData data = new InstallerData();
+                InstallerData data = new InstallerData(Globals.TelveRixInfoFile);
                 data.InstallerInfo = TelveRixInfo.LoadFromXmlFile(Globals.TelveRixInfoFile);
                 SpecialInstallerBase installer = Globals.SpecialInstaller;
                 installer.BeforeRunDialog(data);
