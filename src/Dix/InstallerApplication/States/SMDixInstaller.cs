@@ -41,13 +41,21 @@ namespace TordeRio.Dix.InstallerApplication.States
         }
 
         /// <summary>
-        /// Loads the installation source and lets the special installer (BeforeRunDialog) and a
-        /// forced configuration preset the data before the first state runs.
+        /// Loads the installation source before the first state runs.
         /// </summary>
         public override void Enter()
         {
             base.Enter();
             EmbeddedResourceTextStore.SelectLanguageFromCurrentCulture();
+            LoadInstallationSource(data);
+        }
+
+        /// <summary>
+        /// Reads data.InstallationSource, then lets the special installer it names (BeforeRunDialog)
+        /// and a forced configuration preset the data; false when the status is no longer Ok.
+        /// </summary>
+        internal static bool LoadInstallationSource(InstallerData data)
+        {
             if (!data.LoadInstallerInfo())
             {
                 data.ErrorMessage = DIX.Text.States.InstallationSourceHasError + "\n" + data.InstallationSource;
@@ -58,6 +66,7 @@ namespace TordeRio.Dix.InstallerApplication.States
                 data.ReportError(status);
             }
             ForcedDixConfigurationParameters.ApplyForcedDixConfigurationParameters(data);
+            return data.InstallationStatus == (int)(uint)TelveRixApplicationErrorCodes.Ok;
         }
     }
 }

@@ -8,8 +8,8 @@ namespace TordeRio.Dix.InstallerApplication.States
 {
     /// <summary>
     /// Page for choosing another TelveRixInfo file, shown when the loaded one asks for it
-    /// (SelectInstallationSource); Next loads the chosen file. A source that could not be read goes
-    /// to the error page.
+    /// (SelectInstallationSource); Next loads the chosen file as at the start. A source that could not
+    /// be read goes to the error page.
     /// </summary>
     class StateSelectInstallationSource : InstallerState
     {
@@ -43,12 +43,7 @@ namespace TordeRio.Dix.InstallerApplication.States
             Forms.SoftKeys.Next.Enabled = data.InstallationSource.Length > 0;
             if (Command.Value == "Next")
             {
-                if (!data.LoadInstallerInfo())
-                {
-                    data.ErrorMessage = DIX.Text.States.InstallationSourceHasError + "\n" + data.InstallationSource;
-                    return StateInstallationError;
-                }
-                return StateNext;
+                return SMDixInstaller.LoadInstallationSource(data) ? StateNext : StateInstallationError;
             }
             return CheckSoftKeysOrAbort();
         }
