@@ -4,6 +4,12 @@ using System.Runtime.CompilerServices;
 using System.Diagnostics;
 using System.IO;
 using TordeRio.Dix.InstallerApplication.Component.Text;
+using TordeRio.Dix.InstallerApplication.Deinstaller;
+using TordeRio.Dix.InstallerApplication.Data;
+using TordeRio.Dix.InstallerApplication.Deinstaller.States;
+using TordeRio.Dix.InstallerApplication.Registry;
+using TordeRio.Dix.InstallerApplication.States;
+using TordeRio.Dix.InstallerApplication.Tools;
 using TordeRio.Dix.Log;
 using TordeRio.Dix.Tools;
 
@@ -40,6 +46,10 @@ namespace TordeRio.Dix.InstallerApplication
             {
                 return int.Parse(commandLine.testTelveRixReturnCode.Parameter);
             }
+            if (commandLine.deinstallOption.Value || commandLine.deinstallDataOption.Value)
+            {
+                return RunDeinstaller(commandLine.deinstallDataOption.Value ? DeinstallerMode.DeinstallData : DeinstallerMode.Deinstall, commandLine);
+            }
             if (commandLine.traceErrorTableOption.Value)
             {
                 DIX.Component.ErrorTable.TraceErrorTable();
@@ -50,7 +60,43 @@ namespace TordeRio.Dix.InstallerApplication
                 DIX.Component.ErrorTable.WriteErrorInfo(Globals.GetTelveRixTempPath() + "TelveRixErrorInfo.xml");
                 return 0;
             }
-            return 0;
+            return RunInstaller(Globals.GetDefaultTelveRixInfoPath());
+        }
+
+        /// <summary>
+        /// No switch, -sfx: the install wizard on the given TelveRixInfo file in the main window (hidden
+        /// with -installervisible=false or by the special installer); the exit code is its
+        /// InstallationStatus, which the special installer's ExitInstallation gets too.
+        /// </summary>
+        internal static int RunInstaller(string installationSource)
+        {
+            Globals.TelveRixInfoFile = installationSource;
+            InstallerData data = new InstallerData(installationSource);
+            data.InstallerVisible = Globals.CommandLine.installerVisibleOption.Value && Globals.SpecialInstaller.InstallerVisible;
+            int status = FormMain.RunStateMachine(mainForm =>
+            {
+                data.TelveRixWindowHandleString = new WindowWrapper(mainForm.Handle).ToString();
+                return new SMDixInstaller(data);
+            }, data.InstallerVisible, () => data.InstallationStatus);
+            Trace.WriteLine("Installation finished, status: 0x" + status.ToString("X8"), "TelveRix");
+            InstallerRegistry.SetInstallerLastError(status);
+            Globals.SpecialInstaller.ExitInstallation(status);
+            return status;
+        }
+
+        /// <summary>
+        /// -deinstall, -deinstalldata: the deinstall wizard in the main window (hidden with
+        /// -installervisible=false); the exit code is the wizard's InstallationStatus.
+        /// </summary>
+        private static int RunDeinstaller(DeinstallerMode mode, TelveRixCommandLine commandLine)
+        {
+            DeinstallerData data = new DeinstallerData(mode);
+            data.DeinstallerVisible = commandLine.installerVisibleOption.Value;
+            return FormMain.RunStateMachine(mainForm =>
+            {
+                data.MainForm = mainForm;
+                return new SMDixDeinstaller(data);
+            }, data.DeinstallerVisible, () => data.InstallationStatus);
         }
 
         /// <summary>
