@@ -45,11 +45,8 @@ namespace TelveRix.Tests
 
         public void Dispose()
         {
-            foreach (string name in new[] { "CoreApplication", app })
-            {
-                new ApplicationInstallationRegistry(name).DeinstallApplication();
-                Registry.LocalMachine.DeleteSubKeyTree(DixKey + @"\" + name + @"\DataInstallation", false);
-            }
+            new ApplicationInstallationRegistry("CoreApplication").DeinstallApplication();
+            Registry.LocalMachine.DeleteSubKeyTree(DixKey + @"\" + app, false);
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(DixKey))
             {
                 if (previousInstallDirectory == null)
@@ -132,9 +129,7 @@ namespace TelveRix.Tests
             }
             WriteSource(CoreAndApp());
 
-            Process process = Process.Start(new ProcessStartInfo("mono", "\"" + exeDir + "TelveRix.exe\" -userinteractive=false") { UseShellExecute = false });
-            Assert.True(process.WaitForExit(60000));
-            Assert.Equal(0, process.ExitCode);
+            Assert.Equal(0, RunTelveRix(exeDir, "-userinteractive=false"));
 
             Assert.True(File.Exists(InstallDir + "CoreApplication.2.1.0.0" + Path.DirectorySeparatorChar + "CoreApplication.txt"));
             Assert.True(File.Exists(InstallDir + app + ".1.2.3.0" + Path.DirectorySeparatorChar + app + ".txt"));
@@ -146,6 +141,18 @@ namespace TelveRix.Tests
             Assert.Equal(app + " display", appReg.ApplicationDisplayName);
             appReg.Close();
             Assert.Equal(new Version(2, 1, 0, 5), new ApplicationInstallationRegistry("CoreApplication").InstalledVersion);
+
+            // the deinstall wizard finds the record and removes the application with its own uninstaller
+            Assert.Equal(0, RunTelveRix(exeDir, "-deinstall -application=" + app + " -userinteractive=false"));
+            Assert.False(Directory.Exists(InstallDir + app + ".1.2.3.0"));
+            Assert.False(new ApplicationInstallationRegistry(app).IsApplicationInstalled());
+        }
+
+        static int RunTelveRix(string exeDir, string arguments)
+        {
+            Process process = Process.Start(new ProcessStartInfo("mono", "\"" + exeDir + "TelveRix.exe\" " + arguments) { UseShellExecute = false });
+            Assert.True(process.WaitForExit(60000));
+            return process.ExitCode;
         }
 
         [Fact]

@@ -157,6 +157,11 @@ namespace TordeRio.Dix.InstallerApplication.Deinstaller
 			{
 				s = s + ApplicationName;
 			}
+			// Mono lists registry key names in lower case: the installed folder keeps the application's own case.
+			if (!Directory.Exists(s) && Directory.Exists(Path.GetDirectoryName(s)))
+			{
+				s = Array.Find(Directory.GetDirectories(Path.GetDirectoryName(s)), d => string.Equals(Path.GetFileName(d), Path.GetFileName(s), StringComparison.OrdinalIgnoreCase)) ?? s;
+			}
 			return DixTools.AppendDirectorySeparator(s);
 		}
 
