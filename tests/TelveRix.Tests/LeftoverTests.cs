@@ -42,7 +42,7 @@ namespace TelveRix.Tests
             Directory.CreateDirectory(vehicleData);
             try
             {
-                InstallerData data = new InstallerData();
+                InstallerData data = new InstallerData(Path.Combine(source, "TelveRixInfo.dixinst"));
                 data.InstallerInfo.InstallationSource = Path.Combine(source, "TelveRixInfo.dixinst");
                 VehicleDataInstaller installer = new VehicleDataInstaller(data);
                 // Without a list there is nothing to install.

@@ -10,7 +10,11 @@ using TordeRio.Dix.InstallerApplication.Component.Text;
 using TordeRio.Dix.InstallerApplication.Installer;
 using TordeRio.Dix.InstallerApplication.Special.CustomInstaller;
 using TordeRio.Dix.InstallerApplication.Deinstaller;
+using TordeRio.Dix.InstallerApplication.Data;
 using TordeRio.Dix.InstallerApplication.Deinstaller.States;
+using TordeRio.Dix.InstallerApplication.Registry;
+using TordeRio.Dix.InstallerApplication.States;
+using TordeRio.Dix.InstallerApplication.Tools;
 using TordeRio.Dix.Log;
 using TordeRio.Dix.Tools;
 
@@ -106,7 +110,28 @@ namespace TordeRio.Dix.InstallerApplication
             {
                 return (int)customStatus;
             }
-            return 0;
+            return RunInstaller(Globals.GetDefaultTelveRixInfoPath());
+        }
+
+        /// <summary>
+        /// No switch, -sfx: the install wizard on the given TelveRixInfo file in the main window (hidden
+        /// with -installervisible=false or by the special installer); the exit code is its
+        /// InstallationStatus, which the special installer's ExitInstallation gets too.
+        /// </summary>
+        internal static int RunInstaller(string installationSource)
+        {
+            Globals.TelveRixInfoFile = installationSource;
+            InstallerData data = new InstallerData(installationSource);
+            data.InstallerVisible = Globals.CommandLine.installerVisibleOption.Value && Globals.SpecialInstaller.InstallerVisible;
+            int status = FormMain.RunStateMachine(mainForm =>
+            {
+                data.TelveRixWindowHandleString = new WindowWrapper(mainForm.Handle).ToString();
+                return new SMDixInstaller(data);
+            }, data.InstallerVisible, () => data.InstallationStatus);
+            Trace.WriteLine("Installation finished, status: 0x" + status.ToString("X8"), "TelveRix");
+            InstallerRegistry.SetInstallerLastError(status);
+            Globals.SpecialInstaller.ExitInstallation(status);
+            return status;
         }
 
         /// <summary>
