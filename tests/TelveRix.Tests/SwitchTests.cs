@@ -1,13 +1,16 @@
 using System;
 using System.CodeDom.Compiler;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using Microsoft.CSharp;
 using Microsoft.Win32;
+using TordeRio.Dix.Application;
 using TordeRio.Dix.InstallerApplication;
 using TordeRio.Dix.InstallerApplication.Component.Errors;
 using TordeRio.Dix.InstallerApplication.Special.CustomInstaller;
+using TordeRio.Dix.InstallerApplicationCommon;
 using TordeRio.Dix.Interfaces.ApplicationExtension;
 using TordeRio.Dix.Log;
 using TordeRio.Dix.Tools.Installer.Registry;
@@ -148,25 +151,83 @@ namespace TelveRix.Tests
             }
         }
 
-        [Fact]
-        public void CustomFoldersAreCreatedAndLoggingGoesThere()
+        void AddApplication(TelveRixInfo info, string name, string version)
         {
-            DixTraceListener.Stop();
-            Assert.Equal(0, Run("-installationfolder=" + dir + "Programs", "-loggingfolder=" + dir + "Logs"));
-            Assert.True(Directory.Exists(dir + "Programs"));
-            Assert.True(CustomInstallerContext.Current.InstallationFolderCreated);
-            Assert.NotEmpty(Directory.GetFiles(dir + "Logs", "TelveRix*.log"));
-            Assert.Equal(dir + "Programs" + Path.DirectorySeparatorChar, Globals.Directories.GetInstallDirectory());
+            string appDir = dir + "Applications" + Path.DirectorySeparatorChar + name + Path.DirectorySeparatorChar;
+            Directory.CreateDirectory(appDir);
+            DixApplicationInfo appInfo = new DixApplicationInfo { ApplicationName = name, ApplicationVersion = version, ApplicationDisplayName = name + " display",
+                ApplicationInstallerExeFileName = "ApplicationInstaller.exe", ApplicationDeinstallerExeFileName = "ApplicationInstaller.exe", RequiredCoreVersion = "2.0.0.0" };
+            DixApplicationInfo.Serializer.ToXmlFile(appInfo, appDir + DixApplicationInfo.ApplicationInfoFileName);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ApplicationInstaller.exe"), appDir + "ApplicationInstaller.exe");
+            info.Applications.Add(new TelveRixInfoApplication { ApplicationName = name, Version = version, Selected = true });
+        }
+
+        /// <summary>
+        /// TelveRix.exe as a user starts it: in Installer\, its TelveRixInfo.dixinst one folder up.
+        /// </summary>
+        int RunTelveRix(string arguments)
+        {
+            string exeDir = dir + "Installer" + Path.DirectorySeparatorChar;
+            Directory.CreateDirectory(exeDir);
+            foreach (string file in new[] { "TelveRix.exe", "TelveRix.exe.config", "DixMicrokernelConfiguration.xml", "ICSharpCode.SharpZipLib.dll" })
+            {
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file), exeDir + file, true);
+            }
+            Process process = Process.Start(new ProcessStartInfo("mono", "\"" + exeDir + "TelveRix.exe\" -userinteractive=false " + arguments) { UseShellExecute = false });
+            Assert.True(process.WaitForExit(60000));
+            return process.ExitCode;
         }
 
         [Fact]
-        public void ParameterXmlGivesTheSwitches()
+        public void CustomInstallationRecordsItsFoldersAndAppsAndFeaturesEntryAndDeinstallRemovesThem()
         {
-            string xml = dir + "Parameters.xml";
-            new XElement("CommandLineParameters", new XElement("InstallationFolder", dir + "FromXml"), new XElement("AddDeinstallLink", "true")).Save(xml);
-            Assert.Equal(0, Run("-configurationfile=" + xml));
-            Assert.True(Directory.Exists(dir + "FromXml"));
-            Assert.True(CustomInstallerContext.Current.AddDeinstallLink);
+            const string Uninstall = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall";
+            bool uninstallKeyMade = Registry.LocalMachine.OpenSubKey(Uninstall) == null;
+            Registry.LocalMachine.CreateSubKey(Uninstall).Close();
+            TelveRixInfo info = new TelveRixInfo();
+            AddApplication(info, "CoreApplication", "2.1.0.5");
+            AddApplication(info, app, "1.2.3.4");
+            TelveRixInfo.Serializer.ToXmlFile(info, dir + TelveRixInfo.TelveRixInfoFileName);
+            new XElement("CommandLineParameters", new XElement("InstallationFolder", dir + "Programs"), new XElement("AddToAppsAndFeatures", "true"), new XElement("AddDeinstallLink", "")).Save(dir + "Parameters.xml");
+            string logs = dir + "Logs" + Path.DirectorySeparatorChar;
+            try
+            {
+                Assert.Equal(0, RunTelveRix("-configurationfile=" + dir + "Parameters.xml -loggingfolder=" + logs + " -application=" + app));
+
+                Assert.True(File.Exists(dir + "Programs" + Path.DirectorySeparatorChar + app + ".1.2.3.0" + Path.DirectorySeparatorChar + "ApplicationInstaller.exe"));
+                Assert.NotEmpty(Directory.GetFiles(logs, "TelveRix*.log"));
+                ApplicationInstallationRegistry appReg = new ApplicationInstallationRegistry(app);
+                Assert.Equal(dir + "Programs", appReg.InstallationFolder);
+                Assert.True(appReg.InstallationFolderCreated);
+                Assert.Equal(logs, appReg.LoggingFolder);
+                Assert.True(appReg.LoggingFolderCreated);
+                using (RegistryKey entry = Registry.LocalMachine.OpenSubKey(Uninstall + "\\" + appReg.ApplicationGuid))
+                {
+                    Assert.Equal(app + " display", entry.GetValue("DisplayName"));
+                    Assert.EndsWith(" /deinstall", (string)entry.GetValue("UninstallString"));
+                }
+                appReg.Close();
+
+                Assert.Equal(0, RunTelveRix("-deinstall -application=" + app + " -removeloggingfiles"));
+                Assert.False(Directory.Exists(dir + "Programs" + Path.DirectorySeparatorChar + app + ".1.2.3.0"));
+                Assert.False(Directory.Exists(logs));
+            }
+            finally
+            {
+                foreach (string name in new[] { "CoreApplication", app })
+                {
+                    string guid = new ApplicationInstallationRegistry(name).ApplicationGuid;
+                    if (guid.Length > 0)
+                    {
+                        Registry.LocalMachine.DeleteSubKeyTree(Uninstall + "\\" + guid, false);
+                    }
+                    new ApplicationInstallationRegistry(name).DeinstallApplication();
+                }
+                if (uninstallKeyMade)
+                {
+                    Registry.LocalMachine.DeleteSubKeyTree(Uninstall, false);
+                }
+            }
         }
 
         [Fact]

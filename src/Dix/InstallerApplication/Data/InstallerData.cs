@@ -44,7 +44,8 @@ namespace TordeRio.Dix.InstallerApplication.Data
         public InstallerData(string installationSource)
         {
             InstallationSource = installationSource;
-            userInteractive = Globals.UserInteractive;
+            // -application selects without the user, as in the deinstall flow.
+            userInteractive = Globals.UserInteractive && !Globals.CommandLine.applicationOption.ParameterAvailable;
         }
 
         /// <summary>

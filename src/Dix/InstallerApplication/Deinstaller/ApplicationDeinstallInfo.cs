@@ -48,6 +48,10 @@ namespace TordeRio.Dix.InstallerApplication.Deinstaller
 		}
 
 		public bool   ApplicationDirectoryContainsVersionNumber = true;
+		/// <summary>
+		/// The -installationfolder the application was installed into, else empty.
+		/// </summary>
+		public string InstallationFolder = "";
 		public string ApplicationDisplayName = "";
 		public string ApplicationName = "";
 		public System.Version InstalledVersion = new System.Version(0,0,0,0);
@@ -148,7 +152,7 @@ namespace TordeRio.Dix.InstallerApplication.Deinstaller
 		{
 			System.Version installedAppVersion = InstalledBaseVersion;
 
-			string s = Globals.Directories.GetInstallDirectory();
+			string s = InstallationFolder.Length > 0 ? DixTools.AppendDirectorySeparator(InstallationFolder) : Globals.Directories.GetInstallDirectory();
 			if (ApplicationUsesDirectoryWithVersionNumber())
 			{
 				s = s + ApplicationName + '.' + installedAppVersion.ToString(4);

@@ -196,6 +196,7 @@ namespace TordeRio.Dix.InstallerApplication.Deinstaller
 			DixDirectory.Delete(appInstallDir);
 			
 			Trace.WriteLine("Removing Installer Registry entries of application: " + app.ApplicationName, "DixDeinstaller");
+			Special.CustomInstaller.CustomInstallerContext.Current.ApplicationDeinstalled(app.ApplicationName);
 			appReg.DeinstallApplication();
 			
 			// Removing the core application also removes the shared autostart, the folder and the

@@ -99,6 +99,7 @@ namespace TordeRio.Dix.InstallerApplication.Installer
             appReg.RequiredCoreVersion = app.RequiredCoreVersion;
             appReg.InstallationStatus = InstallationStatusValue.Installed;
             appReg.Close();
+            Special.CustomInstaller.CustomInstallerContext.Current.ApplicationInstalled(app.ApplicationName, app.ApplicationDisplayName, app.NewVersion);
             return 0;
         }
 

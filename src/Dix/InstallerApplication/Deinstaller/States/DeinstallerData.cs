@@ -133,6 +133,7 @@ namespace TordeRio.Dix.InstallerApplication.Deinstaller.States
 					ApplicationDeinstallInfo airec = new ApplicationDeinstallInfo();
 					airec.RequiredCoreVersion = appInstReg.RequiredCoreVersion;
 					airec.ApplicationDirectoryContainsVersionNumber = appInstReg.ApplicationDirectoryContainsVersionNumber;
+					airec.InstallationFolder = appInstReg.InstallationFolder;
 					airec.OriginalApplicationName = appInstReg.OriginalApplicationName;
 					airec.ApplicationDisplayName = displayName;
 					airec.InstalledVersion = v;
