@@ -9,8 +9,13 @@ namespace Xceed.Utils.Streams
   /// to that start. A length of -1 means the window runs to the end of the inner stream. Disposing
   /// closes the inner stream, so the window owns it.
   /// </summary>
-  internal partial class WindowStream : Stream
+  internal class WindowStream : Stream
   {
+    private bool m_disposed;
+    private Stream m_innerStream;
+    private long m_beginOffset;
+    private long m_length;
+
     public WindowStream( Stream inner, long offset, long length )
     {
       if( inner == null )
@@ -51,6 +56,10 @@ namespace Xceed.Utils.Streams
     /// </summary>
     public WindowStream( Stream inner )
       : this( inner, inner.Position, checked( inner.Length - inner.Position ) )
+    {
+    }
+
+    private WindowStream()
     {
     }
 
@@ -318,6 +327,11 @@ namespace Xceed.Utils.Streams
       {
         throw new ObjectDisposedException( "WindowStream", "Cannot access a stream once it has been closed." );
       }
+    }
+
+    ~WindowStream()
+    {
+      this.Dispose( false );
     }
 
     /// <summary>

@@ -53,7 +53,7 @@ namespace TordeRio.Dix.InstallerApplication.Special.ApplicationData
             if (! customParameters.ContainsKey(keyApplicationName))
             {
                 Trace.WriteLine("ApplicationDataInstaller missing ApplicationName= in CustomParameters", this.Name);
-                return 0x10017052;
+                return 268529741;
             }
 
             string applicationName = customParameters[keyApplicationName];
@@ -63,7 +63,7 @@ namespace TordeRio.Dix.InstallerApplication.Special.ApplicationData
             if (!customParameters.ContainsKey(keyDataVersion))
             {
                 Trace.WriteLine("ApplicationDataInstaller missing DataVersion= in CustomParameters", this.Name);
-                return 0x10017055;
+                return 268529744;
             }
 
             string dataVersion = customParameters[keyDataVersion];
@@ -79,7 +79,7 @@ namespace TordeRio.Dix.InstallerApplication.Special.ApplicationData
             if (string.IsNullOrEmpty(applicationName))
             {
                 Trace.WriteLine("ApplicationDataInstaller ApplicationName is empty", this.Name);
-                return 0x10017053;
+                return 268529742;
             }
 
             string subDirectory = TordeRio.Dix.Tools.DixDirectories.GetApplicationDataSubDirectory(applicationName);
@@ -109,7 +109,7 @@ namespace TordeRio.Dix.InstallerApplication.Special.ApplicationData
             if (!Directory.Exists(dataSourceDirectory))
             {
                 Trace.WriteLine("ApplicationDataInstaller DataSourceDirectory does not exist: " + dataSourceDirectory, this.Name);
-                return 0x10017054;
+                return 268529743;
             }
 
             Trace.WriteLine("ApplicationDataInstaller DataSourceDirectory exists: " + dataSourceDirectory, this.Name);
