@@ -25,7 +25,6 @@ namespace TordeRio.Dix.State
         public object ActiveState;
         public string LogPrefix = "";
         public int Priority;
-        public IDixFatalError LastFatalError;
 
         private int formShowDelayTime;
         private int tickNumber;
@@ -61,7 +60,6 @@ namespace TordeRio.Dix.State
         public void SetFatalError(IDixFatalError info)
         {
             Trace.WriteLine(LogPrefix + "Fatal error: " + info.GetFullErrorText(), "DixState");
-            LastFatalError = info;
         }
 
         /// <summary>
