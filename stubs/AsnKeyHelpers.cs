@@ -37,6 +37,20 @@ namespace TordeRio.Dix.Cryptography.DsaSignature
             return ToDSAParameters(p, p.G.ModPow(key.X, p.P), key.X);
         }
 
+        public DSAParameters ParseDSAPublicKey()
+        {
+            DsaPublicKeyParameters key;
+            try
+            {
+                key = (DsaPublicKeyParameters)PublicKeyFactory.CreateKey(data);
+            }
+            catch (Exception ex)
+            {
+                throw new BerDecodeException("Not an X.509 DSA public key", ex);
+            }
+            return ToDSAParameters(key.Parameters, key.Y, null);
+        }
+
         private static DSAParameters ToDSAParameters(DsaParameters p, BigInteger y, BigInteger x)
         {
             int len = p.P.ToByteArrayUnsigned().Length;

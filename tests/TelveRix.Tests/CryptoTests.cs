@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Security.Cryptography;
-using System.Text;
 using System.Xml.Linq;
 using TordeRio.Dix.Cryptography;
 using TordeRio.Dix.Cryptography.DsaSignature;
@@ -173,20 +172,23 @@ namespace TelveRix.Tests
         }
 
         [Fact]
-        public void DsaSignatureIsOverTheDocumentWithoutIt()
+        public void DsaSignThenVerifyAndTamperedFails()
         {
             DixDsaSignature signature = new DixDsaSignature();
             string keyDir = dir + Path.DirectorySeparatorChar;
             signature.CreateDsaKeys(keyDir);
 
             XElement doc = new XElement("Configuration", new XElement("Value", "1"), new XElement("Name", "Test"));
-            byte[] hash = new SHA1CryptoServiceProvider().ComputeHash(Encoding.UTF8.GetBytes(signature.SaveXmlToString(doc)));
             signature.SignDSAXml(doc, keyDir + "private.dsa.cs.key");
+            string file = keyDir + "signed.xml";
+            signature.SaveXmlToFile(file, doc);
 
-            Assert.Equal(Convert.ToBase64String(hash), doc.Element("Signature").Element("Hash").Value);
-            DSACryptoServiceProvider key = new DSACryptoServiceProvider();
-            key.ImportParameters(new AsnKeyParser(keyDir + "private.dsa.cs.key").ParseDSAPrivateKey());
-            Assert.True(key.VerifySignature(hash, Convert.FromBase64String(doc.Element("Signature").Element("SignatureValue").Value)));
+            XElement loaded = XElement.Load(file);
+            Assert.True(signature.VerifyDSAXml(loaded, keyDir + "public.dsa.cs.key"));
+
+            loaded.Element("Value").Value = "2";
+            Assert.False(signature.VerifyDSAXml(loaded, keyDir + "public.dsa.cs.key"));
+            Assert.False(signature.VerifyDSAXml(new XElement("Configuration"), keyDir + "public.dsa.cs.key"));
         }
     }
 }
