@@ -188,6 +188,15 @@ namespace TelveRix.Tests
         }
 
         [Fact]
+        public void ApplicationRedirectorRedirectsOnlyKnownNames()
+        {
+            string from = "LibraryTests" + Guid.NewGuid().ToString("N") + ".exe";
+            TordeRio.Dix.DixApplications.ApplicationRedirector.SetApplicationRedirection(from, "Target.exe");
+            Assert.Equal("Target.exe", TordeRio.Dix.DixApplications.ApplicationRedirector.GetApplicationRedirection(from));
+            Assert.Equal("Other.exe", TordeRio.Dix.DixApplications.ApplicationRedirector.GetApplicationRedirection("Other.exe"));
+        }
+
+        [Fact]
         public void RegToolWritesAndReadsByValuePath()
         {
             string key = @"Software\TelveRixRegToolTest" + Guid.NewGuid().ToString("N");

@@ -63,9 +63,13 @@ namespace TelveRix.Tests
                     key.DeleteValue("ReleaseInstallation", false);
                 }
             }
-            if (!keyExisted)
+            // other test runs may keep their records below the key meanwhile: remove it only when empty
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\TordeRio\Dix"))
             {
-                Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\TordeRio\Dix", false);
+                if (!keyExisted && key != null && key.SubKeyCount == 0 && key.ValueCount == 0)
+                {
+                    Registry.LocalMachine.DeleteSubKey(@"SOFTWARE\TordeRio\Dix", false);
+                }
             }
         }
     }

@@ -8,6 +8,7 @@ using TordeRio.Dix.Interfaces.Progress;
 using TordeRio.Dix.Interfaces.Zip;
 using TordeRio.Dix.Microkernel;
 using TordeRio.Dix.SignTool;
+using TordeRio.Dix.Tools;
 using Xunit;
 
 namespace TelveRix.Tests
@@ -198,6 +199,7 @@ namespace TelveRix.Tests
             finally
             {
                 Directory.Delete(tempDir, true);
+                DixDirectory.Delete(Path.Combine(Path.GetTempPath(), "DixUpdateBuilder"));
             }
         }
 
@@ -209,6 +211,8 @@ namespace TelveRix.Tests
 
             ApplicationException e = Assert.Throws<ApplicationException>(() => new DixUpdateInstallationZipFile().CreateArchive(update, MakeSfxFiles(), true));
             Assert.Equal("Error signing the Archive.", e.Message);
+            // the failed CreateArchive leaves its fixed work folder behind
+            DixDirectory.Delete(Path.Combine(Path.GetTempPath(), "DixUpdateBuilder"));
         }
     }
 }
