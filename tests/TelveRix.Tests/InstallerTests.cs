@@ -182,6 +182,18 @@ namespace TelveRix.Tests
             Assert.Equal(new Version(3, 1, 4, 1), dataReg.InstalledDataVersion);
             Assert.Equal("Maps", dataReg.InstalledDataContent);
             dataReg.Close();
+
+            // -deinstalldata lists it (under Mono by the lower-case key name) and removes the folder of the application's own case
+            try
+            {
+                Assert.Equal(0, Program.Run(new[] { "-deinstalldata", "-application=" + app, "-userinteractive=false" }));
+            }
+            finally
+            {
+                Globals.CommandLine.Parse(new string[0]);
+            }
+            Assert.False(Directory.Exists(InstallDir + DixDirectories.GetApplicationDataSubDirectory(app)));
+            Assert.False(new ApplicationDataInstallationRegistry(app).IsApplicationDataInstalled());
         }
 
         static T FindControl<T>(Control parent) where T : Control

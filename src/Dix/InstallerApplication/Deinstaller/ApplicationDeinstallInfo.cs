@@ -171,7 +171,14 @@ namespace TordeRio.Dix.InstallerApplication.Deinstaller
 
 		public string GetApplicationDataInstallDirectory()
 		{
-			return Globals.Directories.GetInstallDirectory() + DixDirectories.GetApplicationDataSubDirectory(ApplicationName);
+			string s = Globals.Directories.GetInstallDirectory() + DixDirectories.GetApplicationDataSubDirectory(ApplicationName);
+			// Mono lists registry key names in lower case: the data folder keeps the application's own case.
+			string folder = s.TrimEnd('\\', '/');
+			if (!Directory.Exists(s) && Directory.Exists(Path.GetDirectoryName(folder)))
+			{
+				s = DixTools.AppendDirectorySeparator(Array.Find(Directory.GetDirectories(Path.GetDirectoryName(folder)), d => string.Equals(Path.GetFileName(d), Path.GetFileName(folder), StringComparison.OrdinalIgnoreCase)) ?? folder);
+			}
+			return s;
 		}
 
 		/// <summary>
