@@ -1,6 +1,7 @@
 using TordeRio.Dix.InstallerApplication.Component.Errors;
 using TordeRio.Dix.InstallerApplication.Component.Text;
 using TordeRio.Dix.InstallerApplication.Data;
+using TordeRio.Dix.InstallerApplication.Forms;
 using TordeRio.Dix.State;
 
 namespace TordeRio.Dix.InstallerApplication.States
@@ -47,6 +48,10 @@ namespace TordeRio.Dix.InstallerApplication.States
         {
             base.Enter();
             EmbeddedResourceTextStore.SelectLanguageFromCurrentCulture();
+            // The source page (a FormInstallerBase) takes its button texts from FormInstallerBase.Texts.
+            FormInstallerBase.Texts.SoftKeyEscText = DIX.Text.Forms.ButtonCancel;
+            FormInstallerBase.Texts.SoftKeyPrevText = DIX.Text.Forms.ButtonPrevious;
+            FormInstallerBase.Texts.SoftKeyNextText = DIX.Text.Forms.ButtonNext;
             LoadInstallationSource(data);
         }
 
