@@ -238,7 +238,15 @@ namespace TordeRio.Dix.InstallerApplication.Special.CustomInstaller
             {
                 if (appReg.ApplicationGuid.Length > 0)
                 {
-                    new AppsAndFeatures(new Guid(appReg.ApplicationGuid)).RemoveFromAppsAndFeatures();
+                    // A missing entry (never added, or removed by hand) must not keep the files below.
+                    try
+                    {
+                        new AppsAndFeatures(new Guid(appReg.ApplicationGuid)).RemoveFromAppsAndFeatures();
+                    }
+                    catch (Exception e)
+                    {
+                        DixTrace.WriteException(e, LogName);
+                    }
                 }
                 if (RemoveLoggingFiles && appReg.LoggingFolder.Length > 0)
                 {
