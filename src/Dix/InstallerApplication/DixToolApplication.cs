@@ -63,7 +63,7 @@ namespace TordeRio.Dix.InstallerApplication
             // Enabled only when this exe runs from the projects directory plus
             // "Tools\DixTools\TelveRix"; the comparison ignores case, and both sides end in a
             // directory separator.
-            return DixTools.AppendDirectorySeparator(DixProject.GetProjectsDirectory() + "Tools\\DixTools\\" + ApplicationName).ToLower() == GetExecutingDir().ToLower();
+            return DixTools.AppendDirectorySeparator(DixProject.GetProjectsDirectory() + "Tools\\DixTools\\" + ApplicationName).Replace('\\', Path.DirectorySeparatorChar).ToLower() == GetExecutingDir().ToLower();
         }
 
         static public bool CheckDixToolVersion()  // checks the 'update' of the calling application

@@ -341,10 +341,8 @@ namespace TordeRio.Dix.Log
 			if( Closed )
 				return false;
 
-			// A new file is opened on the first write and whenever the day of month changes.
-			// Comparing only the day would miss a gap of exactly one month, for example from 5 May
-			// to 5 June.
-			if( this.Writer == null || dt.Day != CurrentTime.Day )
+			// A new file is opened on the first write and whenever the date changes.
+			if( this.Writer == null || dt.Date != CurrentTime.Date )
 			{
 				CurrentTime = dt;
 				FileNameWithTime = false;
@@ -601,9 +599,7 @@ namespace TordeRio.Dix.Log
 				Directory.CreateDirectory( LogDirectory );
 			}
 
-			// The file name uses the time at this point, not the dt that triggered the rollover;
-			// the two can differ across midnight.
-			CurrentLogFile = GetLogFileName( DateTime.Now );
+			CurrentLogFile = GetLogFileName( CurrentTime );
 			Length = 0;
 			try
 			{
