@@ -348,6 +348,25 @@ namespace TelveRix.Tests
         }
 
         [Fact]
+        public void MsiInstallationIsLeftToMsiexecAndNotCleanedUp()
+        {
+            string folder = Install(app, "1.0.0.0");
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(Root + app + @"\Installation"))
+            {
+                key.SetValue("MsiInstallation", "true");
+                key.SetValue("ProductCode", "no product code");
+            }
+            Globals.CommandLine.Parse(new[] { "-application=" + app });
+            DeinstallerData data = new DeinstallerData(DeinstallerMode.Deinstall);
+
+            new DixDeinstaller().Deinstall(data);
+
+            Assert.True(data.Single(a => a.ApplicationName == app).Selected);
+            Assert.True(Directory.Exists(folder));
+            Assert.True(HasInstallationKey(app));
+        }
+
+        [Fact]
         public void ListingTakesInstalledApplicationsOrInstalledDataAndHidesXds()
         {
             string dataOnly = app + "data";
