@@ -39,7 +39,7 @@ namespace TordeRio.Dix.InstallerApplication.Deinstaller
 		
 		bool DebugApplicationDeinstaller = false;
 		
-		private string GetInstallationTempDirectory()
+		internal static string GetInstallationTempDirectory()
 		{
 			string s = DixTools.AppendDirectorySeparator(Path.GetTempPath()) + "TelveRixApplication" + '\\';
 			DixDirectory.Create(s);

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using TordeRio.Dix.InstallerApplication.Component.Errors;
 using TordeRio.Dix.InstallerApplication.Data;
+using TordeRio.Dix.InstallerApplication.Deinstaller;
 using TordeRio.Dix.InstallerApplication.Registry;
 using TordeRio.Dix.Interfaces.Installer;
 using TordeRio.Dix.Tools;
@@ -20,13 +21,6 @@ namespace TordeRio.Dix.InstallerApplication.Installer
     class DixInstaller
     {
         public string CurrentApplicationDisplayName = "";
-
-        private string GetInstallationTempDirectory()
-        {
-            string s = DixTools.AppendDirectorySeparator(Path.GetTempPath()) + "TelveRixApplication" + '\\';
-            DixDirectory.Create(s);
-            return s;
-        }
 
         /// <summary>
         /// Runs the application's installer with "-install &lt;info xml&gt;" and returns its exit code.
@@ -58,7 +52,7 @@ namespace TordeRio.Dix.InstallerApplication.Installer
             applInstInfo.InstallationType = DixInstallationType.Application;
             applInstInfo.MainFormVisible = data.InstallerVisible;
 
-            string aiInfoFile = GetInstallationTempDirectory() + "DixApplicationInstallerInfo.xml";
+            string aiInfoFile = DixDeinstaller.GetInstallationTempDirectory() + "DixApplicationInstallerInfo.xml";
             if (File.Exists(aiInfoFile))
             {
                 DixFile.Delete(aiInfoFile);
