@@ -1,5 +1,30 @@
-// Stand-in for the third-party zip library's (Xceed Zip for .NET) licence key setters, which the
-// real work of stubs/Xceed hands on to SharpZipLib. The key is accepted as set; none is made or checked.
+// Stand-in for the third-party zip library's (Xceed Zip for .NET) licence key setters, in front of the
+// real work of stubs/Xceed, which it hands on to SharpZipLib. No licensing core is part of the project,
+// so no key can be verified: every key is refused with the library's licence exception, and the zip jobs
+// run only behind that check. Only a test's own call to LicenseCheck.MarkLicensedForTests lets a key in.
+using System;
+using Xceed.Utils.Exceptions;
+
+namespace Xceed.Utils.Licensing
+{
+    internal static class LicenseCheck
+    {
+        private static bool markedLicensed;
+
+        // for the tests alone: nothing in src/ or stubs/ calls it
+        internal static void MarkLicensedForTests()
+        {
+            markedLicensed = true;
+        }
+
+        internal static void Verify(Type licenser)
+        {
+            if (!markedLicensed)
+                ExceptionThrower.ThrowLicenseException(licenser, null, "The licence key could not be verified.");
+        }
+    }
+}
+
 namespace Xceed.Zip
 {
     public static class Licenser
@@ -8,7 +33,7 @@ namespace Xceed.Zip
 
         public static string LicenseKey
         {
-            set { licenseKey = value; }
+            set { Xceed.Utils.Licensing.LicenseCheck.Verify(typeof(Licenser)); licenseKey = value; }
         }
     }
 }
@@ -21,7 +46,7 @@ namespace Xceed.FileSystem
 
         public static string LicenseKey
         {
-            set { licenseKey = value; }
+            set { Xceed.Utils.Licensing.LicenseCheck.Verify(typeof(Licenser)); licenseKey = value; }
         }
     }
 }
@@ -34,7 +59,7 @@ namespace Xceed.Compression
 
         public static string LicenseKey
         {
-            set { licenseKey = value; }
+            set { Xceed.Utils.Licensing.LicenseCheck.Verify(typeof(Licenser)); licenseKey = value; }
         }
     }
 }
@@ -47,7 +72,7 @@ namespace Xceed.Compression.Formats
 
         public static string LicenseKey
         {
-            set { licenseKey = value; }
+            set { Xceed.Utils.Licensing.LicenseCheck.Verify(typeof(Licenser)); licenseKey = value; }
         }
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for helper types of the third-party zip library (Xceed) that its internal stream
-// classes in src/Xceed/Utils call: the argument exception throwers, the encryption exception, the
-// stream event delegates and the CRC-32 step of the zip format's (PKWARE) encryption keys.
+// classes in src/Xceed/Utils and the licence stand-in call: the argument and licence exception
+// throwers, the encryption exception, the stream event delegates and the CRC-32 step of the zip
+// format's (PKWARE) encryption keys.
 using System;
 
 namespace Xceed.Utils.Exceptions
@@ -34,6 +35,11 @@ namespace Xceed.Utils.Exceptions
         public static void ThrowArgumentOutOfRangeException(string paramName, object actualValue, string message)
         {
             throw new ArgumentOutOfRangeException(paramName, actualValue, message);
+        }
+
+        public static void ThrowLicenseException(Type type, object instance, string message)
+        {
+            throw new System.ComponentModel.LicenseException(type, instance, message);
         }
     }
 

@@ -49,6 +49,7 @@ namespace TelveRix.Tests
         /// <summary>
         /// The package zip password is an encrypted literal whose key is not in the sources; the
         /// package tests put a literal of their own, encrypted with the key in the code, in its place.
+        /// The packages are zipped, so they run behind the zip library's licence check.
         /// </summary>
         internal sealed class TestPackagePassword : IDisposable
         {
@@ -58,6 +59,7 @@ namespace TelveRix.Tests
 
             public TestPackagePassword()
             {
+                Xceed.Utils.Licensing.LicenseCheck.MarkLicensedForTests();
                 field.SetValue(null, new CryptPackage().Encrypt("ComponentTests"));
             }
 

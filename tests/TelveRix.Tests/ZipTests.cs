@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
@@ -21,6 +22,7 @@ namespace TelveRix.Tests
 
         public ZipTests()
         {
+            Xceed.Utils.Licensing.LicenseCheck.MarkLicensedForTests();
             source = Path.Combine(root, "App");
             archive = Path.Combine(root, "App.zip");
             Write(source, "a.txt", "alpha");
@@ -70,6 +72,28 @@ namespace TelveRix.Tests
             public IDixProgress SubProgress { get { return null; } }
             public void Abort() { }
             public void DisplayIsVisible() { }
+        }
+
+        private static void CreateZip()
+        {
+            DixObjectFactory.CreateObject<IDixZip>();
+        }
+
+        [Fact]
+        public void ZipIsRefusedWithoutALicence()
+        {
+            // a domain of its own, where no test has marked the licence stand-in licensed
+            AppDomain domain = AppDomain.CreateDomain("Unlicensed", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                Exception e = Assert.ThrowsAny<Exception>(() => domain.DoCallBack(CreateZip));
+                // the factory rethrows a plain Exception whose message holds the inner one
+                Assert.Contains(typeof(LicenseException).FullName + ": The licence key could not be verified.", e.Message);
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
         }
 
         [Fact]
