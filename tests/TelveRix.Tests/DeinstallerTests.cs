@@ -2,10 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using TordeRio.Dix.InstallerApplication;
 using TordeRio.Dix.InstallerApplication.Deinstaller;
+using TordeRio.Dix.InstallerApplication.Deinstaller.Forms;
 using TordeRio.Dix.InstallerApplication.Deinstaller.States;
 using TordeRio.Dix.Tools.DataGrid;
 using TordeRio.Dix.Tools.Installer.Registry;
@@ -94,6 +96,17 @@ namespace TelveRix.Tests
             return null;
         }
 
+        /// <summary>
+        /// What a mouse click on a check box cell runs: the cell becomes current, then the grid's
+        /// content click toggles it and raises CellContentClick.
+        /// </summary>
+        private static void ClickCheckBox(DataGridView grid, DataGridViewCell cell)
+        {
+            grid.CurrentCell = cell;
+            typeof(DataGridView).GetMethod("OnCellContentClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(grid, new object[] { new DataGridViewCellEventArgs(cell.ColumnIndex, cell.RowIndex) });
+        }
+
         private static void Click(Control page, string button)
         {
             Button b = (Button)Find(page, button);
@@ -152,6 +165,9 @@ namespace TelveRix.Tests
             string folder = Install(app, "1.2.3.0");
             string otherFolder = Install(other, "2.0.0.0");
             List<string> pages = new List<string>();
+            // what the page's Next follows on the state's next update
+            bool? anySelectedAfterTick = null;
+            bool? anySelectedAfterUntick = null;
 
             int exitCode = RunAsUser(new[] { "-deinstall" }, pages, page =>
             {
@@ -162,13 +178,16 @@ namespace TelveRix.Tests
                         Click(page, "btnNext");
                         break;
                     case "FormSelectDeinstallApplications":
-                        DataGridView grid = (DataGridView)Find(page, "dataGrid");
-                        foreach (DataGridViewRow row in grid.Rows)
+                        if (anySelectedAfterTick == null)
                         {
-                            if (Equals(row.Cells["DisplayName"].Value, app) && !Equals(row.Cells["Selected"].Value, true))
-                            {
-                                row.Cells["Selected"].Value = true;
-                            }
+                            DataGridView grid = (DataGridView)Find(page, "dataGrid");
+                            DataGridViewCell box = grid.Rows.Cast<DataGridViewRow>().First(row => Equals(row.Cells["DisplayName"].Value, app)).Cells["Selected"];
+                            DeinstallerData data = ((FormDeinstallerApplicationBase)page).Data;
+                            ClickCheckBox(grid, box);
+                            anySelectedAfterTick = data.IsAnyApplicationSelected();
+                            ClickCheckBox(grid, box);
+                            anySelectedAfterUntick = data.IsAnyApplicationSelected();
+                            ClickCheckBox(grid, box);
                         }
                         Click(page, "btnNext");
                         break;
@@ -178,6 +197,8 @@ namespace TelveRix.Tests
                 }
             });
 
+            Assert.True(anySelectedAfterTick);
+            Assert.False(anySelectedAfterUntick);
             Assert.Equal(0, exitCode);
             Assert.False(Directory.Exists(folder));
             Assert.False(HasInstallationKey(app));
@@ -220,11 +241,12 @@ namespace TelveRix.Tests
                         Click(page, "btnNext");
                         break;
                     case "FormSelectDeinstallData":
-                        foreach (DataGridViewRow row in ((DataGridView)Find(page, "dataGrid")).Rows)
+                        DataGridView grid = (DataGridView)Find(page, "dataGrid");
+                        foreach (DataGridViewRow row in grid.Rows)
                         {
                             if (row.Cells["DataDisplayName"].Value.ToString().StartsWith(app + " ") && !Equals(row.Cells["Selected"].Value, true))
                             {
-                                row.Cells["Selected"].Value = true;
+                                ClickCheckBox(grid, row.Cells["Selected"]);
                             }
                         }
                         Click(page, "btnNext");

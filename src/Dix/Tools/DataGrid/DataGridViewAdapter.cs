@@ -48,7 +48,7 @@ namespace TordeRio.Dix.Tools.DataGrid
         grid.Columns.Add(column);
       }
 
-      grid.CurrentCellDirtyStateChanged += Grid_CurrentCellDirtyStateChanged;
+      grid.CellContentClick += Grid_CellContentClick;
       grid.CellBeginEdit += Grid_CellBeginEdit;
       grid.CellValueChanged += Grid_CellValueChanged;
 
@@ -110,9 +110,12 @@ namespace TordeRio.Dix.Tools.DataGrid
       }
     }
 
-    private void Grid_CurrentCellDirtyStateChanged(object sender, System.EventArgs e)
+    /// <summary>
+    /// Raised after the click has toggled the check box; Mono raises no dirty state for that toggle.
+    /// </summary>
+    private void Grid_CellContentClick(object sender, DataGridViewCellEventArgs e)
     {
-      if (grid.IsCurrentCellDirty && grid.CurrentCell is DataGridViewCheckBoxCell)
+      if (grid.CurrentCell is DataGridViewCheckBoxCell)
       {
         grid.CommitEdit(DataGridViewDataErrorContexts.Commit);
       }
