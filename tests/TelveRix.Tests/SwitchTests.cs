@@ -192,7 +192,7 @@ namespace TelveRix.Tests
             string logs = dir + "Logs" + Path.DirectorySeparatorChar;
             try
             {
-                Assert.Equal(0, RunTelveRix("-configurationfile=" + dir + "Parameters.xml -loggingfolder=" + logs + " -application=" + app));
+                Assert.Equal(0, RunTelveRix("-configurationfile=" + dir + "Parameters.xml -loggingfolder=" + logs));
 
                 Assert.True(File.Exists(dir + "Programs" + Path.DirectorySeparatorChar + app + ".1.2.3.0" + Path.DirectorySeparatorChar + "ApplicationInstaller.exe"));
                 Assert.NotEmpty(Directory.GetFiles(logs, "TelveRix*.log"));

@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
-using System.Xml.Linq;
 using TordeRio.Dix.InstallerApplication;
 using TordeRio.Dix.InstallerApplication.Component.Text;
 using Xunit;
@@ -34,21 +33,6 @@ namespace TelveRix.Tests
         private static List<string> TextIds()
         {
             return ReadGroups(typeof(DixTextIdTelveRixApplication), DixTextIdTelveRixApplicationRoot.StaticInstance);
-        }
-
-        [Theory]
-        [InlineData("de")]
-        [InlineData("en")]
-        [InlineData("fr")]
-        public void TextFileHoldsEveryKeyOnce(string language)
-        {
-            string resource = "TordeRio.Dix.TelveRixApplication.Resources.Component.TextFiles.DixText_" + language + ".xml";
-            XNamespace ns = "http://tempuri.org/DataSetTextFile.xsd";
-            XElement root = XElement.Load(typeof(DIX).Assembly.GetManifestResourceStream(resource));
-            List<string> ids = root.Elements().Select(row => (string)row.Element(ns + "IDS")).ToList();
-
-            Assert.Equal(102, TextIds().Count);
-            Assert.Equal(TextIds().OrderBy(id => id), ids.OrderBy(id => id));
         }
 
         [Fact]

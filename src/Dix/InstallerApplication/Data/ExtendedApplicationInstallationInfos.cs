@@ -62,7 +62,7 @@ namespace TordeRio.Dix.InstallerApplication.Data
         {
             foreach (ExtendedApplicationInstallationInfo app in this)
             {
-                app.Selected = IsSelected(app) && app.CheckInstallation(ReinstallAllowed, DowngradeAllowed) == TelveRixApplicationErrorCodes.Ok;
+                app.Selected = app.TelveRixInfoApplication.Selected && app.CheckInstallation(ReinstallAllowed, DowngradeAllowed) == TelveRixApplicationErrorCodes.Ok;
             }
             foreach (ExtendedApplicationInstallationInfo app in this)
             {
@@ -71,20 +71,6 @@ namespace TordeRio.Dix.InstallerApplication.Data
                     SelectCoreIfNeeded(app);
                 }
             }
-        }
-
-        /// <summary>
-        /// -application=&lt;name|all&gt; selects the applications, as in the deinstall flow; else the
-        /// TelveRixInfo's selection counts.
-        /// </summary>
-        static bool IsSelected(ExtendedApplicationInstallationInfo app)
-        {
-            string application = Globals.CommandLine.applicationOption.Parameter;
-            if (application.Length == 0)
-            {
-                return app.TelveRixInfoApplication.Selected;
-            }
-            return application.Equals("all", StringComparison.OrdinalIgnoreCase) || application.Equals(app.ApplicationName, StringComparison.OrdinalIgnoreCase);
         }
 
         /// <summary>

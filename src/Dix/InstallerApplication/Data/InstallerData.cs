@@ -44,8 +44,7 @@ namespace TordeRio.Dix.InstallerApplication.Data
         public InstallerData(string installationSource)
         {
             InstallationSource = installationSource;
-            // -application selects without the user, as in the deinstall flow.
-            userInteractive = Globals.UserInteractive && !Globals.CommandLine.applicationOption.ParameterAvailable;
+            userInteractive = Globals.UserInteractive;
         }
 
         /// <summary>

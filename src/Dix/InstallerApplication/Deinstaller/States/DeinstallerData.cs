@@ -300,8 +300,7 @@ namespace TordeRio.Dix.InstallerApplication.Deinstaller.States
 			// Any valid -application value turns off the interactive states, even when no item
 			// matches.
 			userInteractive = false; // no user interactive states
-			// "all" is matched without regard to case. A single application name must match
-			// exactly.
+			// "all" and a single application name are matched without regard to case.
 			if (Globals.CommandLine.applicationOption.Parameter.ToLower() == "all")
 			{
 				int appCount = SelectAllApplications();
