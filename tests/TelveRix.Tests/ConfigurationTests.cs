@@ -180,7 +180,7 @@ namespace TelveRix.Tests
                 Assert.Equal("mds", root.Title);
                 Assert.Equal(11, root.Layout.Width);
 
-                // Title equals the MDS value though not the default: it is no change of the CDS file.
+                // Title and Width equal the MDS values though not the defaults: no change of the CDS file.
                 root.Dock = DockStyle.Top;
                 bool written;
                 string xml = File.ReadAllText(configuration.WriteConfiguration(Changes(cds, root), out written));
@@ -188,6 +188,7 @@ namespace TelveRix.Tests
                 Assert.Contains("<Count>6</Count>", xml);
                 Assert.Contains("<Dock>Top</Dock>", xml);
                 Assert.DoesNotContain("<Title>", xml);
+                Assert.DoesNotContain("<Width>", xml);
             }
             finally
             {

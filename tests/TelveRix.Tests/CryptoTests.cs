@@ -67,6 +67,7 @@ namespace TelveRix.Tests
 
             byte[] data = { 0, 1, 2, 3, 250, 251, 252, 253, 254, 255, 9 };
             Assert.Equal(data, crypt.Decrypt(crypt.Encrypt(data)));
+            Assert.Equal("", crypt.Decrypt(crypt.Encrypt("")));
 
             crypt.LoadMyKeysFromByteArray(Keys(2));
             Assert.ThrowsAny<CryptographicException>(() => crypt.Decrypt(encrypted));

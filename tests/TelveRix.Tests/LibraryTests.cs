@@ -77,6 +77,15 @@ namespace TelveRix.Tests
             // stamps 0 and 1 were overwritten
             Assert.Empty(ring.GetValues(0, 1));
             Assert.Empty(ring.GetValues(6, 8));
+
+            // a new length empties the buffer that held values
+            RingBufferBase<int> values = new RingBufferBase<int>(2);
+            values.Add(1);
+            values.Add(2);
+            values.SetLength(3);
+            values.Add(7);
+            Assert.Equal(1, values.Count);
+            Assert.Equal(7, values[0]);
         }
 
         [Fact]
@@ -108,7 +117,8 @@ namespace TelveRix.Tests
         {
             Write("src/a.txt", "A");
             Write("src/sub/b.bin", "BB");
-            string source = Path.Combine(dir, "src") + Path.DirectorySeparatorChar;
+            // the folder without a trailing separator: the names are still stored relative to it
+            string source = Path.Combine(dir, "src");
 
             new DixResourceFile(Path.Combine(dir, "pack.resources")).FillFromDirectory(source);
 
@@ -124,6 +134,7 @@ namespace TelveRix.Tests
         public void EncryptedResourceFileNeedsItsKey()
         {
             Write("src/a.txt", "secret");
+            Write("src/empty.bin", "");
             string source = Path.Combine(dir, "src") + Path.DirectorySeparatorChar;
             byte[] keys = { 11, 22, 33, 44, 55, 66, 77, 88, 1, 2, 3, 4, 5, 6, 7, 8 };
             DixEncryptedResourceFile file = new DixEncryptedResourceFile(Path.Combine(dir, "enc.resources"));
@@ -137,6 +148,7 @@ namespace TelveRix.Tests
             des2.LoadMyKeysFromByteArray(keys);
             reader.UseEncryptor(des2);
             Assert.Equal("secret", System.Text.Encoding.UTF8.GetString(reader.GetByteArray("a.txt")));
+            Assert.Empty(reader.GetByteArray("empty.bin"));
 
             byte[] stored = new DixResourceFile(Path.Combine(dir, "enc.resources")).GetByteArray("a.txt");
             Assert.NotEqual("secret", System.Text.Encoding.UTF8.GetString(stored));

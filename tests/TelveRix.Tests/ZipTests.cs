@@ -174,6 +174,17 @@ namespace TelveRix.Tests
         }
 
         [Fact]
+        public void ZipFilesTakesEveryNamedFileAndNoOther()
+        {
+            Write(source, "readme.txt", "r");
+            Write(source, "notes.txt", "n");
+            IDixZip zip = DixObjectFactory.CreateObject<IDixZip>();
+            zip.ZipFiles(archive, source, new[] { "readme.txt", "notes.txt" }, true);
+
+            Assert.Equal(new[] { "notes.txt", "readme.txt" }, zip.GetFileNames(archive, "*", "").OrderBy(n => n).ToArray());
+        }
+
+        [Fact]
         public void CompressRoundTripsAByteArray()
         {
             IDixCompress compress = DixObjectFactory.CreateObject<IDixCompress>();

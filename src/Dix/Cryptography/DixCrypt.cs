@@ -312,6 +312,8 @@ public abstract class DixCrypt
         CryptoStream cs = new CryptoStream(ms, Algorithm.CreateDecryptor(), CryptoStreamMode.Read);
         byte[] buffer = new byte[length];
         cs.Read(buffer, 0, buffer.Length);
+        // the final block before Close, also when no data was read (an empty buffer)
+        cs.ReadByte();
 
         cs.Close();
         Algorithm.Clear();

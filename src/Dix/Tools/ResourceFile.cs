@@ -202,7 +202,7 @@ namespace TordeRio.Dix.Tools
             byte [] fileBytes=null ;
             fileBytes = DixFile.GetAsBytes(file) ;
 
-            if (displayFile.StartsWith("\\"))
+            if (displayFile.StartsWith("\\") || displayFile.StartsWith(Path.DirectorySeparatorChar.ToString()))
             {
                 displayFile = displayFile.Substring(1) ;
             }

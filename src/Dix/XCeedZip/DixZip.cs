@@ -330,8 +330,9 @@ namespace TordeRio.Dix.XCeedZip
             ZipFiles(archive, sourceFolder, whichFiles, overwrite, "");
         }
 		/// <summary>
-		/// Each name in whichFiles becomes its own name filter, and only the top level of
-		/// sourceFolder is searched. Subfolder paths in names are not kept.
+		/// Each name in whichFiles is copied with its own name filter (a file must match every
+		/// filter given together), and only the top level of sourceFolder is searched. Subfolder
+		/// paths in names are not kept.
 		/// </summary>
 		public void ZipFiles (string archive, string sourceFolder, string[] whichFiles, bool overwrite, string password) 
 		{
@@ -354,22 +355,18 @@ namespace TordeRio.Dix.XCeedZip
                 Zip.DefaultDecryptionPassword = password;
             }
 
-            List<Filter> filters = new List<Filter>();
-
             DiskFolder sourceDiskFolder = new DiskFolder(sourceFolder);
             foreach (string whichFile in whichFiles)
             {
-                filters.Add(new Xceed.FileSystem.NameFilter(whichFile));
-            }
-
 			sourceDiskFolder.CopyFilesTo (
 				Events,
                 "Zipping",
 				Zip, 
 				false, // recursive
 				true,
-				GetObjectArray (filters)
+				new Xceed.FileSystem.NameFilter(whichFile)
 				);
+            }
 
 			EndProgress ();
 		}

@@ -120,6 +120,15 @@ namespace TordeRio.Dix.Configuration.ConfigurationProperties
                     // Reads only the MDS dictionary so MdsValue reflects that file alone, not the
                     // mixed result; a missing key sets MdsValue to null.
                     this.SetValueFromDictionary(ref newValue, propertyKey, this.MdsConfigurationFileDictionary);
+                    if (newValue != null)
+                    {
+                        // The file holds text: written through the property and read back, MdsValue
+                        // gets the property's type, as Value has; then the mixed value is put back.
+                        object mixedValue = property.Value;
+                        property.Value = newValue;
+                        newValue = property.Value;
+                        property.Value = mixedValue;
+                    }
                     property.MdsValue = newValue;
                 }
         }

@@ -254,6 +254,7 @@ namespace TordeRio.Dix.Tools.Buffer
             // The list only reserves capacity; it grows through Add until it reaches len, then
             // slots are overwritten in place.
             this.Buffer = new List<T>(len);
+            this.Clear();
         }
 
         /// <summary>
