@@ -164,12 +164,16 @@ namespace TelveRix.Tests
             string other = app + "other";
             string folder = Install(app, "1.2.3.0");
             string otherFolder = Install(other, "2.0.0.0");
+            ApplicationDataInstallationRegistry dataRecord = new ApplicationDataInstallationRegistry(other);
+            dataRecord.InstalledDataVersion = new Version(4, 0, 0, 0);
+            dataRecord.Close();
             List<string> pages = new List<string>();
             // what the page's Next follows on the state's next update
             bool? anySelectedAfterTick = null;
             bool? anySelectedAfterUntick = null;
 
-            int exitCode = RunAsUser(new[] { "-deinstall" }, pages, page =>
+            // started on the application data (only other has some), the user chooses the applications: the page lists them
+            int exitCode = RunAsUser(new[] { "-deinstalldata" }, pages, page =>
             {
                 switch (page.GetType().Name)
                 {
@@ -178,10 +182,11 @@ namespace TelveRix.Tests
                         Click(page, "btnNext");
                         break;
                     case "FormSelectDeinstallApplications":
-                        if (anySelectedAfterTick == null)
+                        DataGridView grid = (DataGridView)Find(page, "dataGrid");
+                        DataGridViewRow appRow = grid.Rows.Cast<DataGridViewRow>().FirstOrDefault(row => Equals(row.Cells["DisplayName"].Value, app));
+                        if (anySelectedAfterTick == null && appRow != null)
                         {
-                            DataGridView grid = (DataGridView)Find(page, "dataGrid");
-                            DataGridViewCell box = grid.Rows.Cast<DataGridViewRow>().First(row => Equals(row.Cells["DisplayName"].Value, app)).Cells["Selected"];
+                            DataGridViewCell box = appRow.Cells["Selected"];
                             DeinstallerData data = ((FormDeinstallerApplicationBase)page).Data;
                             ClickCheckBox(grid, box);
                             anySelectedAfterTick = data.IsAnyApplicationSelected();

@@ -127,9 +127,13 @@ namespace TelveRix.Tests
             {
                 File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file), exeDir + file);
             }
-            WriteSource(CoreAndApp());
+            TelveRixInfo info = CoreAndApp();
+            info.UserInteractions.SelectApplications = true;
+            info.UserInteractions.InstallationDone = true;
+            WriteSource(info);
 
-            Assert.Equal(0, RunTelveRix(exeDir, "-userinteractive=false"));
+            // the hidden window alone: no page waits for input
+            Assert.Equal(0, RunTelveRix(exeDir, "-installervisible=false"));
 
             Assert.True(File.Exists(InstallDir + "CoreApplication.2.1.0.0" + Path.DirectorySeparatorChar + "CoreApplication.txt"));
             Assert.True(File.Exists(InstallDir + app + ".1.2.3.0" + Path.DirectorySeparatorChar + app + ".txt"));
@@ -194,6 +198,35 @@ namespace TelveRix.Tests
             }
             Assert.False(Directory.Exists(InstallDir + DixDirectories.GetApplicationDataSubDirectory(app)));
             Assert.False(new ApplicationDataInstallationRegistry(app).IsApplicationDataInstalled());
+        }
+
+        [Fact]
+        public void MeasureDataInstallsAgainFromTheSamePackage()
+        {
+            char sep = Path.DirectorySeparatorChar;
+            TelveRixInfo info = new TelveRixInfo();
+            info.UserInteractions.SpecialInstallerName = "MyMeasureDataInstaller";
+            info.UserInteractions.CustomParameters = "ApplicationName=" + app;
+            string source = WriteSource(info, "Installer" + sep);
+            string data = root + "Data" + sep;
+            Directory.CreateDirectory(data + "Trees");
+            File.WriteAllText(data + "Trees" + sep + "tree.xml", "tree");
+            File.WriteAllText(data + "MyMeasureDataInstallationInfo.xml", "<MyMeasureDataInstallationInfo><Folder><SubFolder>Trees</SubFolder></Folder></MyMeasureDataInstallationInfo>");
+            // two folders above the component's data folder
+            string target = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Components", DixDirectories.GetApplicationDataSubDirectory(app));
+            try
+            {
+                Assert.Equal(0, RunInstaller(source, false));
+                Assert.Equal(0, RunInstaller(source, false));
+
+                Assert.Equal("tree", File.ReadAllText(target + "Trees" + sep + "tree.xml"));
+                Assert.True(File.Exists(data + "MyMeasureDataInstallationInfo.xml"));
+                Assert.False(File.Exists(target + "MyMeasureDataInstallationInfo.xml"));
+            }
+            finally
+            {
+                DixDirectory.Delete(target);
+            }
         }
 
         static T FindControl<T>(Control parent) where T : Control

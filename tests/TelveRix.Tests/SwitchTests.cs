@@ -140,6 +140,9 @@ namespace TelveRix.Tests
             {
                 Assert.Equal(3, Run("-bootstrapinstall=" + dir + "Setup"));
                 Assert.Equal(dir + "Setup", File.ReadAllText(tempDir + Globals.DixBootstrapInstallerExeName + ".txt"));
+                // gone from beside TelveRix.exe: the copy in the temp folder is not run
+                File.Delete(exeDir + Globals.DixBootstrapInstallerExeName);
+                Assert.Equal((int)TelveRixApplicationErrorCodes.ERR_EXCEPTION, Run("-bootstrapinstall=" + dir + "Setup"));
             }
             finally
             {

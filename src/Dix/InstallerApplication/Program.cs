@@ -114,15 +114,22 @@ namespace TordeRio.Dix.InstallerApplication
         }
 
         /// <summary>
-        /// No switch, -sfx: the install wizard on the given TelveRixInfo file in the main window (hidden
-        /// with -installervisible=false or by the special installer); the exit code is its
-        /// InstallationStatus, which the special installer's ExitInstallation gets too.
+        /// No switch, -sfx: the install wizard on the given TelveRixInfo file in the main window (hidden,
+        /// and then without pages, with -installervisible=false or by the special installer); the exit
+        /// code is its InstallationStatus, which the special installer's ExitInstallation gets too.
         /// </summary>
         internal static int RunInstaller(string installationSource)
         {
             Globals.TelveRixInfoFile = installationSource;
             InstallerData data = new InstallerData(installationSource);
             data.InstallerVisible = Globals.CommandLine.installerVisibleOption.Value && Globals.SpecialInstaller.InstallerVisible;
+            if (!data.InstallerVisible)
+            {
+                // With the GUI hidden the special installer controls the installation: no page or
+                // message waits for input.
+                Globals.UserInteractive = false;
+                data.SetUserInteractive(false);
+            }
             int status = FormMain.RunStateMachine(mainForm =>
             {
                 data.TelveRixWindowHandleString = new WindowWrapper(mainForm.Handle).ToString();

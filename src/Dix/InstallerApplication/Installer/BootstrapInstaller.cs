@@ -19,6 +19,9 @@ namespace TordeRio.Dix.InstallerApplication.Installer
             {
                 string exeDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
                 string tempDir = Globals.GetTelveRixTempPath();
+                // beside TelveRix.exe first: a copy an earlier run left in the temp folder does not count
+                if (!File.Exists(Path.Combine(exeDir, Globals.DixBootstrapInstallerExeName)))
+                    throw new FileNotFoundException("The bootstrap installer is not beside TelveRix.exe.", Globals.DixBootstrapInstallerExeName);
                 Trace.WriteLine("Copying " + exeDir + " to " + tempDir, "BootstrapInstaller");
                 DixDirectory.Copy(exeDir, tempDir);
 

@@ -29,6 +29,8 @@ namespace TordeRio.Dix.InstallerApplication.Deinstaller.States
       if (Globals.SpecialInstaller.DeinstallerSelectDeinstallApplications == false)
         return StateNext;
 
+      // Called on every entry, before the form reads the data: the list is the one of the mode chosen.
+      data.InitializeData(data.Mode);
       Forms.Clear();
       Forms.Caption.Text = DIX.Text.States.DeinstallDixApplicationsCaption;
       Forms.Data = data;

@@ -158,11 +158,11 @@ namespace TordeRio.Dix.InstallerApplication.Special.Scope
                 DixDirectory.Delete(directory);
             }
 
-            // The info file is deleted from the source before the copy, so it is not copied into
-            // the data folder. On a second run the check above would then fail with 268529740.
-            DixFile.Delete(infoFilePath);
-
             DixDirectory.Copy(dataSourceDirectory, measureDataDirectory);
+
+            // The info file stays in the source, so the package can be installed again; only its
+            // copy in the data folder goes.
+            DixFile.Delete(Path.Combine(measureDataDirectory, infoFileName));
 
             feedback.UpdateStatus(DIX.Text.Special.DataSuccessfullyImported);
 
