@@ -358,14 +358,14 @@ namespace TordeRio.Dix.XCeedZip
             DiskFolder sourceDiskFolder = new DiskFolder(sourceFolder);
             foreach (string whichFile in whichFiles)
             {
-			sourceDiskFolder.CopyFilesTo (
-				Events,
-                "Zipping",
-				Zip, 
-				false, // recursive
-				true,
-				new Xceed.FileSystem.NameFilter(whichFile)
-				);
+				sourceDiskFolder.CopyFilesTo (
+					Events,
+					"Zipping",
+					Zip, 
+					false, // recursive
+					true,
+					new Xceed.FileSystem.NameFilter(whichFile)
+					);
             }
 
 			EndProgress ();
