@@ -128,6 +128,8 @@ namespace TelveRix.Tests
                 root.Dock = DockStyle.Left;
                 root.Lines = new[] { "a", "b" };
                 root.Items = new List<string> { "x" };
+                // a string left null is not written, and the others still are
+                root.Title = null;
 
                 bool written;
                 string file = configuration.WriteConfiguration(Changes(release, root), out written);
@@ -149,7 +151,9 @@ namespace TelveRix.Tests
                 Assert.Equal(new[] { "a", "b" }, read.Lines);
                 Assert.Equal(new List<string> { "x" }, read.Items);
 
-                // Back at the defaults, nothing is left to write and the old file goes.
+                // Back at the defaults, nothing is left to write and the old file goes (a null
+                // value is one the reset does not overwrite).
+                root.Title = "title";
                 configuration.ResetToDefaultValues();
                 configuration.WriteConfiguration(Changes(release, root), out written);
                 Assert.False(written);

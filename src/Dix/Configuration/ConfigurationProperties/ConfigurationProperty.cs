@@ -111,9 +111,10 @@ namespace TordeRio.Dix.Configuration.ConfigurationProperties
             PropertyInfo propertyInfo = this.Info;
             if (!propertyInfo.CanWrite)
                 return false;
+            object oldValue = null;
             try
             {
-                object oldValue = propertyInfo.GetValue(parentObject, null);
+                oldValue = propertyInfo.GetValue(parentObject, null);
 
                 // treat special handling for other types than string
                 if (oldValue == null)
@@ -179,7 +180,7 @@ namespace TordeRio.Dix.Configuration.ConfigurationProperties
                 // Errors are traced and swallowed, so a bad value from a file never aborts mixing.
                 System.Diagnostics.Trace.WriteLine(string.Format(
                     "WriteToProperty ERROR, Key:{0}, Property:{1}, oldValue:{2}, newValue:{3}",
-                    Key, Name, Value.ToString(), value.ToString()), "DixConfig");
+                    Key, Name, oldValue, value), "DixConfig");
                 DixTrace.WriteException(e, "DixConfig");
                 return false;
             }
@@ -342,7 +343,7 @@ namespace TordeRio.Dix.Configuration.ConfigurationProperties
         #region should be written?            
         /// <summary>
         /// Arrays and lists compare element by element, since Equals on them compares references
-        /// only. Value must not be null or this throws.
+        /// only.
         /// </summary>
         public bool IsDifferentToDefaultValue()
         {
@@ -372,7 +373,7 @@ namespace TordeRio.Dix.Configuration.ConfigurationProperties
                 }
                 return false;
             }
-            return !this.Value.Equals(this.DefaultValue);
+            return !object.Equals(this.Value, this.DefaultValue);
         }
         public bool IsDifferentToMdsValue()
         {
@@ -405,7 +406,7 @@ namespace TordeRio.Dix.Configuration.ConfigurationProperties
                 }
                 return false;
             }
-            return !this.Value.Equals(this.MdsValue);
+            return !object.Equals(this.Value, this.MdsValue);
         }
         /// <summary>
         /// Decides per property whether to save: All writes everything; Settings writes only
