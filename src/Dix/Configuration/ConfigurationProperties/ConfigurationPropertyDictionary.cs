@@ -71,6 +71,7 @@ namespace TordeRio.Dix.Configuration.ConfigurationProperties
         internal void ReflectRootConfigClass(string componentName, DixRootConfigurationClass rootConfig)
         {
             this.hasGlobalSettings = false;
+            this.Clear();
             this.componentName = componentName;
             this.rootConfigClass = rootConfig;
             rootConfigClass.SetFullName("");
