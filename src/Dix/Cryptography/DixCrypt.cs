@@ -289,7 +289,12 @@ public abstract class DixCrypt
         MemoryStream ms = new MemoryStream(data);
         CryptoStream cs = new CryptoStream(ms, Algorithm.CreateDecryptor(), CryptoStreamMode.Read);
         byte[] buffer = new byte[ms.Length];
-        cs.Read(buffer, 0, buffer.Length);
+        int offset = 0;
+        int n;
+        while (offset < buffer.Length && (n = cs.Read(buffer, offset, buffer.Length - offset)) > 0)
+        {
+            offset += n;
+        }
 
         cs.Close();
         Algorithm.Clear();
@@ -311,7 +316,12 @@ public abstract class DixCrypt
 
         CryptoStream cs = new CryptoStream(ms, Algorithm.CreateDecryptor(), CryptoStreamMode.Read);
         byte[] buffer = new byte[length];
-        cs.Read(buffer, 0, buffer.Length);
+        int offset = 0;
+        int n;
+        while (offset < buffer.Length && (n = cs.Read(buffer, offset, buffer.Length - offset)) > 0)
+        {
+            offset += n;
+        }
         // the final block before Close, also when no data was read (an empty buffer)
         cs.ReadByte();
 
