@@ -113,7 +113,11 @@ public class DixCryptoString
             CryptoStreamMode.Read);
 
         byte[] bytes = new byte[ms.Length];
-        cs.Read(bytes, 0, bytes.Length);
+        int total = 0, n;
+        while (total < bytes.Length && (n = cs.Read(bytes, total, bytes.Length - total)) > 0)
+        {
+            total += n;
+        }
 
         UnicodeEncoding ByteConverter = new UnicodeEncoding();
         return ByteConverter.GetString(bytes, 0, bytes.Length).TrimEnd(new char [1] );
