@@ -54,7 +54,7 @@ namespace TordeRio.Dix.InstallerApplication.Container
     }
     public void SetFocusAtCurrentControl()
     {
-      if (CurrentGuiControl != null)
+      if (CurrentControl != null && CurrentControl.Control != null)
       {
         CurrentGuiControl.Focus();
         this.CurrentControl.SetControlFocus(true);
