@@ -394,6 +394,23 @@ namespace TelveRix.Tests
         }
 
         [Fact]
+        public void WithoutAnInfoFileTheApplicationsOwnExeUninstallsIt()
+        {
+            string folder = Install(app, "1.0.0.0");
+            // what the application's installer listed: a file outside its folder, so only the uninstaller removes it
+            string installedFile = installDir + app + ".txt";
+            File.WriteAllText(installedFile, "");
+            File.WriteAllText(folder + "ApplicationInstaller.installed.txt", installedFile);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ApplicationInstaller.exe"), folder + Globals.GetApplicationExeName(app));
+            Globals.CommandLine.Parse(new[] { "-application=" + app });
+
+            new DixDeinstaller().Deinstall(new DeinstallerData(DeinstallerMode.Deinstall));
+
+            Assert.False(File.Exists(installedFile));
+            Assert.False(Directory.Exists(folder));
+        }
+
+        [Fact]
         public void ListingTakesInstalledApplicationsOrInstalledDataAndHidesXds()
         {
             string dataOnly = app + "data";

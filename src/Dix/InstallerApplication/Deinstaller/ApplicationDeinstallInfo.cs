@@ -229,7 +229,7 @@ namespace TordeRio.Dix.InstallerApplication.Deinstaller
 			try
 			{
 				string ApplicationInstallDir = GetApplicationInstallDirectory();
-				ApplicationDeinstallerExe = Globals.GetApplicationExeName(GetOriginalApplicationName());
+				ApplicationDeinstallerExe = ApplicationInstallDir + Globals.GetApplicationExeName(GetOriginalApplicationName());
 				string ApplicationInfoFile = ApplicationInstallDir + DixApplicationInfo.ApplicationInfoFileName;
 				if (File.Exists(ApplicationInfoFile))
 				{
