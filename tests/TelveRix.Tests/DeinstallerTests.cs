@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using TordeRio.Dix.InstallerApplication;
+using TordeRio.Dix.InstallerApplication.Component.Errors;
 using TordeRio.Dix.InstallerApplication.Deinstaller;
 using TordeRio.Dix.InstallerApplication.Deinstaller.Forms;
 using TordeRio.Dix.InstallerApplication.Deinstaller.States;
@@ -408,6 +409,22 @@ namespace TelveRix.Tests
 
             Assert.False(File.Exists(installedFile));
             Assert.False(Directory.Exists(folder));
+        }
+
+        [Fact]
+        public void AFailingRemovalEndsTheRunWithAnError()
+        {
+            Install(app, "1.0.0.0");
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(Root + app + @"\Installation"))
+            {
+                key.SetValue("MsiInstallation", "true");
+                // a valid product code starts msiexec, which Mono does not have
+                key.SetValue("ProductCode", Guid.NewGuid().ToString());
+            }
+
+            int exitCode = RunAsUser(new[] { "-deinstall", "-application=" + app, "-userinteractive=false" }, new List<string>(), page => { });
+
+            Assert.Equal((int)(uint)TelveRixApplicationErrorCodes.ERR_EXCEPTION, exitCode);
         }
 
         [Fact]
