@@ -1,7 +1,9 @@
 using TordeRio.Dix.Data;
+using TordeRio.Dix.InstallerApplication.Component.Errors;
 using TordeRio.Dix.Interfaces.State;
 using TordeRio.Dix.InstallerApplication.Deinstaller.Forms;
 using TordeRio.Dix.State;
+using TordeRio.Dix.Tools;
 using System.ComponentModel;
 
 namespace TordeRio.Dix.InstallerApplication.Deinstaller.States
@@ -49,7 +51,16 @@ namespace TordeRio.Dix.InstallerApplication.Deinstaller.States
     /// </summary>
     void installerThread_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
     {
-      Globals.SpecialInstaller.DeinstallApplicationsDataCompleted(data);
+      // A failure ends the run with ERR_EXCEPTION, as the install states report theirs.
+      if (e.Error != null)
+      {
+        DixTrace.WriteException(e.Error, "StateDeinstallApplicationsData");
+        data.ReportError(TelveRixApplicationErrorCodes.ERR_EXCEPTION);
+      }
+      else
+      {
+        Globals.SpecialInstaller.DeinstallApplicationsDataCompleted(data);
+      }
       Command.Execute("Next");
     }
 
