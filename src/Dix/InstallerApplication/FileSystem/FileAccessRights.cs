@@ -24,7 +24,7 @@ namespace TordeRio.Dix.InstallerApplication.FileSystem
             NTAccount account1;
             string text1;
             string text2;
-            FileSystemRights rights1 = FileSystemRights.FullControl;
+            FileSystemRights rights1 = FileSystemRights.ReadAndExecute;
             account1 = GetAccountJeder();
             text1 = account1.Value;
             text2 = string.Format("Adding access control entry for user: {0}, for directory: {1}", text1, dir);
