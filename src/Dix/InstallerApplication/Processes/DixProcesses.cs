@@ -48,6 +48,7 @@ namespace TordeRio.Dix.InstallerApplication.Processes
                         (process.ProcessName.ToLower() == "torderio.dix.telverixapplicationmain.exe") ||
                         (process.ProcessName.ToLower() == "torderio.dix.telverixapplicationmain") ||
                         (process.ProcessName.ToLower() == "torderio.dix.dixbuilderapplicationmain.exe") ||
+                        (process.ProcessName.ToLower() == "torderio.dix.dixbuilderapplicationmain") ||
                         (process.ProcessName.ToLower() == "torderio.dix.dixbuilderapplicationmain.vshost.exe") ||
                         (process.ProcessName.ToLower() == "torderio.dix.dixbuilderapplicationmain.vshost") ||
                         (process.ProcessName.ToLower().Contains("torderio.dix.cdsbootloader")) ||
