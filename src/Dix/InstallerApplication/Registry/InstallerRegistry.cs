@@ -208,7 +208,7 @@ namespace TordeRio.Dix.InstallerApplication.Registry
             if (key != null)
                 CanonicalizeDacl(key, false);
             if (key != null)
-                SetSettingsAccessRights(key);
+                SetRootSettingsAccessRights(key);
             if (key != null)
                 CanonicalizeDacl(key);
 
@@ -240,6 +240,30 @@ namespace TordeRio.Dix.InstallerApplication.Registry
                                                     InheritanceFlags.ContainerInherit, 
                                                     PropagationFlags.None,            
                                                     AccessControlType.Allow);            
+            regSecurity.SetAccessRule(accessRule);
+            key.SetAccessControl(regSecurity);
+        }
+        /////////////////////////////////////////////////////////////////////
+
+        private static void SetRootSettingsAccessRights(RegistryKey key)
+        {
+            if (key == null)
+                return;
+
+            var regSecurity = key.GetAccessControl();
+            var registryRights = RegistryRights.QueryValues |
+                                 RegistryRights.SetValue |
+                                 RegistryRights.CreateSubKey |
+                                 RegistryRights.EnumerateSubKeys |
+                                 RegistryRights.Notify |
+                                 RegistryRights.Delete |
+                                 RegistryRights.ReadPermissions;
+
+            // rights apply to subkeys only, not to the root key itself
+            var accessRule = new RegistryAccessRule(GetAccountJeder(), registryRights,
+                                                    InheritanceFlags.ContainerInherit,
+                                                    PropagationFlags.InheritOnly,
+                                                    AccessControlType.Allow);
             regSecurity.SetAccessRule(accessRule);
             key.SetAccessControl(regSecurity);
         }
