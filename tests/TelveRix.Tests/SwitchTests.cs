@@ -207,7 +207,7 @@ namespace TelveRix.Tests
                 using (RegistryKey entry = Registry.LocalMachine.OpenSubKey(Uninstall + "\\" + appReg.ApplicationGuid))
                 {
                     Assert.Equal(app + " display", entry.GetValue("DisplayName"));
-                    Assert.EndsWith(" /deinstall", (string)entry.GetValue("UninstallString"));
+                    Assert.Equal("\"" + entry.GetValue("DisplayIcon") + "\" /deinstall", entry.GetValue("UninstallString"));
                 }
                 appReg.Close();
 

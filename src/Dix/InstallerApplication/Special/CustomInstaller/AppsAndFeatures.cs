@@ -65,7 +65,7 @@ namespace TordeRio.Dix.InstallerApplication.Special.CustomInstaller
                         // command. The command runs the exe with /deinstall.
                         if(addDeinstallLink)
                         {
-                            appKey.SetValue("UninstallString", $"{applicationExePath} {UninstallParameter}");
+                            appKey.SetValue("UninstallString", $"\"{applicationExePath}\" {UninstallParameter}");
                         }
 
                     }
