@@ -31,15 +31,21 @@ namespace TordeRio.Dix.Microkernel
 
                 }
                 creating = true;
-
-                // ask Factory for Creation Object
-                object o = DixObjectFactoryIntern.Factory.CreateObjectSingelton(typeof(T));
-                // if This Object not registrated in Factory use reflection to create it.
-                if (o == null)
+                object o;
+                try
                 {
-                    o = Activator.CreateInstance(typeof(T), true);
+                    // ask Factory for Creation Object
+                    o = DixObjectFactoryIntern.Factory.CreateObjectSingelton(typeof(T));
+                    // if This Object not registrated in Factory use reflection to create it.
+                    if (o == null)
+                    {
+                        o = Activator.CreateInstance(typeof(T), true);
+                    }
                 }
-                creating = false;
+                finally
+                {
+                    creating = false;
+                }
                 
                 singleInstance = o as T;
                 return singleInstance;
