@@ -634,7 +634,7 @@ namespace TordeRio.Dix.State
 			// Transition targets set in the derived constructor were stored on this instance; they
 			// are saved first because MyState is about to change and reads would then go to the
 			// embedded state.
-			DixState stateNext_b,statePrev_b,stateEsc_b,stateError_b,stateCalling_b;
+			DixState stateNext_b,statePrev_b,stateEsc_b,stateError_b,stateCalling_b,stateEnd_b;
 			
 			//im konstruktor definierte States wegsichern
 			stateNext_b = StateNext;
@@ -642,6 +642,7 @@ namespace TordeRio.Dix.State
 			stateEsc_b  = StateEsc;
 			stateError_b= StateError;
 			stateCalling_b = StateCalling;
+			stateEnd_b = StateEnd;
 			
 			if (embeddedState == null)
 				throw new Exception("the embedded state must not be null!");
@@ -668,6 +669,7 @@ namespace TordeRio.Dix.State
 			MyState.StatePrev = statePrev_b;
 			MyState.StateEsc = stateEsc_b;
 			MyState.StateError = stateError_b;
+			MyState.StateEnd = stateEnd_b;
 			// Written to the field directly because the StateCalling property has no setter.
 			MyState.m_StateCalling = stateCalling_b;
 
