@@ -252,9 +252,9 @@ namespace TordeRio.Dix.State
         /// </summary>
         protected override void OnPaintBackground(PaintEventArgs pevent)
         {
-            if (DIX.Config.LogDixStateForm)
+            if (DIX.Config.LogDixStateForm && this.Controls.Count > 0)
             {
-                // Controls[0] is read without checking that a child exists.
+                // Controls[0] is read only when a child exists.
                 Trace.WriteLine(string.Format("OnPaintBackground, Child Control: {0}", this.Controls[0].ToString()), "State");
                 Trace.WriteLine(string.Format("OnPaintBackground, Child Control Visible: {0}", this.Controls[0].Visible), "State");
             }
