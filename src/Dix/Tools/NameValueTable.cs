@@ -22,8 +22,7 @@ namespace TordeRio.Dix.Tools
         }
 
         public string GetValueAsString(int row) {
-            // Throws InvalidCastException if the value is not a string. TraceTable uses this cast
-            // too.
+            // Throws InvalidCastException if the value is not a string.
             return (string)GetValue(row);
         }
 
@@ -38,7 +37,7 @@ namespace TordeRio.Dix.Tools
 
         public void TraceTable() {
             for (int ix = 0; ix < Rows.Count; ix++) {
-                Trace.WriteLine(GetName(ix) + ": " + GetValueAsString(ix), "NameValueTable");
+                Trace.WriteLine(GetName(ix) + ": " + GetValue(ix), "NameValueTable");
             }
         }
     }
