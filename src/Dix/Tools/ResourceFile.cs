@@ -69,7 +69,7 @@ namespace TordeRio.Dix.Tools
         public DixResourceFile(string path)
         {
             ResourceDirectory=System.IO.Path.GetDirectoryName(path) ;
-            if (!ResourceDirectory.EndsWith("\\"))
+            if (ResourceDirectory.Length>0 && !ResourceDirectory.EndsWith("\\"))
             {
                 ResourceDirectory+="\\" ;
             }
@@ -166,9 +166,13 @@ namespace TordeRio.Dix.Tools
             FileCount=coll.Count ;
             ByteCount=0 ;
             string destRoot = Path.GetFullPath(destDirectory) ;
+            if (!destRoot.EndsWith(Path.DirectorySeparatorChar.ToString()))
+            {
+                destRoot+=Path.DirectorySeparatorChar ;
+            }
             foreach (string name in coll)
             {
-                string fileName = destDirectory+name;
+                string fileName = Path.Combine(destDirectory, name);
                 if (Path.IsPathRooted(name) ||
                     !Path.GetFullPath(fileName).StartsWith(destRoot, StringComparison.OrdinalIgnoreCase))
                 {
@@ -421,7 +425,10 @@ namespace TordeRio.Dix.Tools
                 Bitmap bm = null ;
                 try
                 {
-                    bm = new Bitmap(ms,false);
+                    using (Bitmap tmp = new Bitmap(ms,false))
+                    {
+                        bm = new Bitmap(tmp);
+                    }
                     return bm ;
                 }
                 catch (Exception e)
@@ -455,7 +462,10 @@ namespace TordeRio.Dix.Tools
                 MemoryStream ms = new MemoryStream((byte []) obj) ;
                 Image img = null;
                 try{
-                    img = new Bitmap(ms, false) ;
+                    using (Bitmap tmp = new Bitmap(ms, false))
+                    {
+                        img = new Bitmap(tmp) ;
+                    }
                     return img ;
                 }
                 catch (Exception e)
@@ -556,7 +566,14 @@ namespace TordeRio.Dix.Tools
                 // make sure we have a valid resource hash
                 if (Resources == null)
                 {
-                    ReadResourceFile() ;
+                    if (File.Exists(ResourceFileName))
+                    {
+                        ReadResourceFile() ;
+                    }
+                    else
+                    {
+                        Resources = new Hashtable() ;
+                    }
                 }
                 
                 // if something REALLY went wrong, don't crash yet
@@ -621,7 +638,7 @@ namespace TordeRio.Dix.Tools
             if (path!="")
             {
                 ResourceDirectory=System.IO.Path.GetDirectoryName(path) ;
-                if (!ResourceDirectory.EndsWith("\\"))
+                if (ResourceDirectory.Length>0 && !ResourceDirectory.EndsWith("\\"))
                 {
                     ResourceDirectory+="\\" ;
                 }
