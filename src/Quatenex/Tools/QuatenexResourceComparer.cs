@@ -113,7 +113,7 @@ namespace TordeRio.Quatenex.Tools
 				// empty.
 				if(CompareErrors.Count==0)
 					ReportCompareError("All resources are equal to the corresponding files!");
-				String TempFile = @"c:\temp\CompareErrors.txt";
+				String TempFile = Path.Combine(Path.GetTempPath(), "CompareErrors.txt");
 				DixFile.SaveToFile(this.CompareErrors , TempFile);
 				Launch.App("notepad" , TempFile);
 			}
