@@ -199,8 +199,10 @@ namespace Xceed.Utils.Streams
         m_headerWritten = true;
       }
 
-      this.m_zcrypt.Crypt( buffer, offset, count );
-      this.m_innerStream.Write( buffer, offset, count );
+      byte[] encrypted = new byte[ count ];
+      Buffer.BlockCopy( buffer, offset, encrypted, 0, count );
+      this.m_zcrypt.Crypt( encrypted, 0, count );
+      this.m_innerStream.Write( encrypted, 0, count );
     }
 
     #endregion Methods 
