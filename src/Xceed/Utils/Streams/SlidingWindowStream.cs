@@ -126,7 +126,7 @@ namespace Xceed.Utils.Streams
       set
       {
         m_discardedDataStream = value;
-        m_discardedDataStartingOffset = ( m_bytesUsed - m_bufferOffset ); // the offset to any bytes in the current buffer that may have already been read before the DiscardedDataStream is set
+        m_discardedDataStartingOffset = ( m_bytesUsed + m_bufferOffset ); // the offset to any bytes in the current buffer that may have already been read before the DiscardedDataStream is set
       }
     } //DiscardedDataStream
 
@@ -168,7 +168,7 @@ namespace Xceed.Utils.Streams
 
         // A handle's value is how many bytes the reader has advanced past it, so a handle marked
         // 300 bytes ago seeks back 300.
-        if( data <= m_bytesUsed ) // note: we check that data (the starting position) is still within the flushable section of the window (only the previously read, but unflushed, window is flushable); otherwise, we use m_bytesUsed
+        if( data <= m_bytesUsed + m_bufferOffset ) // note: we check that data (the starting position) is still within the flushable section of the window (only the previously read, but unflushed, window is flushable); otherwise, we use m_bytesUsed
         {
           data = -data;
         }
@@ -308,7 +308,7 @@ namespace Xceed.Utils.Streams
             m_currentBufferSize = m_bufferSize;
           }
           else
-          if( nextBufferOffset < m_bufferSize )
+          if( nextBufferOffset <= m_bufferSize )
           {
             // offset is vaild
             break;
@@ -340,7 +340,7 @@ namespace Xceed.Utils.Streams
       if( newOffset > 0 )
       {
         // this is past the end of our buffer, need to read some more
-        int numBytes = (int)newOffset;
+        int numBytes = (int)offset;
         byte[] wasteBuffer = new byte[ numBytes ];
         this.Read( wasteBuffer, 0, numBytes );
       }
