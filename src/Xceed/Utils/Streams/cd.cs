@@ -112,6 +112,7 @@ namespace Xceed.Utils.Streams
         {
           //Seek within the leading bytes.
           m_leadingBytesRead = (int)value;
+          m_innerStream.Position = m_initialPosition;
         }
         else
         {
