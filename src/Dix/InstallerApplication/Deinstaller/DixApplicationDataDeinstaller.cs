@@ -16,9 +16,9 @@ namespace TordeRio.Dix.InstallerApplication.Deinstaller
 
         public void Deinstall(List<ApplicationDeinstallInfo> appsOrg)
         {
-            List<ApplicationDeinstallInfo> list1 = new List<ApplicationDeinstallInfo>();
-            list1.AddRange(appsOrg);
-            foreach (ApplicationDeinstallInfo app in list1)
+            List<ApplicationDeinstallInfo> apps = new List<ApplicationDeinstallInfo>();
+            apps.AddRange(appsOrg);
+            foreach (ApplicationDeinstallInfo app in apps)
             {
                 if (app.Selected)
                 {
@@ -31,23 +31,21 @@ namespace TordeRio.Dix.InstallerApplication.Deinstaller
                     {
                         DixTrace.WriteException(ex, "DixDeinstaller");
                     }
-                    Thread.Sleep(0x3e8);
+                    Thread.Sleep(1000);
                 }
             }
-            return;
         }
 
         private void DeinstallApplicationData(ApplicationDeinstallInfo app)
         {
-            Trace.WriteLine(("Deinstall application data ApplicationName=" + app.ApplicationName) + ", OriginalApplicationName=" + app.OriginalApplicationName, "DixDeinstaller");
-            ApplicationDataInstallationRegistry registry1 = new ApplicationDataInstallationRegistry(app.ApplicationName);
-            string text1 = app.GetApplicationDataInstallDirectory();
-            Trace.WriteLine("Deleting application data directory: " + text1, "DixDeinstaller");
-            DixDirectory.Delete(text1);
+            Trace.WriteLine("Deinstall application data ApplicationName=" + app.ApplicationName + ", OriginalApplicationName=" + app.OriginalApplicationName, "DixDeinstaller");
+            ApplicationDataInstallationRegistry registry = new ApplicationDataInstallationRegistry(app.ApplicationName);
+            string dataDirectory = app.GetApplicationDataInstallDirectory();
+            Trace.WriteLine("Deleting application data directory: " + dataDirectory, "DixDeinstaller");
+            DixDirectory.Delete(dataDirectory);
             Trace.WriteLine("Removing DataInstaller Registry entries of application data: " + app.ApplicationName, "DixDeinstaller");
-            registry1.DeinstallApplicationData();
-            registry1.Close();
-            return;
+            registry.DeinstallApplicationData();
+            registry.Close();
         }
 
 

@@ -19,30 +19,23 @@ namespace TordeRio.Dix.InstallerApplication.FileSystem
             return new NTAccount(new SecurityIdentifier(WellKnownSidType.WorldSid, null).Translate(typeof(NTAccount)).Value);
         }
 
-        public static void SetUserPermisssions(string dir)
+        public static void SetUserPermissions(string dir)
         {
-            NTAccount account1;
-            string text1;
-            string text2;
-            FileSystemRights rights1 = FileSystemRights.ReadAndExecute;
-            account1 = GetAccountJeder();
-            text1 = account1.Value;
-            text2 = string.Format("Adding access control entry for user: {0}, for directory: {1}", text1, dir);
-            Console.WriteLine(text2);
-            FileAccessRights.AddDirectorySecurity(dir, account1, rights1, AccessControlType.Allow);
-            return;
+            FileSystemRights rights = FileSystemRights.ReadAndExecute;
+            NTAccount account = GetAccountJeder();
+            Console.WriteLine(string.Format("Adding access control entry for user: {0}, for directory: {1}", account.Value, dir));
+            FileAccessRights.AddDirectorySecurity(dir, account, rights, AccessControlType.Allow);
         }
 
         private static void AddDirectorySecurity(string directory, NTAccount account, FileSystemRights rights, AccessControlType controlType)
         {
-            DirectoryInfo info1 = new DirectoryInfo(directory);
-            DirectorySecurity security1 = info1.GetAccessControl();
-            InheritanceFlags flags1 = InheritanceFlags.ObjectInherit | InheritanceFlags.ContainerInherit;
-            PropagationFlags flags2 = PropagationFlags.None;
-            FileSystemAccessRule rule1 = new FileSystemAccessRule(account, rights, flags1, flags2, controlType);
-            security1.AddAccessRule(rule1);
-            info1.SetAccessControl(security1);
-            return;
+            DirectoryInfo directoryInfo = new DirectoryInfo(directory);
+            DirectorySecurity security = directoryInfo.GetAccessControl();
+            InheritanceFlags inheritanceFlags = InheritanceFlags.ObjectInherit | InheritanceFlags.ContainerInherit;
+            PropagationFlags propagationFlags = PropagationFlags.None;
+            FileSystemAccessRule rule = new FileSystemAccessRule(account, rights, inheritanceFlags, propagationFlags, controlType);
+            security.AddAccessRule(rule);
+            directoryInfo.SetAccessControl(security);
         }
     }
 }

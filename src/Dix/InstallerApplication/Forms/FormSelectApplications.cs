@@ -24,9 +24,9 @@ namespace TordeRio.Dix.InstallerApplication.Forms
 
         private void CheckAll()
         {
-            foreach (ExtendedApplicationInstallationInfo info1 in this.Data.Applications.DisplayedInstallations)
+            foreach (ExtendedApplicationInstallationInfo installation in this.Data.Applications.DisplayedInstallations)
             {
-                info1.Selected = true;
+                installation.Selected = true;
             }
             return;
         }
