@@ -45,9 +45,8 @@ namespace TordeRio.Dix.Tools.Devices
         /// dbcc_size must equal the marshalled size or the call fails. A zero result is only
         /// traced, and then no device messages arrive.
         /// </summary>
-        internal void RegisterDeviceNotification(System.IntPtr handleIn)
+        internal void RegisterDeviceNotification(System.IntPtr handle)
         {
-            IntPtr handle = handleIn;
             Win32.DEV_BROADCAST_DEVICEINTERFACE devBroadcastDeviceInterface = new Win32.DEV_BROADCAST_DEVICEINTERFACE();
             int size = Marshal.SizeOf(devBroadcastDeviceInterface);
             devBroadcastDeviceInterface.dbcc_size = size;
@@ -143,29 +142,26 @@ namespace TordeRio.Dix.Tools.Devices
             {
                 bool removed = (wparam == Win32.DBT_DEVICEREMOVECOMPLETE);
 
-                Win32.DEV_BROADCAST_HDR hdr; 
-                hdr = (Win32.DEV_BROADCAST_HDR)Marshal.PtrToStructure(msg.LParam, typeof(Win32.DEV_BROADCAST_HDR));
-                Int32 i1 = Marshal.ReadInt32(msg.LParam, 0);
                 // Offset 4 of DEV_BROADCAST_HDR holds the device type. Only interface broadcasts
                 // carry the device name read below.
-                Int32 i2 = Marshal.ReadInt32(msg.LParam, 4);  // device type
+                Int32 deviceType = Marshal.ReadInt32(msg.LParam, 4);  // device type
 
-                if (i2 == Win32.DBT_DEVTYPE_DEVICEINTERFACE)
+                if (deviceType == Win32.DBT_DEVTYPE_DEVICEINTERFACE)
                 {
-                    Win32.DEV_BROADCAST_DEVICEINTERFACE1 sm = (Win32.DEV_BROADCAST_DEVICEINTERFACE1)Marshal.PtrToStructure(msg.LParam, typeof(Win32.DEV_BROADCAST_DEVICEINTERFACE1));
-                    Int32 i = 0;
+                    Win32.DEV_BROADCAST_DEVICEINTERFACE1 deviceInterface = (Win32.DEV_BROADCAST_DEVICEINTERFACE1)Marshal.PtrToStructure(msg.LParam, typeof(Win32.DEV_BROADCAST_DEVICEINTERFACE1));
+                    Int32 nameLength = 0;
                     string name = ""; 
                     // dbcc_name is a fixed-length char array. The name ends at the first NUL, or
                     // takes the whole array if there is none.
-                    foreach (char c in sm.dbcc_name)
+                    foreach (char c in deviceInterface.dbcc_name)
                     {
                         if (c == '\0')
                         {
                             break; 
                         }
-                        i++; 
+                        nameLength++; 
                     }
-                    name = new string(sm.dbcc_name,  0, i);
+                    name = new string(deviceInterface.dbcc_name,  0, nameLength);
 
                     uint vid, pid; 
                     ParseDeviceString(name, out vid, out pid); 
