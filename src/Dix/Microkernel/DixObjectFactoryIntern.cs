@@ -995,8 +995,8 @@ namespace TordeRio.Dix.Microkernel
         /// <summary>
         /// Load Proxyspefications from string
         /// </summary>
-        /// <param name="strPath"></param>
-        private List<MicrokernelProxyEntry> FromProxyString(string strPath)
+        /// <param name="xmlText"></param>
+        private List<MicrokernelProxyEntry> FromProxyString(string xmlText)
         {
             try
             {
@@ -1004,7 +1004,7 @@ namespace TordeRio.Dix.Microkernel
 
                 List<MicrokernelProxyEntry> entryList = new List<MicrokernelProxyEntry>();
 
-                TextReader tr = new StringReader(strPath);
+                TextReader tr = new StringReader(xmlText);
 
                 //Load XML Document
                 XElement doc = XElement.Load(tr);
@@ -1143,15 +1143,15 @@ namespace TordeRio.Dix.Microkernel
         /// <summary>
         /// Loads Microkernelconfiguration from string.
         /// </summary>
-        /// <param name="strPath"> Microkernelconfiguration string.</param>
+        /// <param name="xmlText"> Microkernelconfiguration string.</param>
         /// <returns></returns>
-        private List<MicrokernelConfigurationEntry> FromString(string strPath)
+        private List<MicrokernelConfigurationEntry> FromString(string xmlText)
         {
             try
             {
                 List<MicrokernelConfigurationEntry> entryList = new List<MicrokernelConfigurationEntry>();
 
-                TextReader tr = new StringReader(strPath);
+                TextReader tr = new StringReader(xmlText);
 
                 //Load XML Document
                 XElement doc = XElement.Load(tr);
@@ -1203,7 +1203,7 @@ namespace TordeRio.Dix.Microkernel
 
                 blResult = false;
                 Boolean.TryParse(xdefault.Value, out blResult);
-                entry.DefaultImplementation = (bool)blResult;
+                entry.DefaultImplementation = blResult;
             }
 
             XElement xApplicationStartupInitialization = el.Element("ApplicationStartupInitialization");
@@ -1214,7 +1214,7 @@ namespace TordeRio.Dix.Microkernel
 
                 blApplicationStartupInitialization = false;
                 Boolean.TryParse(xApplicationStartupInitialization.Value, out blApplicationStartupInitialization);
-                entry.ApplicationStartupInitialization = (bool)blApplicationStartupInitialization;
+                entry.ApplicationStartupInitialization = blApplicationStartupInitialization;
             }
 
             XElement xeComponentEnabled = el.Element("ComponentEnabled");
@@ -1239,11 +1239,11 @@ namespace TordeRio.Dix.Microkernel
             }
             m_EnabledComponentAll.Add(entry.ComponentName);
 
-            XElement xModeation = el.Element("ObjectCreationMode");
-            if (xModeation != null)
+            XElement xObjectCreationMode = el.Element("ObjectCreationMode");
+            if (xObjectCreationMode != null)
             {
                 // An unknown mode name throws here, failing the whole load; case is ignored.
-                DixObjectCreationMode dixObjectCreationMode = (DixObjectCreationMode)System.Enum.Parse(typeof(DixObjectCreationMode), xModeation.Value, true);
+                DixObjectCreationMode dixObjectCreationMode = (DixObjectCreationMode)System.Enum.Parse(typeof(DixObjectCreationMode), xObjectCreationMode.Value, true);
                 entry.ObjectCreationMode = dixObjectCreationMode;
             }
             if (el.Element("ImplementedInterface") != null)
