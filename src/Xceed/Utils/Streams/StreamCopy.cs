@@ -30,9 +30,9 @@ namespace Xceed.Utils.Streams
                 if (size != -1 && numToRead > (size - bytesRead))
                     numToRead = (int)(size - bytesRead);
 
-                int andRead = source.Read(buffer, 0, numToRead);
+                int chunkRead = source.Read(buffer, 0, numToRead);
 
-                if (andRead == 0)
+                if (chunkRead == 0)
                 {
                     if (size == -1)
                     {
@@ -46,8 +46,8 @@ namespace Xceed.Utils.Streams
                     }
                 }
 
-                dest.Write(buffer, 0, andRead);
-                bytesRead += andRead;
+                dest.Write(buffer, 0, chunkRead);
+                bytesRead += chunkRead;
             }
 
             return size;

@@ -297,13 +297,13 @@ namespace Xceed.Utils.Streams
 
       // Writes are not limited to the window. A fixed length grows by however much the inner
       // stream grew, so overwriting existing bytes leaves m_length unchanged.
-      long orginalLength = ( m_length != -1 ) ? m_innerStream.Length : 0;
+      long originalInnerLength = ( m_length != -1 ) ? m_innerStream.Length : 0;
 
       m_innerStream.Write( buffer, offset, count );
 
       if( m_length != -1 )
       {
-        m_length = checked( m_length + ( m_innerStream.Length - orginalLength ) );
+        m_length = checked( m_length + ( m_innerStream.Length - originalInnerLength ) );
       }
     }
 
