@@ -335,8 +335,7 @@ namespace TordeRio.Dix.Log
                 }
                 while (MessageFifo.Count > 0)
                 {
-                    String resoult = MessageFifo.Dequeue();
-                    AppendTextBoxInfo(resoult);
+                    AppendTextBoxInfo(MessageFifo.Dequeue());
                 }
                 if (MessageFifo.Count == 0)
                 {

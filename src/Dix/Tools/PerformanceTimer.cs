@@ -124,18 +124,18 @@ namespace TordeRio.Dix.Tools
             string str = string.Format("{0}, Time:{1}, Min:{2}, Max:{3}, Mean:{4} [sec]", comment, SecondsDuration.ToString("F6"), min.ToString("F6"), max.ToString("F6"), Mean.ToString("F6"));
             if (m_TraceToList) {
                 TraceList.Add(str);
-                int seconde = (int)(MilliSecondsDurationSinceNew / 1000);
+                int secondsSinceNew = (int)(MilliSecondsDurationSinceNew / 1000);
                 // In list mode, lines are held back and flushed together with the mean once more
                 // than TraceToListTimeInSeconds has passed.
-                if (seconde > LastTraceListSecond + TraceToListTimeInSeconds) {
+                if (secondsSinceNew > LastTraceListSecond + TraceToListTimeInSeconds) {
                     if (MeanTimeCount > 0) {
                         System.Diagnostics.Trace.WriteLine("MeanTime: " + (MeanTime / MeanTimeCount).ToString("F3"), LogEvent);
                     }
                     MeanTime = 0.0;
                     MeanTimeCount = 0;
-                    LastTraceListSecond = seconde;
-                    foreach (string ström in TraceList)
-                        System.Diagnostics.Trace.WriteLine(ström, LogEvent);
+                    LastTraceListSecond = secondsSinceNew;
+                    foreach (string line in TraceList)
+                        System.Diagnostics.Trace.WriteLine(line, LogEvent);
                     TraceList.Clear();
                 }
             }

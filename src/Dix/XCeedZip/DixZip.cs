@@ -127,7 +127,7 @@ namespace TordeRio.Dix.XCeedZip
         /// Appends exclusion filters to a list that already holds an inclusion filter; each filter
         /// passed to CopyFilesTo must match for a file to be copied.
         /// </summary>
-        private void GetFilesToExclude(List<Filter> filters)
+        private void AddExcludeFilters(List<Filter> filters)
         {
             if (ExcludeVssFiles)
                 {
@@ -196,7 +196,7 @@ namespace TordeRio.Dix.XCeedZip
                 zipFolder = Zip.CreateFolder (name);
                 }
             filters.Add(new Xceed.FileSystem.NameFilter("*"));
-            GetFilesToExclude(filters);
+            AddExcludeFilters(filters);
 
 			diskFolder.CopyFilesTo (						
 				Events,
@@ -238,7 +238,7 @@ namespace TordeRio.Dix.XCeedZip
             List<Filter> filters = new List<Filter>();
             Xceed.FileSystem.DiskFolder diskFolder = new DiskFolder(path);
             filters.Add(new Xceed.FileSystem.NameFilter("*"));
-            GetFilesToExclude(filters);
+            AddExcludeFilters(filters);
 
             diskFolder.CopyFilesTo(
 				Events,
@@ -310,7 +310,7 @@ namespace TordeRio.Dix.XCeedZip
                 Zip.DefaultDecryptionPassword = password;
             }
 
-			DiskFile diskFile2 = new DiskFile (AppendDirectorySeparator (Path.GetFullPath (sourceFolder)) + whichFile);
+			DiskFile sourceFile = new DiskFile (AppendDirectorySeparator (Path.GetFullPath (sourceFolder)) + whichFile);
 
 			string path = Path.GetDirectoryName (whichFile);
  
@@ -320,7 +320,7 @@ namespace TordeRio.Dix.XCeedZip
 			else
 				zipFolder = Zip.CreateFolder (path);
 
-			diskFile2.CopyTo (zipFolder, true);
+			sourceFile.CopyTo (zipFolder, true);
 
 			EndProgress ();
 		}
