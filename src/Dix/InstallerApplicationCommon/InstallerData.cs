@@ -346,7 +346,7 @@ namespace TordeRio.Dix.InstallerApplicationCommon
 		{
 			// InstallationSource is XmlIgnore and not in the file, so it has to be set after
 			// deserializing. All the source paths depend on it.
-			TelveRixInfo info = (TelveRixInfo)(TelveRixInfo.Serializer.FromXmlFile(xmlFile));
+			TelveRixInfo info = TelveRixInfo.Serializer.FromXmlFile(xmlFile);
 			info.InstallationSource = xmlFile;
 			return info;
 		}

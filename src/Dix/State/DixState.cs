@@ -185,7 +185,7 @@ namespace TordeRio.Dix.State
 		/// <summary>
 		/// StateId
 		/// </summary>
-		private object m_StateId = (object)DixStates.None;
+		private object m_StateId = DixStates.None;
 
 		/// <summary>
 		/// FirstEnter

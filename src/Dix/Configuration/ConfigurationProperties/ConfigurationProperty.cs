@@ -133,7 +133,7 @@ namespace TordeRio.Dix.Configuration.ConfigurationProperties
                     else
                         if (value is Color)
                         {
-                            propertyInfo.SetValue(parentObject, (Color)value, null);
+                            propertyInfo.SetValue(parentObject, value, null);
                             return true;
                         }
                     return false;
@@ -150,7 +150,7 @@ namespace TordeRio.Dix.Configuration.ConfigurationProperties
                     else
                         if (value is Enum)
                         {
-                            propertyInfo.SetValue(parentObject, (Enum)value, null);
+                            propertyInfo.SetValue(parentObject, value, null);
                             return true;
                         }
                     return false;
