@@ -5,6 +5,7 @@ using TordeRio.TelveRix;
 using TordeRio.Dix.Tools.Installer.Registry;
 using System.Diagnostics;
 using System.IO;
+using TordeRio.Dix.InstallerApplication.Component.Errors;
 using DIX = TordeRio.Dix.InstallerApplication.Properties;
 
 
@@ -78,7 +79,7 @@ namespace TordeRio.Dix.InstallerApplication.Special.ApplicationData
             if (CP.ContainsKey(ApplicationNameRegKey) == false)
             {
                 Trace.WriteLine("ApplicationDataInstaller missing ApplicationName= in CustomParameters", this.Name);
-                return 0x10017052;
+                return (int)TelveRixApplicationErrorCodes.ApplicationDataInstallerMissingApplicationName;
             }
 
             string ApplicationName = CP[ApplicationNameRegKey];
@@ -86,7 +87,7 @@ namespace TordeRio.Dix.InstallerApplication.Special.ApplicationData
             if (CP.ContainsKey(DataVersionRegKey) == false)
             {
                 Trace.WriteLine("ApplicationDataInstaller missing DataVersion= in CustomParameters", this.Name);
-                return 0x10017055;
+                return (int)TelveRixApplicationErrorCodes.ApplicationDataInstallerMissingDataVersion;
             }
 
             string DataVersion = CP[DataVersionRegKey];
@@ -100,7 +101,7 @@ namespace TordeRio.Dix.InstallerApplication.Special.ApplicationData
             if (string.IsNullOrEmpty(ApplicationName))
             {
                 Trace.WriteLine("ApplicationDataInstaller ApplicationName is empty", this.Name);
-                return 0x10017053;
+                return (int)TelveRixApplicationErrorCodes.ApplicationDataInstallerApplicationNameIsEmpty;
             }
 
             string ApplicationDataSubdir = DixDirectories.GetApplicationDataSubDirectory(ApplicationName);
@@ -131,7 +132,7 @@ namespace TordeRio.Dix.InstallerApplication.Special.ApplicationData
             if (!Directory.Exists(SourceDirectory))
             {
                 Trace.WriteLine("ApplicationDataInstaller DataSourceDirectory does not exist: " + SourceDirectory, this.Name);
-                return 0x10017054;
+                return (int)TelveRixApplicationErrorCodes.ApplicationDataInstallerDataSourceDirectoryDoesNotExist;
             }
 
             Trace.WriteLine("ApplicationDataInstaller DataSourceDirectory exists: " + SourceDirectory, this.Name);

@@ -8,6 +8,7 @@ using TordeRio.Dix.InstallerApplication.Special.JALDANIA;
 using TordeRio.Dix.InstallerApplicationCommon;
 using TordeRio.Dix.InstallerApplication.Deinstaller.States;
 using TordeRio.Dix.Special.JALDANIA;
+using TordeRio.Dix.InstallerApplication.Component.Errors;
 
 
 namespace TordeRio.Dix.InstallerApplication.Special.JALDANIA
@@ -66,15 +67,15 @@ namespace TordeRio.Dix.InstallerApplication.Special.JALDANIA
             if (String.IsNullOrEmpty(data.InstallationSource))
             {
                 // installation source not known or empty
-                status = 0x10017050;
+                status = (int)TelveRixApplicationErrorCodes.MissingDixinstFile;
             }
             else if (!data.InstallationSource.EndsWith("." + TelveRixInfo.TelveRixInfoFileExtension, StringComparison.InvariantCultureIgnoreCase))
             {
-                status = 0x10017050;
+                status = (int)TelveRixApplicationErrorCodes.MissingDixinstFile;
             }
             else if (!File.Exists(data.InstallationSource))
             {
-                status = 0x10017050;
+                status = (int)TelveRixApplicationErrorCodes.MissingDixinstFile;
             }
 
             Trace.WriteLine("BeforeRunDialog status=" + status, SpecialInstallerName);

@@ -5,6 +5,7 @@ using TordeRio.TelveRix;
 using TordeRio.Dix.Tools.Installer.Registry;
 using System.Diagnostics;
 using System.IO;
+using TordeRio.Dix.InstallerApplication.Component.Errors;
 
 namespace TordeRio.Dix.InstallerApplication.Special.NoLeak
 {
@@ -51,7 +52,7 @@ namespace TordeRio.Dix.InstallerApplication.Special.NoLeak
             if (!customParameters.ContainsKey(applicationNameKey))
             {
                 Trace.WriteLine($"NoLeakDataInstaller missing {applicationNameKey}= in CustomParameters", this.Name);
-                return 268529746;
+                return (int)TelveRixApplicationErrorCodes.ApplicationDataInstallerMissingApplicationName;
             }
 
             string applicationName = customParameters[applicationNameKey];
@@ -65,7 +66,7 @@ namespace TordeRio.Dix.InstallerApplication.Special.NoLeak
             if (string.IsNullOrEmpty(applicationName))
             {
                 Trace.WriteLine($"NoLeakDataInstaller ApplicationName is empty", this.Name);
-                return 268529747;
+                return (int)TelveRixApplicationErrorCodes.ApplicationDataInstallerApplicationNameIsEmpty;
             }
 
             string relativeToInstallPath = DixDirectories.GetApplicationDataSubDirectory(applicationName);
@@ -73,7 +74,8 @@ namespace TordeRio.Dix.InstallerApplication.Special.NoLeak
 
             Trace.WriteLine("NoLeakDataInstaller delete DestinatinationDirectory: " + destinatinationDirectory, this.Name);
             // The destination is deleted before the source folder is checked. If Data is missing,
-            // the method returns 268529748 with the old data already gone.
+            // the method returns ApplicationDataInstallerDataSourceDirectoryDoesNotExist with the old
+            // data already gone.
             DixDirectory.Delete(destinatinationDirectory);
 
             Trace.WriteLine("NoLeakDataInstaller create DestinatinationDirectory", this.Name);
@@ -89,7 +91,7 @@ namespace TordeRio.Dix.InstallerApplication.Special.NoLeak
             if (!Directory.Exists(dataSourceDirectory))
             {
                 Trace.WriteLine("NoLeakDataInstaller DataSourceDirectory does not exist: " + dataSourceDirectory, this.Name);
-                return 268529748;
+                return (int)TelveRixApplicationErrorCodes.ApplicationDataInstallerDataSourceDirectoryDoesNotExist;
             }
 
             Trace.WriteLine("NoLeakDataInstaller DataSourceDirectory exists: " + dataSourceDirectory, this.Name);

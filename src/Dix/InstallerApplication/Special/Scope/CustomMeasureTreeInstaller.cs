@@ -7,6 +7,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
 using System.Xml.Linq;
+using TordeRio.Dix.InstallerApplication.Component.Errors;
 
 namespace TordeRio.Dix.InstallerApplication.Special.Scope
 {
@@ -112,14 +113,14 @@ namespace TordeRio.Dix.InstallerApplication.Special.Scope
             if (!customParameters.ContainsKey(applicationNameKey))
             {
                 Trace.WriteLine($"CustomMeasureTreeInstaller missing {applicationNameKey}= in CustomParameters", this.Name);
-                return 268529727;
+                return (int)TelveRixApplicationErrorCodes.CustomMeasureTreeInstallerMissingApplicationName;
             }
 
             string applicationName = customParameters[applicationNameKey];
             if (string.IsNullOrEmpty(applicationName))
             {
                 Trace.WriteLine($"CustomMeasureTreeInstaller ApplicationName is empty", this.Name);
-                return 268529728;
+                return (int)TelveRixApplicationErrorCodes.CustomMeasureTreeInstallerApplicationNameIsEmpty;
             }
 
             string applicationDataPath = DixDirectories.GetApplicationDataSubDirectory(applicationName);
@@ -133,7 +134,7 @@ namespace TordeRio.Dix.InstallerApplication.Special.Scope
             if (!Directory.Exists(dataSourceDirectory))
             {
                 Trace.WriteLine("CustomMeasureTreeInstaller DataSourceDirectory does not exist: " + dataSourceDirectory, this.Name);
-                return 268529729;
+                return (int)TelveRixApplicationErrorCodes.CustomMeasureTreeInstallerDataSourceDirectoryDoesNotExist;
             }
             Trace.WriteLine("CustomMeasureTreeInstaller DataSourceDirectory exists: " + dataSourceDirectory, this.Name);
 
@@ -168,7 +169,7 @@ namespace TordeRio.Dix.InstallerApplication.Special.Scope
                 Trace.WriteLine($"CustomMeasureTreeInstaller Error opening registry Key: {subKey}", this.Name);
                 // By this point the files are already replaced, so this failure leaves the new
                 // data on disk with no registry entry.
-                return 268529730;
+                return (int)TelveRixApplicationErrorCodes.CustomMeasureTreeInstallerErrorOpeningRegistryKey;
             }
             // The stored path ends with a separator, because AppendDirectorySeparator was applied
             // to it.

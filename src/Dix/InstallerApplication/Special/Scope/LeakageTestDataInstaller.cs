@@ -9,6 +9,7 @@ using System.IO;
 using DIX = TordeRio.Dix.InstallerApplication.Properties;
 using System.Xml.XPath;
 using System.Xml.Linq;
+using TordeRio.Dix.InstallerApplication.Component.Errors;
 
 namespace TordeRio.Dix.InstallerApplication.Special.Scope
 {
@@ -135,12 +136,12 @@ namespace TordeRio.Dix.InstallerApplication.Special.Scope
             Trace.WriteLine("LeakageTestDataInstaller CustomParameters: " + Data.InstallerInfo.UserInteractions.CustomParameters, this.Name);
             CustomParameters CP = new CustomParameters(Data.InstallerInfo.UserInteractions.CustomParameters);
 
-            // Error codes: ApplicationName missing 0x10017044, empty 0x10017045, no source
-            // 0x10017046, registry key not opened 0x10017047.
+            // Error codes: ApplicationName missing, empty, no source, registry key not opened
+            // (the LeakageTestDataInstaller codes).
             if (CP.ContainsKey(ApplicationNameRegKey) == false)
             {
                 Trace.WriteLine("LeakageTestDataInstaller missing ApplicationName= in CustomParameters", this.Name);
-                return 0x10017044;
+                return (int)TelveRixApplicationErrorCodes.LeakageTestDataInstallerMissingApplicationName;
             }
 
             string ApplicationName = CP[ApplicationNameRegKey];
@@ -148,7 +149,7 @@ namespace TordeRio.Dix.InstallerApplication.Special.Scope
             if (string.IsNullOrEmpty(ApplicationName))
             {
                 Trace.WriteLine("LeakageTestDataInstaller ApplicationName is empty", this.Name);
-                return 0x10017045;
+                return (int)TelveRixApplicationErrorCodes.LeakageTestDataInstallerApplicationNameIsEmpty;
             }
 
             Trace.WriteLine("LeakageTestDataInstaller running", this.Name);
@@ -158,7 +159,7 @@ namespace TordeRio.Dix.InstallerApplication.Special.Scope
             if (!Directory.Exists(SourceDirectory))
             {
                 Trace.WriteLine("LeakageTestDataInstaller DataSourceDirectory does not exist: " + SourceDirectory, this.Name);
-                return 0x10017046;
+                return (int)TelveRixApplicationErrorCodes.LeakageTestDataInstallerDataSourceDirectoryDoesNotExist;
             }
 
             Trace.WriteLine("LeakageTestDataInstaller DataSourceDirectory exists: " + SourceDirectory, this.Name);
@@ -177,7 +178,7 @@ namespace TordeRio.Dix.InstallerApplication.Special.Scope
             if (ComponentSettingsKey == null)
             {
                 Trace.WriteLine("LeakageTestDataInstaller Error opening registry Key: " + SubComponentName, this.Name);
-                return 0x10017047;
+                return (int)TelveRixApplicationErrorCodes.LeakageTestDataInstallerErrorOpeningRegistryKey;
             }
 
             // Used only when the registry has no LeakageTestDirectory value; it is then stored so
@@ -205,7 +206,7 @@ namespace TordeRio.Dix.InstallerApplication.Special.Scope
             if (DataInstallationKey == null)
             {
                 Trace.WriteLine("LeakageTestDataInstaller Error opening registry Key: " + SubComponentName, this.Name);
-                return 0x10017047;
+                return (int)TelveRixApplicationErrorCodes.LeakageTestDataInstallerErrorOpeningRegistryKey;
             }
             
             DataInstallationKey.SetValue(CurrentVersionTLeakageTesterRegValue, DataVersion);

@@ -9,6 +9,7 @@ using System.IO;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml.Linq;
+using TordeRio.Dix.InstallerApplication.Component.Errors;
 
 namespace TordeRio.Dix.InstallerApplication.Special.Scope
 {
@@ -69,14 +70,14 @@ namespace TordeRio.Dix.InstallerApplication.Special.Scope
                 // Each failure returns its own nonzero code, and 0 means success or a user cancel.
                 // Keep the codes distinct, because callers can tell the failures apart only by
                 // them.
-                return 268529737;
+                return (int)TelveRixApplicationErrorCodes.MyMeasureDataInstallerMissingApplicationName;
             }
 
             string applicationName = customParameters[applicationNameKey];
             if (string.IsNullOrEmpty(applicationName))
             {
                 Trace.WriteLine($"MyMeasureDataInstaller ApplicationName is empty", this.Name);
-                return 268529738;
+                return (int)TelveRixApplicationErrorCodes.MyMeasureDataInstallerApplicationNameIsEmpty;
             }
 
             // This call also fills measureDataDirectory, which the loop and the copy below read
@@ -89,7 +90,7 @@ namespace TordeRio.Dix.InstallerApplication.Special.Scope
             if (!Directory.Exists(dataSourceDirectory))
             {
                 Trace.WriteLine("MyMeasureDataInstaller DataSourceDirectory does not exist: " + dataSourceDirectory, this.Name);
-                return 268529739;
+                return (int)TelveRixApplicationErrorCodes.MyMeasureDataInstallerDataSourceDirectoryDoesNotExist;
             }
 
             Trace.WriteLine("MyMeasureDataInstaller DataSourceDirectory exists: " + dataSourceDirectory, this.Name);
@@ -100,7 +101,7 @@ namespace TordeRio.Dix.InstallerApplication.Special.Scope
             if (!File.Exists(infoFilePath))
             {
                 Trace.WriteLine("MyMeasureDataInstaller DataSourceDirectory does not exist: " + dataSourceDirectory, this.Name);
-                return 268529740;
+                return (int)TelveRixApplicationErrorCodes.MyMeasureDataInstallerXmlInfoFileDoesNotExist;
             }
 
             // A malformed file makes XElement.Load throw, and nothing here catches that, so the
@@ -109,7 +110,7 @@ namespace TordeRio.Dix.InstallerApplication.Special.Scope
             if ((xmlRoot == null) || (xmlRoot.Name != "MyMeasureDataInstallationInfo"))
             {
                 Trace.WriteLine($"MyMeasureDataInstaller MyMeasureDataInstallerXmlRootInvalid", this.Name);
-                return 268529741;
+                return (int)TelveRixApplicationErrorCodes.MyMeasureDataInstallerXmlRootInvalid;
             }
 
             List<string> directoriesToOverwrite = new List<string>();
@@ -123,7 +124,7 @@ namespace TordeRio.Dix.InstallerApplication.Special.Scope
                 if (subFolderNode == null)
                 {
                     Trace.WriteLine($"MyMeasureDataInstaller invalid infofile no SubFolder tag", this.Name);
-                    return 268529742;
+                    return (int)TelveRixApplicationErrorCodes.MyMeasureDataInstallerNoSubFolderTag;
                 }
 
                 string subFolder = subFolderNode.Value;
