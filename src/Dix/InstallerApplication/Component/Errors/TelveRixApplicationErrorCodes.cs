@@ -11,7 +11,7 @@ namespace TordeRio.Dix.InstallerApplication.Component.Errors
         /// <summary>
         /// Base value for the setup error range.
         /// </summary>
-        ERR_CD_SETUP_BASE = 268529664,
+        ERR_CD_SETUP_BASE = TelveRixApplicationComponentDescription.ErrorBase,
 
         /// <summary>
         /// Starts 30 above the base; the following codes count up from here with no gaps.
