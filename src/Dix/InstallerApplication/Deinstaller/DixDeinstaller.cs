@@ -59,7 +59,7 @@ namespace TordeRio.Dix.InstallerApplication.Deinstaller
 				Trace.WriteLine("Could not find ApplicationDeinstallerExe for application=" + app.ApplicationName + " org=" + app.OriginalApplicationName);
 				return;
 			}
-			int InputCode = 0;
+			int exitCode = 0;
 			string TempInstallDir = GetInstallationTempDirectory();
 			DixApplicationInstallerInfo applInstInfo = new DixApplicationInstallerInfo();
 			applInstInfo.Text.SoftKeyEsc = DIX.Text.Forms.ButtonCancel;
@@ -121,8 +121,8 @@ namespace TordeRio.Dix.InstallerApplication.Deinstaller
 
 				// The exit code is only written to the trace. A failing child uninstaller does not
 				// stop the folder and registry cleanup that follows.
-				InputCode = process.ExitCode;
-				Trace.WriteLine(string.Format("Application Deinstaller '{0}' finished, Status: {1}", ApplicationDeinstallerExe, InputCode), "TelveRix");
+				exitCode = process.ExitCode;
+				Trace.WriteLine(string.Format("Application Deinstaller '{0}' finished, Status: {1}", ApplicationDeinstallerExe, exitCode), "TelveRix");
 			}
 			else
 			{
@@ -139,8 +139,8 @@ namespace TordeRio.Dix.InstallerApplication.Deinstaller
 				process.Start();
 				process.WaitForExit();
 
-				InputCode = process.ExitCode;
-				Trace.WriteLine(string.Format("Application Deinstaller '{0}' finished, Status: {1}", ApplicationDeinstallerExe, InputCode), "TelveRix");
+				exitCode = process.ExitCode;
+				Trace.WriteLine(string.Format("Application Deinstaller '{0}' finished, Status: {1}", ApplicationDeinstallerExe, exitCode), "TelveRix");
 			}
 		}
 

@@ -85,8 +85,8 @@ namespace TordeRio.Dix.InstallerApplication.Forms
             this.dataGrid.AllowUserToResizeColumns = false;
             this.dataGrid.AllowUserToResizeRows = false;
             this.dataGrid.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-            DataGridViewColumn[] columnArray1 = new DataGridViewColumn[] { this.Selected, this.Language, this.Description, this.ConfigurationName, this.ConfigurationId };
-            this.dataGrid.Columns.AddRange(columnArray1);
+            DataGridViewColumn[] gridColumns = new DataGridViewColumn[] { this.Selected, this.Language, this.Description, this.ConfigurationName, this.ConfigurationId };
+            this.dataGrid.Columns.AddRange(gridColumns);
             this.dataGrid.EnableHeadersVisualStyles = false;
             location = new Point(10, 0x1c);
             this.dataGrid.Location = location;

@@ -485,33 +485,33 @@ namespace TordeRio.Dix.InstallerApplication.Registry
               return;
           }
           var rawSecurityDescriptor = new RawSecurityDescriptor(objectSecurity.GetSecurityDescriptorSddlForm(AccessControlSections.Access));
-          var aceList1 = new List<CommonAce>();
-          var aceList2 = new List<CommonAce>();
-          var aceList3 = new List<CommonAce>();
-          var aceList4 = new List<CommonAce>();
-          var aceList5 = new List<CommonAce>();
+          var explicitDenyAces = new List<CommonAce>();
+          var explicitDenyObjectAces = new List<CommonAce>();
+          var inheritedAces = new List<CommonAce>();
+          var explicitAllowAces = new List<CommonAce>();
+          var explicitAllowObjectAces = new List<CommonAce>();
           var enumerator = rawSecurityDescriptor.DiscretionaryAcl.GetEnumerator();
           while (enumerator.MoveNext())
           {
             var aceBase = (CommonAce) enumerator.Current;
             if ((aceBase.AceFlags & AceFlags.Inherited) == AceFlags.Inherited)
-              aceList3.Add(aceBase);
+              inheritedAces.Add(aceBase);
             else if (aceBase.AceType == AceType.AccessAllowed)
-              aceList4.Add(aceBase);
+              explicitAllowAces.Add(aceBase);
             else if (aceBase.AceType == AceType.AccessDenied)
-              aceList1.Add(aceBase);
+              explicitDenyAces.Add(aceBase);
             else if (aceBase.AceType == AceType.AccessAllowedObject)
-              aceList5.Add(aceBase);
+              explicitAllowObjectAces.Add(aceBase);
             else if (aceBase.AceType == AceType.AccessDeniedObject)
-              aceList2.Add(aceBase);
+              explicitDenyObjectAces.Add(aceBase);
           }
           int aceIndex = 0;
           var rawAcl = new RawAcl(rawSecurityDescriptor.DiscretionaryAcl.Revision, rawSecurityDescriptor.DiscretionaryAcl.Count);
-          aceList1.ForEach(new Action<CommonAce>(x => rawAcl.InsertAce(aceIndex++, x)));
-          aceList2.ForEach(new Action<CommonAce>(x => rawAcl.InsertAce(aceIndex++, x)));
-          aceList4.ForEach(new Action<CommonAce>(x => rawAcl.InsertAce(aceIndex++, x)));
-          aceList5.ForEach(new Action<CommonAce>(x => rawAcl.InsertAce(aceIndex++, x)));
-          aceList3.ForEach(new Action<CommonAce>(x => rawAcl.InsertAce(aceIndex++, x)));
+          explicitDenyAces.ForEach(new Action<CommonAce>(x => rawAcl.InsertAce(aceIndex++, x)));
+          explicitDenyObjectAces.ForEach(new Action<CommonAce>(x => rawAcl.InsertAce(aceIndex++, x)));
+          explicitAllowAces.ForEach(new Action<CommonAce>(x => rawAcl.InsertAce(aceIndex++, x)));
+          explicitAllowObjectAces.ForEach(new Action<CommonAce>(x => rawAcl.InsertAce(aceIndex++, x)));
+          inheritedAces.ForEach(new Action<CommonAce>(x => rawAcl.InsertAce(aceIndex++, x)));
           if (aceIndex != rawSecurityDescriptor.DiscretionaryAcl.Count)
           {
             Trace.WriteLine("The DACL cannot be canonicalized since it would potentially result in a loss of information");
@@ -524,7 +524,7 @@ namespace TordeRio.Dix.InstallerApplication.Registry
           }
           rawSecurityDescriptor.DiscretionaryAcl = rawAcl;
           objectSecurity.SetSecurityDescriptorSddlForm(rawSecurityDescriptor.GetSddlForm(AccessControlSections.Access), AccessControlSections.Access);
-          keyset.SetAccessControl((RegistrySecurity) objectSecurity);
+          keyset.SetAccessControl(objectSecurity);
           if (withclose)
           {
               keyset.Flush();

@@ -51,10 +51,10 @@ namespace TordeRio.Dix.InstallerApplication.Deinstaller.Forms
             for (int i = 0; i < dataGrid.RowCount; i++)
             {
                 DataGridViewRow row = dataGrid.Rows[i];
-                System.Data.DataRowView obj = row.DataBoundItem as System.Data.DataRowView;
-                if (obj != null)
+                System.Data.DataRowView rowView = row.DataBoundItem as System.Data.DataRowView;
+                if (rowView != null)
                 {
-                    System.Data.DataRow dataRow = obj.Row;
+                    System.Data.DataRow dataRow = rowView.Row;
                     if (row.Selected == true)
                         dataRow["Selected"] = true;
                     else
@@ -72,10 +72,10 @@ namespace TordeRio.Dix.InstallerApplication.Deinstaller.Forms
             for (int i = 0; i < dataGrid.RowCount; i++)
             {
                 DataGridViewRow row = dataGrid.Rows[i];
-                System.Data.DataRowView obj = row.DataBoundItem as System.Data.DataRowView;
-                if (obj != null)
+                System.Data.DataRowView rowView = row.DataBoundItem as System.Data.DataRowView;
+                if (rowView != null)
                 {
-                    if ((bool)obj.Row["Selected"] == true)
+                    if ((bool)rowView.Row["Selected"] == true)
                     {
                         row.Selected = true;
                         return;

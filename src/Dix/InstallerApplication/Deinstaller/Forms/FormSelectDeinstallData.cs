@@ -55,12 +55,12 @@ namespace TordeRio.Dix.InstallerApplication.Deinstaller.Forms
     {
       for (int i = 0; i < dataGrid.RowCount; i++)
       {
-        var g = dataGrid.Rows[i];
-        var v = g.DataBoundItem as System.Data.DataRowView;
-        if (v != null)
+        var gridRow = dataGrid.Rows[i];
+        var rowView = gridRow.DataBoundItem as System.Data.DataRowView;
+        if (rowView != null)
         {
-          var row = v.Row;
-          if (g.Selected)
+          var row = rowView.Row;
+          if (gridRow.Selected)
           {
             row["Selected"] = true;
           }
@@ -80,15 +80,15 @@ namespace TordeRio.Dix.InstallerApplication.Deinstaller.Forms
     {
       for (int i = 0; i < dataGrid.RowCount; i++)
       {
-        var g = dataGrid.Rows[i];
-        var v = g.DataBoundItem as System.Data.DataRowView;
-        if (v != null)
+        var gridRow = dataGrid.Rows[i];
+        var rowView = gridRow.DataBoundItem as System.Data.DataRowView;
+        if (rowView != null)
         {
-          var row = v.Row;
+          var row = rowView.Row;
           var selected = (Boolean)row["Selected"];
           if (selected)
           {
-            g.Selected = true;
+            gridRow.Selected = true;
             break;
           }
         }
