@@ -64,38 +64,38 @@ namespace TordeRio.Dix.InstallerApplication.Special.ApplicationData
         /// <returns></returns>
         public override int InstallSpecialData(ISpecialDataInstallation feedback)
         {
-            string ApplicationNameRegKey = "ApplicationName";
-            string DataVersionRegKey = "DataVersion";
-            string ContentRegKey = "Content";
+            string ApplicationNameKey = "ApplicationName";
+            string DataVersionKey = "DataVersion";
+            string ContentKey = "Content";
 
             feedback.UpdateStatus(DIX.Text.States.InstallationOfApplicationDataInProgress);
 
             Trace.WriteLine("ApplicationDataInstaller CustomParameters: " + Data.InstallerInfo.UserInteractions.CustomParameters, this.Name);
-            CustomParameters CP = new CustomParameters(Data.InstallerInfo.UserInteractions.CustomParameters);
+            CustomParameters customParameters = new CustomParameters(Data.InstallerInfo.UserInteractions.CustomParameters);
 
             // Checks run in this order, each with its own code: ApplicationName missing,
             // DataVersion missing, ApplicationName empty. Content is optional and defaults to
             // empty.
-            if (CP.ContainsKey(ApplicationNameRegKey) == false)
+            if (customParameters.ContainsKey(ApplicationNameKey) == false)
             {
                 Trace.WriteLine("ApplicationDataInstaller missing ApplicationName= in CustomParameters", this.Name);
                 return (int)TelveRixApplicationErrorCodes.ApplicationDataInstallerMissingApplicationName;
             }
 
-            string ApplicationName = CP[ApplicationNameRegKey];
+            string ApplicationName = customParameters[ApplicationNameKey];
 
-            if (CP.ContainsKey(DataVersionRegKey) == false)
+            if (customParameters.ContainsKey(DataVersionKey) == false)
             {
                 Trace.WriteLine("ApplicationDataInstaller missing DataVersion= in CustomParameters", this.Name);
                 return (int)TelveRixApplicationErrorCodes.ApplicationDataInstallerMissingDataVersion;
             }
 
-            string DataVersion = CP[DataVersionRegKey];
+            string DataVersion = customParameters[DataVersionKey];
 
             string DataContent = "";
-            if (CP.ContainsKey(ContentRegKey) == true)
+            if (customParameters.ContainsKey(ContentKey) == true)
             {
-                DataContent = CP[ContentRegKey];
+                DataContent = customParameters[ContentKey];
             }
 
             if (string.IsNullOrEmpty(ApplicationName))

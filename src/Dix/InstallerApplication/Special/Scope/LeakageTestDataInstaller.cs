@@ -125,7 +125,7 @@ namespace TordeRio.Dix.InstallerApplication.Special.Scope
         /// <returns></returns>
         public override int InstallSpecialData(ISpecialDataInstallation feedback)
         {
-            string ApplicationNameRegKey = "ApplicationName";
+            string ApplicationNameKey = "ApplicationName";
 
             // The version is read before the parameter checks, so it is read even when the
             // installer later returns an error.
@@ -134,17 +134,17 @@ namespace TordeRio.Dix.InstallerApplication.Special.Scope
             feedback.UpdateStatus(DIX.Text.States.InstallationOfApplicationDataInProgress);
 
             Trace.WriteLine("LeakageTestDataInstaller CustomParameters: " + Data.InstallerInfo.UserInteractions.CustomParameters, this.Name);
-            CustomParameters CP = new CustomParameters(Data.InstallerInfo.UserInteractions.CustomParameters);
+            CustomParameters customParameters = new CustomParameters(Data.InstallerInfo.UserInteractions.CustomParameters);
 
             // Error codes: ApplicationName missing, empty, no source, registry key not opened
             // (the LeakageTestDataInstaller codes).
-            if (CP.ContainsKey(ApplicationNameRegKey) == false)
+            if (customParameters.ContainsKey(ApplicationNameKey) == false)
             {
                 Trace.WriteLine("LeakageTestDataInstaller missing ApplicationName= in CustomParameters", this.Name);
                 return (int)TelveRixApplicationErrorCodes.LeakageTestDataInstallerMissingApplicationName;
             }
 
-            string ApplicationName = CP[ApplicationNameRegKey];
+            string ApplicationName = customParameters[ApplicationNameKey];
 
             if (string.IsNullOrEmpty(ApplicationName))
             {
