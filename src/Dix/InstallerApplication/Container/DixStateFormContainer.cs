@@ -227,7 +227,7 @@ namespace TordeRio.Dix.InstallerApplication.Container
         return;
       }
       // The form control itself must be a Control, since its Name is read through a cast.
-      this.LoopControls(((Control)(object)activeFormControl).Name, (Control)activeFormControl.Control);
+      this.LoopControls(((Control)activeFormControl).Name, (Control)activeFormControl.Control);
     }
     /// <summary>
     /// Depth-first trace of the control tree. Each level adds four spaces, so depth 2 is indented
@@ -235,17 +235,17 @@ namespace TordeRio.Dix.InstallerApplication.Container
     /// </summary>
     private void LoopControls(string ctrlName, Control Ctrl)
     {
-      string Identation = "";
+      string Indentation = "";
       for (int Index = 0; Index < IndentLevel; Index++)
       {
-        Identation += "    ";
+        Indentation += "    ";
       }
-      string Text = "";
+      string QuotedText = "";
       if (Ctrl.Text != null && Ctrl.Text.Length > 0)
       {
-        Text = " = \"" + Ctrl.Text + "\"";
+        QuotedText = " = \"" + Ctrl.Text + "\"";
       }
-      Trace.WriteLine(Identation + ctrlName + Text, "State");
+      Trace.WriteLine(Indentation + ctrlName + QuotedText, "State");
       if (Ctrl.HasChildren)
       {
         IndentLevel++;
@@ -310,7 +310,7 @@ namespace TordeRio.Dix.InstallerApplication.Container
     IDixProgress IDixProgressDisplay.Progress
     {
       get { return this.progress; }
-      set { this.progress = (IDixProgress)value; }
+      set { this.progress = value; }
     }
     void IDixProgressDisplay.SetProgress(int percent, string msg)
     {

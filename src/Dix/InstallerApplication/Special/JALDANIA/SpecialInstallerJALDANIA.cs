@@ -141,12 +141,11 @@ namespace TordeRio.Dix.InstallerApplication.Special.JALDANIA
             // reset the CustomMeasureTreeDirectory in registry
             string ComponentName  = "Scope";
             string CustomMeasureTreeDirectoryRegKey = "CustomMeasureTreeDirectory";
-            string ApplicationName1 = ApplicationName;
 
-            string SubkeyPath = Tools.DixRegistry.GetComponentSettingsKeyName( ApplicationName1, ComponentName);
+            string SubkeyPath = Tools.DixRegistry.GetComponentSettingsKeyName( ApplicationName, ComponentName);
 
             Trace.WriteLine("CustomMeasureTreeInstaller Set Registry key: " + SubkeyPath, Name);
-            RegistryKey ComponentKey = Tools.DixRegistry.OpenComponentSettingsKeyName( ApplicationName1, ComponentName, true);
+            RegistryKey ComponentKey = Tools.DixRegistry.OpenComponentSettingsKeyName( ApplicationName, ComponentName, true);
             if ( ComponentKey != null)
             {
                 ComponentKey.SetValue(CustomMeasureTreeDirectoryRegKey, "");
