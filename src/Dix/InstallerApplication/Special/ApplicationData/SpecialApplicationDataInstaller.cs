@@ -6,7 +6,6 @@ using TordeRio.Dix.Tools.Installer.Registry;
 using System.Diagnostics;
 using System.IO;
 using TordeRio.Dix.InstallerApplication.Component.Errors;
-using DIX = TordeRio.Dix.InstallerApplication.Properties;
 
 
 namespace TordeRio.Dix.InstallerApplication.Special.ApplicationData

@@ -4,7 +4,6 @@ using TordeRio.Dix.InstallerApplication;
 using TordeRio.Dix.InstallerApplication.Data;
 using TordeRio.Dix.InstallerApplication.Deinstaller.States;
 using TordeRio.Dix.Special.QUAVANIA;
-using DIX = TordeRio.Dix.InstallerApplication.Properties;
 using TordeRio.Dix.Tools.Installer.Registry;
 
 namespace TordeRio.Dix.InstallerApplication.Special.QUAVANIA

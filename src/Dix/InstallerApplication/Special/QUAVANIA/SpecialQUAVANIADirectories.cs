@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.IO;
 using TordeRio.Dix.InstallerApplication.Special.QUAVANIA;
 using Microsoft.Win32;
-using DIX = TordeRio.Dix.InstallerApplication.Properties;
 using TordeRio.Dix.Special.QUAVANIA;
 using TordeRio.Dix.Tools;
 

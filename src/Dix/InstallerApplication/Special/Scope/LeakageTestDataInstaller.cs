@@ -6,7 +6,6 @@ using Microsoft.Win32;
 using System;
 using System.Diagnostics;
 using System.IO;
-using DIX = TordeRio.Dix.InstallerApplication.Properties;
 using System.Xml.XPath;
 using System.Xml.Linq;
 using TordeRio.Dix.InstallerApplication.Component.Errors;
