@@ -220,8 +220,8 @@ namespace TordeRio.Dix.Buffer
             if (this.memoryAllocationOverflowError)
                 return false;
 
-            int l = this.GetBufferFreeSpace();
-            if (l >= neededAdditonalBytes)
+            int freeSpace = this.GetBufferFreeSpace();
+            if (freeSpace >= neededAdditonalBytes)
                 return true;
 
             // One spare bucket is always added on top of what is needed. Example: offset 4000 plus

@@ -43,16 +43,16 @@ namespace TordeRio.Dix.HashValue
                 
                 // Add hash value of filename
                 int dirRootLength = file.IndexOf(rootdirectory);
-                string file2 = "";
+                string relativeFileName = "";
                 if (dirRootLength >= 0)
                 {
-                    file2 = file.Substring(dirRootLength + rootdirectory.Length);
+                    relativeFileName = file.Substring(dirRootLength + rootdirectory.Length);
                 }
                 else
                 {
-                    file2 = file;
+                    relativeFileName = file;
                 }
-                byte[] filenameBytes = System.Text.Encoding.Unicode.GetBytes(file2);
+                byte[] filenameBytes = System.Text.Encoding.Unicode.GetBytes(relativeFileName);
                 barHash = hashalgo.ComputeHash(filenameBytes);
                 memStream.Write(barHash, 0, barHash.Length);
             }

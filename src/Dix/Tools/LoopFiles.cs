@@ -34,8 +34,8 @@ namespace TordeRio.Dix.Tools
 
             // Subfolders always use "*", so the pattern filters file names only.
             string[] dirs = Directory.GetDirectories(path, "*");
-            foreach (string path2 in dirs) {
-                VisitIntern(path2, pattern);
+            foreach (string subDirectory in dirs) {
+                VisitIntern(subDirectory, pattern);
             }
 
             foreach (string file in files) {

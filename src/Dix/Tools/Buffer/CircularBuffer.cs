@@ -309,10 +309,10 @@ namespace TordeRio.Dix.Tools.Buffer
                 // Once full, the oldest value sits at IxWrite, so logical index ix is offset from
                 // there and wrapped. Example: len 4, IxWrite 1, ix 3 gives 4, which wraps to slot
                 // 0.
-                int val = this.IxWrite + ix;
-                if (val >= this.count)
-                    val -= this.count;
-                return this.Buffer[val];
+                int slot = this.IxWrite + ix;
+                if (slot >= this.count)
+                    slot -= this.count;
+                return this.Buffer[slot];
             }
         }
 
