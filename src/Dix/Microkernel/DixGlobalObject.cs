@@ -40,12 +40,11 @@ namespace TordeRio.Dix.Microkernel
         /// </summary>
         public static void InitializeInstance(T globalObject)
         {
-			T obj = globalObject;
 			if (globalObject == null)
 			{
 				throw new ArgumentNullException("globalObject");
 			}
-			instance = obj;
+			instance = globalObject;
         }
 
 

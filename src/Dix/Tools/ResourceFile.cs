@@ -395,10 +395,9 @@ namespace TordeRio.Dix.Tools
                     return DecryptObject(Resources[key]) ;
                 }
                 
-                string filerm = ResourceFileNameNoExt ;
                 if (rm==null)
                 {
-                    rm = System.Resources.ResourceManager.CreateFileBasedResourceManager(filerm, ".", null);
+                    rm = System.Resources.ResourceManager.CreateFileBasedResourceManager(ResourceFileNameNoExt, ".", null);
                 }
                 object obj = DecryptObject(rm.GetObject(key)) ;
                 rm.ReleaseAllResources() ;
@@ -492,9 +491,7 @@ namespace TordeRio.Dix.Tools
         /// <returns></returns>
         public byte [] GetByteArray(string name)
         {
-            object obj = GetObject(name) ;
-            byte [] stuff = (byte []) obj ;
-            return stuff ;
+            return (byte []) GetObject(name) ;
         }
 
         /// <summary>

@@ -81,8 +81,7 @@ namespace TordeRio.Quatenex.Serializer
             XmlSerializer xmlser = new XmlSerializer(typeof(T));
             // Throws InvalidOperationException on malformed XML or on a root element that does not
             // match T.
-            T returnobject = (T)xmlser.Deserialize(stream);
-            return returnobject;
+            return (T)xmlser.Deserialize(stream);
         }
 
         /// <summary> 
@@ -94,8 +93,7 @@ namespace TordeRio.Quatenex.Serializer
         {
             XmlSerializer xmlser = new XmlSerializer(typeof(T));
             // The text reader is not closed here; the caller keeps ownership of it.
-            T returnobject = (T)xmlser.Deserialize(textReader);
-            return returnobject;
+            return (T)xmlser.Deserialize(textReader);
         }
 
         /// <summary> 

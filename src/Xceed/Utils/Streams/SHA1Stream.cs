@@ -85,8 +85,7 @@ namespace Xceed.Utils.Streams
       byte[] emptyBuffer = new byte[ 0 ];
 
       m_hmacSha1.TransformFinalBlock( emptyBuffer, 0, 0 );
-      byte[] hash = m_hmacSha1.Hash;
-      return hash;
+      return m_hmacSha1.Hash;
     }
 
     public override void Flush()

@@ -438,8 +438,7 @@ namespace TordeRio.Dix.Tools.Installer.Registry
 		{
 			get
 			{
-				string s = GetStringKey(ProductCodeKeyName);
-				return s;
+				return GetStringKey(ProductCodeKeyName);
 			}
 
 		}
