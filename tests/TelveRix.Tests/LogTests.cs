@@ -106,6 +106,83 @@ namespace TelveRix.Tests
             Assert.Null(DixTraceListener.LogFileListeners);
         }
 
+        /// <summary>
+        /// Counts the lines traced; past 20 it throws, which ends a loop through Trace.
+        /// </summary>
+        private class TraceCounter : TraceListener
+        {
+            public int Lines;
+
+            public override void Write(string message)
+            {
+            }
+
+            public override void WriteLine(string message)
+            {
+                if (++Lines > 20)
+                {
+                    throw new InvalidOperationException("traced in a loop");
+                }
+            }
+        }
+
+        private class FailingSink : ILogFileListener
+        {
+            public void WriteLine(string line)
+            {
+                throw new InvalidOperationException("sink fails");
+            }
+        }
+
+        [Fact]
+        public void AFailingListenerOrLogFolderIsNotTracedInALoop()
+        {
+            TraceCounter counter = new TraceCounter();
+            FailingSink sink = new FailingSink();
+            Trace.Listeners.Insert(0, counter);
+            try
+            {
+                DixTraceListener.Start();
+                Trace.WriteLine("opens the file");
+                DixTraceListener.AddLogFileListener(sink);
+                counter.Lines = 0;
+                Trace.WriteLine("to a failing sink");
+                // the line, then the sink's exception once
+                Assert.Equal(2, counter.Lines);
+                DixTraceListener.RemoveLogFileListener(sink);
+
+                // a log folder that can't be created: the listener stops
+                DixTraceListener.Stop();
+                DixTraceListener.LogDirectory = "/sys/LogTests/";
+                DixTraceListener.Start();
+                counter.Lines = 0;
+                Trace.WriteLine("to no folder");
+                Assert.Equal(1, counter.Lines);
+            }
+            finally
+            {
+                DixTraceListener.RemoveLogFileListener(sink);
+                Trace.Listeners.Remove(counter);
+            }
+        }
+
+        [Fact]
+        public void LoggingResumesWhenIOExceptionsAreCleared()
+        {
+            Directory.CreateDirectory(dir);
+            string file = DixTraceListener.GetLogFileName(DateTime.Now);
+            DixTraceListener.Start();
+            using (new FileStream(file, FileMode.Create, FileAccess.ReadWrite, FileShare.None))
+            {
+                Trace.WriteLine("while the file is locked");
+            }
+            DixTraceListener.ClearIOExceptions();
+            Trace.WriteLine("after clearing");
+            DixTraceListener.Stop();
+
+            Assert.EndsWith("] after clearing", Assert.Single(File.ReadAllLines(file)));
+        }
+
         [Fact]
         public void DixLogTagsContextAndEventTypeAndDumpsHex()
         {

@@ -351,8 +351,10 @@ namespace TordeRio.Dix.Log
 
 			if( Writer == null )
 			{
-				// A writer that could not be opened stops logging for good.
-				Closed = true;
+				// A writer that could not be opened stops logging for good, unless an IOException
+				// stopped it: then ClearIOExceptions lets the next write open it again.
+				if( !IOExceptionOccured )
+					Closed = true;
 				return false;
 			}
 			return true;
@@ -430,8 +432,19 @@ namespace TordeRio.Dix.Log
 			catch( Exception ex )
 			{
 				// This logs through Trace, which calls this listener again; the outer lock is
-				// reentrant, so it does not deadlock.
-				DixTrace.WriteException( ex, "DixTraceListener" );
+				// reentrant, so it does not deadlock. An error while that trace is written is
+				// dropped, so an error that repeats (a listener that always throws) is traced once.
+				if( WritingException )
+					return;
+				WritingException = true;
+				try
+				{
+					DixTrace.WriteException( ex, "DixTraceListener" );
+				}
+				finally
+				{
+					WritingException = false;
+				}
 			}
 		}
 
@@ -593,16 +606,16 @@ namespace TordeRio.Dix.Log
 		private void CreateWriter()
 		{
 			CloseWriter();
-			// A missing log directory is created, so the first write works on a clean install.
-			if( !Directory.Exists( LogDirectory ) )
-			{
-				Directory.CreateDirectory( LogDirectory );
-			}
-
-			CurrentLogFile = GetLogFileName( CurrentTime );
-			Length = 0;
 			try
 			{
+				// A missing log directory is created, so the first write works on a clean install.
+				if( !Directory.Exists( LogDirectory ) )
+				{
+					Directory.CreateDirectory( LogDirectory );
+				}
+
+				CurrentLogFile = GetLogFileName( CurrentTime );
+				Length = 0;
 				FileInfo fileInfo = new FileInfo( CurrentLogFile );
 				bool writeprefix = true;
 				// The creation line is written only to new files; appending to an existing file
@@ -664,6 +677,7 @@ namespace TordeRio.Dix.Log
 		private StreamWriter Writer;	
 		bool Closed = false;
 		bool IOExceptionOccured = false;
+		bool WritingException = false;
 		bool DixTraceWriteToConsole = false;
 	}
 
