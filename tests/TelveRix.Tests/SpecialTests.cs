@@ -6,7 +6,9 @@ using Microsoft.Win32;
 using TordeRio.Dix.InstallerApplication;
 using TordeRio.Dix.InstallerApplication.Data;
 using TordeRio.Dix.InstallerApplication.Special;
+using TordeRio.Dix.InstallerApplication.Special.ApplicationData;
 using TordeRio.Dix.InstallerApplication.Special.JALDANIA;
+using TordeRio.Dix.InstallerApplication.Special.NoLeak;
 using TordeRio.Dix.InstallerApplication.States;
 using TordeRio.Dix.InstallerApplicationCommon;
 using TordeRio.Dix.Tools;
@@ -90,6 +92,15 @@ namespace TelveRix.Tests
                 Assert.Equal("Maps", record.InstalledDataContent);
                 Assert.Equal("ApplicationDataInstaller", record.SpecialDataInstaller);
                 record.Close();
+
+                // Without the Data folder each data installer reports it and leaves the installed data.
+                Directory.Delete(Path.Combine(dir, "Pkg", "Data"), true);
+                foreach (SpecialInstallerBase dataInstaller in new SpecialInstallerBase[] { installer, new ApplicationDataInstaller(), new SpecialInstallerNoLeak() })
+                {
+                    dataInstaller.BeforeRunDialog(data);
+                    Assert.NotEqual(0, dataInstaller.InstallSpecialData(new Feedback()));
+                    Assert.Equal("map", File.ReadAllText(Path.Combine(installDir + DixDirectories.GetApplicationDataSubDirectory(app), "Maps", "a.txt")));
+                }
             }
             finally
             {

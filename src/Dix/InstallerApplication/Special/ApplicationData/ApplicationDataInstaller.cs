@@ -86,6 +86,16 @@ namespace TordeRio.Dix.InstallerApplication.Special.ApplicationData
 
             string destinatinationDirectory = DixTools.AppendDirectorySeparator(Globals.Directories.GetInstallDirectory() + subDirectory);
 
+            string dataSourceDirectory = this.GetDataSourceDirectory();
+
+            // The source is checked before the destination is wiped, so a missing source leaves the
+            // application's data folder as it was.
+            if (!Directory.Exists(dataSourceDirectory))
+            {
+                Trace.WriteLine("ApplicationDataInstaller DataSourceDirectory does not exist: " + dataSourceDirectory, this.Name);
+                return 268529743;
+            }
+
             // The destination is deleted before copying, so files from an earlier data install are
             // not kept alongside the new ones.
             Trace.WriteLine("ApplicationDataInstaller delete DestinatinationDirectory: " + destinatinationDirectory, this.Name);
@@ -101,16 +111,6 @@ namespace TordeRio.Dix.InstallerApplication.Special.ApplicationData
             }
 
             Trace.WriteLine("ApplicationDataInstaller running", this.Name);
-
-            string dataSourceDirectory = this.GetDataSourceDirectory();
-
-            // The destination has already been wiped by this point, so a missing source leaves the
-            // application with no data folder contents.
-            if (!Directory.Exists(dataSourceDirectory))
-            {
-                Trace.WriteLine("ApplicationDataInstaller DataSourceDirectory does not exist: " + dataSourceDirectory, this.Name);
-                return 268529743;
-            }
 
             Trace.WriteLine("ApplicationDataInstaller DataSourceDirectory exists: " + dataSourceDirectory, this.Name);
             DixDirectory.Copy(dataSourceDirectory, destinatinationDirectory);

@@ -108,6 +108,16 @@ namespace TordeRio.Dix.InstallerApplication.Special.ApplicationData
             // trailing separator added.
             string DestinatinationDirectory = DixTools.AppendDirectorySeparator(Globals.Directories.GetInstallDirectory() + ApplicationDataSubdir);
 
+            string SourceDirectory = GetDataSourceDirectory();
+
+            // This check comes before the target is deleted, so a missing source leaves the old
+            // data in place.
+            if (!Directory.Exists(SourceDirectory))
+            {
+                Trace.WriteLine("ApplicationDataInstaller DataSourceDirectory does not exist: " + SourceDirectory, this.Name);
+                return (int)TelveRixApplicationErrorCodes.ApplicationDataInstallerDataSourceDirectoryDoesNotExist;
+            }
+
             Trace.WriteLine("ApplicationDataInstaller delete DestinatinationDirectory: " + DestinatinationDirectory, this.Name);
             // The old data is deleted before copying, so files no longer in the source do not
             // remain.
@@ -123,16 +133,6 @@ namespace TordeRio.Dix.InstallerApplication.Special.ApplicationData
             }
 
             Trace.WriteLine("ApplicationDataInstaller running", this.Name);
-
-            string SourceDirectory = GetDataSourceDirectory();
-
-            // This check comes after the target was already deleted, so a missing source leaves
-            // the old data removed.
-            if (!Directory.Exists(SourceDirectory))
-            {
-                Trace.WriteLine("ApplicationDataInstaller DataSourceDirectory does not exist: " + SourceDirectory, this.Name);
-                return (int)TelveRixApplicationErrorCodes.ApplicationDataInstallerDataSourceDirectoryDoesNotExist;
-            }
 
             Trace.WriteLine("ApplicationDataInstaller DataSourceDirectory exists: " + SourceDirectory, this.Name);
 

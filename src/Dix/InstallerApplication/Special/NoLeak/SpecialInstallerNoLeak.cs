@@ -72,10 +72,14 @@ namespace TordeRio.Dix.InstallerApplication.Special.NoLeak
             string relativeToInstallPath = DixDirectories.GetApplicationDataSubDirectory(applicationName);
             string destinatinationDirectory = DixTools.AppendDirectorySeparator(Globals.Directories.GetInstallDirectory() + relativeToInstallPath);
 
+            string dataSourceDirectory = GetDataSourceDirectory();
+            if (!Directory.Exists(dataSourceDirectory))
+            {
+                Trace.WriteLine("NoLeakDataInstaller DataSourceDirectory does not exist: " + dataSourceDirectory, this.Name);
+                return (int)TelveRixApplicationErrorCodes.ApplicationDataInstallerDataSourceDirectoryDoesNotExist;
+            }
+
             Trace.WriteLine("NoLeakDataInstaller delete DestinatinationDirectory: " + destinatinationDirectory, this.Name);
-            // The destination is deleted before the source folder is checked. If Data is missing,
-            // the method returns ApplicationDataInstallerDataSourceDirectoryDoesNotExist with the old
-            // data already gone.
             DixDirectory.Delete(destinatinationDirectory);
 
             Trace.WriteLine("NoLeakDataInstaller create DestinatinationDirectory", this.Name);
@@ -86,13 +90,6 @@ namespace TordeRio.Dix.InstallerApplication.Special.NoLeak
             }
 
             Trace.WriteLine("NoLeakDataInstaller running", this.Name);
-
-            string dataSourceDirectory = GetDataSourceDirectory();
-            if (!Directory.Exists(dataSourceDirectory))
-            {
-                Trace.WriteLine("NoLeakDataInstaller DataSourceDirectory does not exist: " + dataSourceDirectory, this.Name);
-                return (int)TelveRixApplicationErrorCodes.ApplicationDataInstallerDataSourceDirectoryDoesNotExist;
-            }
 
             Trace.WriteLine("NoLeakDataInstaller DataSourceDirectory exists: " + dataSourceDirectory, this.Name);
 
