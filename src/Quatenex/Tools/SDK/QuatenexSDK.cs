@@ -46,8 +46,6 @@ namespace TordeRio.Quatenex.Tools.SDK
 			{
 				if (!issdkApplicationDirectoryValid)
 				{
-					issdkApplicationDirectoryValid = true;
-
 					string appName = "QuatenexSDKApplication";
 					ApplicationInstallationRegistry reg = new ApplicationInstallationRegistry(appName);
 					if (!reg.IsApplicationInstalled())
@@ -61,6 +59,7 @@ namespace TordeRio.Quatenex.Tools.SDK
 					{
 						throw new Exception("You are Using the SDKEnvironment but QuatenexSDKApplication direcory is not available: " + m_sdkApplicationDirectory);
 					}
+					issdkApplicationDirectoryValid = true;
 				}
 				return m_sdkApplicationDirectory;
 			}

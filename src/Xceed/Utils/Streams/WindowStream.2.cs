@@ -185,7 +185,7 @@ namespace Xceed.Utils.Streams
           }
           else
           {
-            absolutePos = checked( m_innerStream.Length + offset );
+            absolutePos = checked( m_innerStream.Length - m_beginOffset + offset );
           }
           break;
       }
