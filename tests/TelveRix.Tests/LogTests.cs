@@ -149,7 +149,6 @@ namespace TelveRix.Tests
                 Trace.WriteLine("to a failing sink");
                 // the line, then the sink's exception once
                 Assert.Equal(2, counter.Lines);
-                DixTraceListener.RemoveLogFileListener(sink);
 
                 // a log folder that can't be created: the listener stops
                 DixTraceListener.Stop();
